@@ -1,0 +1,12 @@
+namespace SelnoVia.MiniGames.Poodamonium
+{
+	/// <summary>
+	/// How a runner moves: normal, carrying poo, or scared.
+	/// </summary>
+	public enum RunType
+	{
+		Normal,
+		WithPoo,
+		Scared
+	}
+}

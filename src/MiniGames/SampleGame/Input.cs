@@ -1,0 +1,48 @@
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Content;
+using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Media;
+using DreamEngine;
+
+
+namespace SelnoVia.MiniGames.SampleGame
+{
+     public class Input : PadInput
+    {
+        Player samplePlayer;
+
+        public Input(int pNumber, Player samplePlayer)
+        {
+            this.samplePlayer = samplePlayer;
+            // Player numbers start at 1, while PlayerIndex starts at One = 0.
+            playerIndex = (PlayerIndex)(pNumber - 1);
+        }
+        public override void Update(GameTime gameTime)
+        {
+            // The left stick moves the player every frame; A changes the color and B resets the
+            // avatar while held.
+            samplePlayer.movePlayer.Invoke(LTS);
+
+            if(A)
+            {
+                samplePlayer.changePlayerColor.Invoke(null);
+            }
+
+            if (B)
+            {
+                samplePlayer.resetAvatar.Invoke(null);
+            }
+
+            base.Update(gameTime);
+        }
+
+        public override void DefineInput(GamePadState gps, GamePadState pgps)
+        {
+            A = gps.IsButtonDown(Buttons.A);
+            B = gps.IsButtonDown(Buttons.B);
+            base.DefineInput(gps, pgps);
+        }
+    }
+}
