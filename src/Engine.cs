@@ -75,6 +75,7 @@ namespace SelnoVia {
             // screens on top of it.
             Components.Add(screenManager);
             Components.Add(new GamerServicesComponent(this));
+            Components.Add(new WindowsSettings(this));
         }
 
         protected override void LoadContent() {

@@ -58,7 +58,8 @@ namespace SelnoVia
             this.screensToLoad = screensToLoad;
             TransitionOnTime = TimeSpan.FromSeconds(.5d);
 
-            if (loadingIsSlow)
+            // The drawing thread is not started: on MonoGame the GL context belongs to the main thread.
+            if (false)
             {
                 backgroundThread = new Thread(BackgroundWorkerThread);
                 backgroundThreadExit = new ManualResetEvent(false);

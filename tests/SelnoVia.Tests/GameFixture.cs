@@ -1,0 +1,107 @@
+using System;
+using System.Collections.Concurrent;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Threading;
+using DreamEngine;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace SelnoVia.Tests {
+    /// <summary>
+    /// One Engine for the whole test run, owned by a thread of its own: MonoGame's GL context and
+    /// SDL window belong to the thread that made them, and xunit runs tests on pool threads.
+    /// </summary>
+    public sealed class GameFixture : IDisposable {
+        readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
+        readonly Thread owner;
+        static readonly MethodInfo update = typeof(Game).GetMethod("Update", BindingFlags.Instance | BindingFlags.NonPublic);
+        TimeSpan total;
+
+        public Engine Engine { get; private set; }
+        public ScreenManager Screens { get; private set; }
+
+        public GameFixture() {
+            owner = new Thread(() => { foreach (Action a in work.GetConsumingEnumerable()) a(); });
+            owner.Start();
+            Do(() => {
+                Engine = new Engine();
+                Screens = Engine.Components.OfType<ScreenManager>().Single();
+                Engine.RunOneFrame();
+            });
+        }
+
+        /// <summary>Runs the action on the game's thread and rethrows what it throws.</summary>
+        public void Do(Action action) {
+            Exception error = null;
+            using (ManualResetEventSlim done = new ManualResetEventSlim()) {
+                work.Add(() => {
+                    try { action(); } catch (Exception e) { error = e; } finally { done.Set(); }
+                });
+                done.Wait();
+            }
+            if (error != null)
+                ExceptionDispatchInfo.Capture(error).Throw();
+        }
+
+        public T Get<T>(Func<T> read) {
+            T value = default(T);
+            Do(() => value = read());
+            return value;
+        }
+
+        /// <summary>Real frames: MonoGame's own Tick, update and draw.</summary>
+        public void Frames(int count) {
+            Do(() => { for (int i = 0; i < count; i++) Engine.RunOneFrame(); });
+        }
+
+        /// <summary>Game time passed through the Engine's Update in steps of the given size.</summary>
+        public void Advance(double seconds, double step = 0.1) {
+            Do(() => {
+                for (double t = 0; t < seconds - 1e-9; t += step) {
+                    TimeSpan elapsed = TimeSpan.FromSeconds(Math.Min(step, seconds - t));
+                    total += elapsed;
+                    update.Invoke(Engine, new object[] { new GameTime(total, elapsed) });
+                }
+            });
+        }
+
+        /// <summary>Holds the buttons on a pad for one update, then releases them for one.</summary>
+        public void Press(PlayerIndex pad, params Buttons[] buttons) {
+            Hold(pad, buttons);
+            Advance(0.02, 0.02);
+            Release(pad);
+            Advance(0.02, 0.02);
+        }
+
+        public void Hold(PlayerIndex pad, params Buttons[] buttons) {
+            GamePad.SetState(pad, new GamePadState(Vector2.Zero, Vector2.Zero, 0, 0, buttons));
+        }
+
+        public void Release(PlayerIndex pad) {
+            GamePad.SetState(pad, new GamePadState());
+        }
+
+        public GameScreen[] Stack() {
+            return Get(() => Screens.GetScreens());
+        }
+
+        public T Top<T>() where T : GameScreen {
+            return Stack().OfType<T>().LastOrDefault();
+        }
+
+        public void Dispose() {
+            try { Do(() => Engine.Dispose()); } catch (Exception) { }
+            work.CompleteAdding();
+            owner.Join(5000);
+        }
+    }
+
+    [CollectionDefinition("Game")]
+    public class GameCollection : ICollectionFixture<GameFixture> {
+    }
+}
