@@ -20,6 +20,7 @@ namespace SelnoVia.Tests {
         readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
         readonly Thread owner;
         static readonly MethodInfo update = typeof(Game).GetMethod("Update", BindingFlags.Instance | BindingFlags.NonPublic);
+        static readonly MethodInfo draw = typeof(Game).GetMethod("Draw", BindingFlags.Instance | BindingFlags.NonPublic);
         TimeSpan total;
 
         public Engine Engine { get; private set; }
@@ -59,13 +60,15 @@ namespace SelnoVia.Tests {
             Do(() => { for (int i = 0; i < count; i++) Engine.RunOneFrame(); });
         }
 
-        /// <summary>Game time passed through the Engine's Update in steps of the given size.</summary>
+        /// <summary>Game time passed through the Engine's Update and Draw in steps of the given size.</summary>
         public void Advance(double seconds, double step = 0.1) {
             Do(() => {
                 for (double t = 0; t < seconds - 1e-9; t += step) {
                     TimeSpan elapsed = TimeSpan.FromSeconds(Math.Min(step, seconds - t));
                     total += elapsed;
-                    update.Invoke(Engine, new object[] { new GameTime(total, elapsed) });
+                    GameTime time = new GameTime(total, elapsed);
+                    update.Invoke(Engine, BindingFlags.DoNotWrapExceptions, null, new object[] { time }, null);
+                    draw.Invoke(Engine, BindingFlags.DoNotWrapExceptions, null, new object[] { time }, null);
                 }
             });
         }
