@@ -1,0 +1,87 @@
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+
+namespace DreamEngine
+{
+    /// <summary>
+    /// Base of every player's input. Update reads the pad of playerIndex and sets the flags below,
+    /// which subclasses read before calling base.Update, so they see the flags of the previous
+    /// Update.
+    /// </summary>
+    public abstract class PadInput
+    {
+        protected PlayerIndex playerIndex;
+
+        // Face buttons and d-pad, true on the Update the button goes down.
+        protected bool A, B, X, Y;
+        protected bool DUP, DDOWN, DLEFT, DRIGHT;
+
+        // Left stick pushed in a direction, true on the Update the push begins. Up is up.
+        protected bool LTS_UP, LTS_DOWN, LTS_LEFT, LTS_RIGHT;
+
+        // Left stick position, each axis -1..1, Y up.
+        protected Vector2 LTS;
+
+        private GamePadState pgps;
+        private Timer rumbleTimer = new Timer();
+        private float rumbleDuration;
+
+        /// <summary>
+        /// Set from the options: while true, RumblePadOverTime starts no vibration.
+        /// </summary>
+        public static bool IsRumbleDisabled { get; set; }
+
+        public virtual void Update(GameTime gameTime)
+        {
+            GamePadState gps = GamePad.GetState(playerIndex);
+
+            A = InputHelper.pressOnce(gps, pgps, Buttons.A);
+            B = InputHelper.pressOnce(gps, pgps, Buttons.B);
+            X = InputHelper.pressOnce(gps, pgps, Buttons.X);
+            Y = InputHelper.pressOnce(gps, pgps, Buttons.Y);
+            DUP = InputHelper.pressOnce(gps, pgps, Buttons.DPadUp);
+            DDOWN = InputHelper.pressOnce(gps, pgps, Buttons.DPadDown);
+            DLEFT = InputHelper.pressOnce(gps, pgps, Buttons.DPadLeft);
+            DRIGHT = InputHelper.pressOnce(gps, pgps, Buttons.DPadRight);
+            LTS_UP = InputHelper.pressOnce(gps, pgps, Buttons.LeftThumbstickUp);
+            LTS_DOWN = InputHelper.pressOnce(gps, pgps, Buttons.LeftThumbstickDown);
+            LTS_LEFT = InputHelper.pressOnce(gps, pgps, Buttons.LeftThumbstickLeft);
+            LTS_RIGHT = InputHelper.pressOnce(gps, pgps, Buttons.LeftThumbstickRight);
+            LTS = gps.ThumbSticks.Left;
+
+            // Subclasses may map the pad their own way here, over the defaults above.
+            DefineInput(gps, pgps);
+            pgps = gps;
+
+            rumbleTimer.Update(gameTime);
+            if (rumbleTimer.TimerState == Timer.State.Running && rumbleTimer.Seconds >= rumbleDuration)
+            {
+                GamePad.SetVibration(playerIndex, 0, 0);
+                rumbleTimer.Reset();
+            }
+        }
+
+        /// <summary>
+        /// Called by Update with this and the previous pad state, after the default mapping.
+        /// </summary>
+        public virtual void DefineInput(GamePadState gps, GamePadState pgps)
+        {
+        }
+
+        /// <summary>
+        /// Vibrates the pad at once and stops it after the given seconds; a new call replaces the
+        /// running one. (0, 0, 0) stops the vibration.
+        /// </summary>
+        public void RumblePadOverTime(float leftMotor, float rightMotor, float seconds)
+        {
+            if (IsRumbleDisabled)
+            {
+                leftMotor = 0;
+                rightMotor = 0;
+            }
+            GamePad.SetVibration(playerIndex, leftMotor, rightMotor);
+            rumbleDuration = seconds;
+            rumbleTimer.Start();
+        }
+    }
+}

@@ -1,0 +1,4 @@
+// Imported by Tools/PlayerStateEffects.cs and MiniGames/SampleGame/Player.cs; it holds no types.
+namespace SelnoVia.Tools.InputEvents
+{
+}
