@@ -203,7 +203,7 @@ namespace SelnoVia.MiniGames.Carnundrum
         /// </summary>
         private void submitAnswers()
         {
-            player.OnButtonPressed(Buttons.X);
+            player.OnButtonPressed((int)GameButtons.A);
             isWaiting = true;
         }
 
