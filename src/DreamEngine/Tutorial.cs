@@ -1,0 +1,3 @@
+// Imported by Settings.cs; nothing in it is used yet.
+namespace DreamEngine.Tutorial {
+}
