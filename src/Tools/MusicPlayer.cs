@@ -70,7 +70,7 @@ namespace SelnoVia.Tools
         {
             if (currentCue != null)
             {
-                currentCue.Dispose();
+                currentCue.Stop(AudioStopOptions.Immediate); currentCue.Dispose();
             }
             currentCue = soundBank.GetCue(name);
             currentCue.Play();
