@@ -66,7 +66,7 @@ namespace SelnoVia
              
 
                 SpriteBatch spriteBatch = screenManager.SpriteBatch;
-                    spriteBatch.Begin();
+                    spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
                     //lets call this everytime as each sprite can be different
                     GameContent.Background.Draw(spriteBatch, null);
 

@@ -173,7 +173,7 @@ namespace SelnoVia {
 
             // draw the video, if it is playing
             if (isPlayingVideo) {
-                spriteBatch.Begin();
+                spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
                 // Stretched to the fixed 1280x720 back buffer set in the constructor.
                 spriteBatch.Draw(videoPlayer.GetTexture(), new Rectangle(0, 0, 1280, 720), Color.White);
                 spriteBatch.End();
@@ -181,7 +181,7 @@ namespace SelnoVia {
 
             // draw the intro/splash screen no matter what
             if (!isVideoLoaded || isPlayingVideo) {
-                spriteBatch.Begin();
+                spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
                 spriteBatch.Draw(splashIntro, Vector2.Zero, new Color(Color.White, splashAlpha));
                 spriteBatch.End();
             }

@@ -131,7 +131,7 @@ namespace SelnoVia
             leftArrow.update(gameTime);
             rightArrow.update(gameTime);
 
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
             spriteBatch.Draw(GameContent.TextBox, Vector2.Zero,
                 new Color(Color.White, TransitionAlpha));
 

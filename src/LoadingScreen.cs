@@ -205,7 +205,7 @@ namespace SelnoVia
             Vector2 textPosition = (viewportSize - textSize) / 2;
 
             // The text alpha follows TransitionAlpha, so the message fades in with the screen.
-            Color textColor = new Color(255, 255, 255, TransitionAlpha);
+            Color textColor = new Color(255, 255, 255, (int)TransitionAlpha);
 
             loadAnimationTimer += gameTime.ElapsedGameTime;
 
@@ -216,13 +216,13 @@ namespace SelnoVia
 
             GameContent.LoadSprite.Update(gameTime);
             
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
             // The sprite uses the color picked in Load and is drawn flipped in a fixed 100x150 box
             // at (580, 400).
-            GameContent.LoadSprite.Draw(spriteBatch, new Rectangle(580, 400,100, 150), new Microsoft.Xna.Framework.Graphics.Color(spriteColor, TransitionAlpha), SpriteEffects.FlipHorizontally);
+            GameContent.LoadSprite.Draw(spriteBatch, new Rectangle(580, 400,100, 150), new Color(spriteColor, TransitionAlpha), SpriteEffects.FlipHorizontally);
             spriteBatch.DrawString(font, message,
                                     textPosition,
-                                    new Microsoft.Xna.Framework.Graphics.Color(textColor, TransitionAlpha));
+                                    new Color(textColor, TransitionAlpha));
             spriteBatch.End();
         }
 
@@ -261,8 +261,6 @@ namespace SelnoVia
             // Total times are loadStartTime plus only the latest step, not the sum of all steps
             // since loading began.
             return new GameTime(
-                                    loadStartTime.TotalRealTime + elapsedTimeSpan,
-                                    elapsedTimeSpan,
                                     loadStartTime.TotalGameTime + elapsedTimeSpan,
                                     elapsedTimeSpan);
         }
@@ -278,7 +276,7 @@ namespace SelnoVia
             {
                 // The thread clears and presents by itself, because the game's own draw loop is
                 // not running while the main thread loads.
-                graphicsDevice.Clear(Microsoft.Xna.Framework.Graphics.Color.Black);
+                graphicsDevice.Clear(Color.Black);
 
                 Draw(gameTime);
 

@@ -356,7 +356,7 @@ namespace SelnoVia
         public override void Draw(GameTime gameTime)
         {
             SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
 
             drawSlots(spriteBatch, gameTime);
 

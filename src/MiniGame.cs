@@ -311,7 +311,7 @@ namespace SelnoVia
             // it is drawn only after the intro state ends.
             if (!state.Equals(States.Intro))
             {
-                spriteBatch.Begin();
+                spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
                 transition.Draw(spriteBatch, Color.Black);
                 spriteBatch.Draw(spriteSheet.Texture, new Vector2(450, 250), spriteSheet.SourceRectangle(introIndex), new Color(Color.White, introAlpha));
                 spriteBatch.End();
@@ -320,7 +320,7 @@ namespace SelnoVia
             {
                 gameStateEffects.Draw(spriteBatch, gameTime);
             }
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
 
             if (roundData != null && state.Equals(States.ChooseWinner))
             {

@@ -121,7 +121,7 @@ namespace SelnoVia
 		{
 			//draw the graphic for the music entry
 			SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
-			spriteBatch.Begin();
+			spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
 			string onoff = "on";
 			if (PadInput.IsRumbleDisabled)
 			{

@@ -200,7 +200,7 @@ namespace SelnoVia
 
             // SPriteBatch used instead of each obejct having separate "Begin"
             SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
 
             Tools.GameContent.TidyManAnims.DrawAnimations(spriteBatch,
                 new Color(Color.DarkGray, TransitionAlpha));

@@ -22,7 +22,7 @@ namespace SelnoVia
 		public override void Draw (GameTime gameTime)
 		{
 			SpriteBatch sb = ScreenManager.SpriteBatch;
-			sb.Begin ();
+			sb.Begin (SpriteBlendMode.AlphaBlend);
 			sb.Draw (GameContent.ExitScreen, Vector2.Zero, new Color (Color.White, TransitionAlpha));
 			sb.End ();
 

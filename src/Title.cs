@@ -67,7 +67,7 @@ namespace SelnoVia
         public override void Draw(GameTime gameTime)
         {
             SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
             spriteBatch.Draw(GameContent.TitleScreen, Vector2.Zero, new Color(Color.White, TransitionAlpha));
             // The prompt appears only once the fade-in is well under way, which keeps the text
             // hidden during the first part of the transition.

@@ -98,12 +98,12 @@ namespace SelnoVia.Tools
             this.prevTotal = amount;
         }
 
-        public void Draw(SpriteBatch spriteBatch, Microsoft.Xna.Framework.Graphics.Color fillColor, float alpha)
+        public void Draw(SpriteBatch spriteBatch, Color fillColor, float alpha)
         {
             float x = position.X;
             float counter = 0;
 
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
             foreach (KeyValuePair<string, int> block in blocks)
             {
                 float width = sheet.SourceRectangle(block.Key).Width * Scale;
@@ -131,7 +131,7 @@ namespace SelnoVia.Tools
 
                 // erase whatever is behind what we are about to draw
                 spriteBatch.Draw(dot, new Rectangle((int)x, (int)position.Y, (int)width, (int)height),
-                    new Color(Microsoft.Xna.Framework.Graphics.Color.White, alpha));
+                    new Color(Color.White, alpha));
 
                 // draw the fill bit...
                 spriteBatch.Draw(dot, new Rectangle((int)x, (int)position.Y, (int)fillerX, (int)height),
@@ -139,11 +139,11 @@ namespace SelnoVia.Tools
 
                 // draw the image on 
                 spriteBatch.Draw(sheet.Texture, new Rectangle((int)x, (int)position.Y, (int)width, (int)height),
-                        sheet.SourceRectangle(block.Key), new Color(Microsoft.Xna.Framework.Graphics.Color.LightBlue, alpha));
+                        sheet.SourceRectangle(block.Key), new Color(Color.LightBlue, alpha));
 
                 // draw the border of the img
                 spriteBatch.Draw(sheet.Texture, new Rectangle((int)x, (int)position.Y, (int)width, (int)height),
-                    sheet.SourceRectangle("border"), new Color(Microsoft.Xna.Framework.Graphics.Color.White, alpha));
+                    sheet.SourceRectangle("border"), new Color(Color.White, alpha));
 
                 // increase our position x
                 x += width + (width / 10);

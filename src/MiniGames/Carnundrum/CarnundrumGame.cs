@@ -609,7 +609,7 @@ namespace SelnoVia.MiniGames.Carnundrum
             SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
            
             //draw the background
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
             GameContent.Background.Draw(spriteBatch, null);
             spriteBatch.End();
             //-------------------------------
@@ -617,7 +617,7 @@ namespace SelnoVia.MiniGames.Carnundrum
             //if state is at the beginning - play the intro cartoon
             if(state.Equals(States.Intro))
             {
-                spriteBatch.Begin();
+                spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
                 spriteBatch.Draw(introBG, Vector2.Zero, Color.White);
                 
                 // introIndex counts the photos already triggered: 1 for the building, 2 for the
@@ -758,7 +758,7 @@ namespace SelnoVia.MiniGames.Carnundrum
 
                 clockEffects.Draw(spriteBatch, gameTime);
 
-                spriteBatch.Begin();
+                spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
                 //draw the clock
                 spriteBatch.Draw(spriteSheet.Texture, clockPosition, spriteSheet.SourceRectangle("clock"), Color.White);
                 spriteBatch.DrawString(clockFont, clockText, new Vector2(608, 328), clockTextColor);
@@ -767,7 +767,7 @@ namespace SelnoVia.MiniGames.Carnundrum
 
             if (transition.Alpha > 0)
             {
-                spriteBatch.Begin();
+                spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
                 transition.Draw(spriteBatch, Color.Black);
                 spriteBatch.End();
             }

@@ -256,7 +256,7 @@ namespace SelnoVia.MiniGames.Carnundrum
         /// <param name="spriteBatch">sprite batch</param>
         public void Draw(SpriteBatch spriteBatch, GameTime gameTime, SpriteFont font, bool isActive)
         {
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
             spriteBatch.Draw(spriteSheet.Texture, position - new Vector2(40, -10),
                 spriteSheet.SourceRectangle("polaroid"), Color.White);
             spriteBatch.Draw(spriteSheet.Texture, position - new Vector2(40, -10),

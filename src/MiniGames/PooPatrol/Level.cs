@@ -118,7 +118,7 @@ namespace SelnoVia.MiniGames.PooPatrol
 
 		public void Draw(SpriteBatch spriteBatch, Matrix transform)
 		{
-			spriteBatch.Begin();
+			spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
 			spriteBatch.Draw(outskirtTexture, new Rectangle(0, 0, 1280, 720), Color.White); //background
 			spriteBatch.End();
 

@@ -135,7 +135,7 @@ namespace SelnoVia.MiniGames.PooPatrol
             }
 
             spriteBatch.End();
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
             spriteBatch.DrawString(font, "Tidy-O-Meter: " + score.ToString(), new Vector2(hudX - 100, 675), Color.White);
             spriteBatch.End();
         }

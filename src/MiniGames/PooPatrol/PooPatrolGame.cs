@@ -162,7 +162,7 @@ namespace SelnoVia.MiniGames.PooPatrol
 
             // A batch with no transform keeps the debug text fixed on screen while the camera
             // moves.
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
             if (isShowStringData)
             {
                 float height = 0;

@@ -177,7 +177,7 @@ namespace SelnoVia.MiniGames.Poodamonium
         /// <param name="spriteBatch">The sprite batch that will draw the bin and poo.</param>
         public void Draw(SpriteBatch spriteBatch, SpriteFont font, bool isActive, MiniGameScreen.States state)
         {
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
             // The shadow is drawn first, offset by (5, -10) at 30% black, so the bin drawn next
             // sits on top of it.
             spriteBatch.Draw(spriteSheet.Texture, binPosition - new Vector2(-5, 10), spriteSheet.SourceRectangle("bin"), new Color(Color.Black, 0.3f));
@@ -191,7 +191,7 @@ namespace SelnoVia.MiniGames.Poodamonium
                 pooShimmer.Draw(spriteBatch, pooTextures[pooIndexCount], pooPosition);
             }
 
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
             buttonBash.Draw(spriteBatch);
             spriteBatch.End();
         }

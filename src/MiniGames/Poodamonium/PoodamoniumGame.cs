@@ -120,7 +120,7 @@ namespace SelnoVia.MiniGames.Poodamonium
             }
             spriteBatch = new SpriteBatch(ScreenManager.GraphicsDevice);
             // Full screen 1280x720 target for the light and shadow layer drawn in Draw.
-            shroudLayer = new RenderTarget2D(spriteBatch.GraphicsDevice, 1280, 720, 1, SurfaceFormat.Color);
+            shroudLayer = new RenderTarget2D(spriteBatch.GraphicsDevice, 1280, 720, false, SurfaceFormat.Color, DepthFormat.None);
 
             
             // Start in the intro; the timer loops so each intro screen gets its own three seconds.
@@ -348,7 +348,7 @@ namespace SelnoVia.MiniGames.Poodamonium
             foreach (Player p in players)
                 p.DrawEffects(spriteBatch, gameTime);
 
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
            
             foreach (Player p in players)
             {
@@ -373,7 +373,7 @@ namespace SelnoVia.MiniGames.Poodamonium
                 if(!state.Equals(States.Intro))
                     p.DrawPooBin(spriteBatch, ScreenManager.Font, IsActive, state);
             }
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
             // random characters running in background
             randomRunAnims.DrawAnimations(spriteBatch);
             if (state == States.Intro)

@@ -123,7 +123,7 @@ namespace SelnoVia.MiniGames.SampleGame
         {
             SpriteBatch sb = ScreenManager.SpriteBatch;
 
-            sb.Begin();
+            sb.Begin(SpriteBlendMode.AlphaBlend);
 
             sb.Draw(background, Vector2.Zero, Color.White);
 

@@ -390,7 +390,7 @@ namespace SelnoVia.MiniGames.Wastefall {
         /// </summary>
         /// <param name="spriteBatch"></param>
         public void Draw(SpriteBatch spriteBatch) {
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
 
             // draw active pieces
             foreach (LitterPiece p in activePieces)
@@ -401,7 +401,7 @@ namespace SelnoVia.MiniGames.Wastefall {
             
             spriteBatch.End();
 
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
 
             spriteBatch.End();
         }

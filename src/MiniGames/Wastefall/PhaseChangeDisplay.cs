@@ -101,7 +101,7 @@ namespace SelnoVia.MiniGames.Wastefall
         {
             if (alpha > 0)
             {
-                spriteBatch.Begin();
+                spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
                 spriteBatch.Draw(sheet.Texture, new Vector2(800 - 470, 200), 
                     sheet.SourceRectangle("gauge"), new Color(Color.White, alpha));
                 spriteBatch.Draw(sheet.Texture, new Vector2(1280 - 635, 720 - 205), 

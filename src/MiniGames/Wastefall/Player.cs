@@ -241,7 +241,7 @@ namespace SelnoVia.MiniGames.Wastefall
         /// </summary>
         public void Draw(SpriteBatch spriteBatch, GameTime gameTime)
         {
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
             bin.Draw(spriteBatch);
 
             spriteBatch.End();
@@ -249,7 +249,7 @@ namespace SelnoVia.MiniGames.Wastefall
 
             stream.Draw(spriteBatch);
 
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
             // The name sits at a fixed height of 91, offset 10 pixels left of the lane centre.
             TextHelper.drawOutlinedText(GameContent.GameFont, spriteBatch, MiniGame.getPlayerName(playerNumber,isAi), Color.Black, Color.White, 1, 0, new Vector2(positionX - 10, 91));
             if (isDrawShutter && !isOut)

@@ -437,7 +437,7 @@ namespace SelnoVia.MiniGames.Wastefall
             SpriteBatch sp = ScreenManager.SpriteBatch;
 
 
-            sp.Begin();
+            sp.Begin(SpriteBlendMode.AlphaBlend);
             GameContent.Background.Draw(sp, ignored);
             if (state == States.Pause)
             {
@@ -462,7 +462,7 @@ namespace SelnoVia.MiniGames.Wastefall
             // The fade overlay goes last so it covers the whole screen.
             if (tranisition.Alpha > 0)
             {
-                sp.Begin();
+                sp.Begin(SpriteBlendMode.AlphaBlend);
                 tranisition.Draw(sp, Color.Black);
                 sp.End();
             }
