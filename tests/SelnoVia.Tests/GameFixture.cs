@@ -1,22 +1,35 @@
+extern alias game;
+
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Threading;
 using DreamEngine;
+using SelnoVia.Tools;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
+using Xunit.Abstractions;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
+[assembly: TestCollectionOrderer("SelnoVia.Tests.StartUpFirst", "SelnoVia.Tests")]
 
 namespace SelnoVia.Tests {
     /// <summary>
     /// One Engine for the whole test run, owned by a thread of its own: MonoGame's GL context and
     /// SDL window belong to the thread that made them, and xunit runs tests on pool threads.
     /// </summary>
-    public sealed class GameFixture : IDisposable {
+    public sealed class GameFixture {
+        static readonly Lazy<GameFixture> shared = new Lazy<GameFixture>(() => new GameFixture());
+
+        /// <summary>The one Engine of the test run; the start-up collection runs first.</summary>
+        public static GameFixture Shared {
+            get { return shared.Value; }
+        }
+
         readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
         readonly Thread owner;
         static readonly MethodInfo update = typeof(Game).GetMethod("Update", BindingFlags.Instance | BindingFlags.NonPublic);
@@ -26,8 +39,9 @@ namespace SelnoVia.Tests {
         public Engine Engine { get; private set; }
         public ScreenManager Screens { get; private set; }
 
-        public GameFixture() {
+        GameFixture() {
             owner = new Thread(() => { foreach (Action a in work.GetConsumingEnumerable()) a(); });
+            owner.IsBackground = true;
             owner.Start();
             Do(() => {
                 Engine = new Engine();
@@ -82,11 +96,11 @@ namespace SelnoVia.Tests {
         }
 
         public void Hold(PlayerIndex pad, params Buttons[] buttons) {
-            GamePad.SetState(pad, new GamePadState(Vector2.Zero, Vector2.Zero, 0, 0, buttons));
+            game::Microsoft.Xna.Framework.Input.GamePad.SetState(pad, new GamePadState(Vector2.Zero, Vector2.Zero, 0, 0, buttons));
         }
 
         public void Release(PlayerIndex pad) {
-            GamePad.SetState(pad, new GamePadState());
+            game::Microsoft.Xna.Framework.Input.GamePad.SetState(pad, new GamePadState());
         }
 
         public GameScreen[] Stack() {
@@ -97,14 +111,32 @@ namespace SelnoVia.Tests {
             return Stack().OfType<T>().LastOrDefault();
         }
 
-        public void Dispose() {
-            try { Do(() => Engine.Dispose()); } catch (Exception) { }
-            work.CompleteAdding();
-            owner.Join(5000);
+        /// <summary>Skips the intro with A once, so the title has loaded the shared content.</summary>
+        public void PastIntro() {
+            if (Get(() => GameContent.IsLoaded))
+                return;
+            Advance(3.0, 0.05);
+            Hold(PlayerIndex.One, Buttons.A);
+            Advance(0.1);
+            Release(PlayerIndex.One);
+            Advance(1.0);
+        }
+
+        /// <summary>Past the intro, replaces every screen with the given one.</summary>
+        public void Open(GameScreen screen) {
+            PastIntro();
+            Do(() => {
+                foreach (GameScreen old in Screens.GetScreens())
+                    Screens.RemoveScreen(old);
+                Screens.AddScreen(screen, null);
+            });
         }
     }
 
-    [CollectionDefinition("Game")]
-    public class GameCollection : ICollectionFixture<GameFixture> {
+    /// <summary>Runs the start-up collection before the others, as the game starts only once.</summary>
+    public class StartUpFirst : ITestCollectionOrderer {
+        public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> collections) {
+            return collections.OrderBy(c => c.DisplayName.Contains("StartUp") ? 0 : 1);
+        }
     }
 }
