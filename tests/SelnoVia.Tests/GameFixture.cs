@@ -35,6 +35,7 @@ namespace SelnoVia.Tests {
         static readonly MethodInfo update = typeof(Game).GetMethod("Update", BindingFlags.Instance | BindingFlags.NonPublic);
         static readonly MethodInfo draw = typeof(Game).GetMethod("Draw", BindingFlags.Instance | BindingFlags.NonPublic);
         TimeSpan total;
+        long steps;
 
         public Engine Engine { get; private set; }
         public ScreenManager Screens { get; private set; }
@@ -52,6 +53,10 @@ namespace SelnoVia.Tests {
 
         /// <summary>Runs the action on the game's thread and rethrows what it throws.</summary>
         public void Do(Action action) {
+            if (Thread.CurrentThread == owner) {
+                action();
+                return;
+            }
             Exception error = null;
             using (ManualResetEventSlim done = new ManualResetEventSlim()) {
                 work.Add(() => {
@@ -74,15 +79,20 @@ namespace SelnoVia.Tests {
             Do(() => { for (int i = 0; i < count; i++) Engine.RunOneFrame(); });
         }
 
-        /// <summary>Game time passed through the Engine's Update and Draw in steps of the given size.</summary>
-        public void Advance(double seconds, double step = 0.1) {
+        /// <summary>
+        /// Game time passed through the Engine's Update in steps of the given size, drawn every
+        /// drawEvery steps, with the audio dispatch a real frame runs.
+        /// </summary>
+        public void Advance(double seconds, double step = 0.1, int drawEvery = 1) {
             Do(() => {
                 for (double t = 0; t < seconds - 1e-9; t += step) {
                     TimeSpan elapsed = TimeSpan.FromSeconds(Math.Min(step, seconds - t));
                     total += elapsed;
                     GameTime time = new GameTime(total, elapsed);
                     update.Invoke(Engine, BindingFlags.DoNotWrapExceptions, null, new object[] { time }, null);
-                    draw.Invoke(Engine, BindingFlags.DoNotWrapExceptions, null, new object[] { time }, null);
+                    if (steps++ % drawEvery == 0)
+                        draw.Invoke(Engine, BindingFlags.DoNotWrapExceptions, null, new object[] { time }, null);
+                    FrameworkDispatcher.Update();
                 }
             });
         }
@@ -111,6 +121,15 @@ namespace SelnoVia.Tests {
             return Stack().OfType<T>().LastOrDefault();
         }
 
+        /// <summary>A field of a game object or, given a type, a static one, found up the base classes.</summary>
+        public static T Field<T>(object owner, string name) {
+            Type type = owner as Type ?? owner.GetType();
+            FieldInfo field = null;
+            for (; field == null && type != null; type = type.BaseType)
+                field = type.GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
+            return (T)field.GetValue(owner is Type ? null : owner);
+        }
+
         /// <summary>Skips the intro with A once, so the title has loaded the shared content.</summary>
         public void PastIntro() {
             if (Get(() => GameContent.IsLoaded))
@@ -120,6 +139,11 @@ namespace SelnoVia.Tests {
             Advance(0.1);
             Release(PlayerIndex.One);
             Advance(1.0);
+        }
+
+        /// <summary>Loads a screen through the loading screen, as the Lobby loads a game.</summary>
+        public void Load(GameScreen screen) {
+            Do(() => LoadingScreen.Load(Screens, true, null, screen));
         }
 
         /// <summary>Past the intro, replaces every screen with the given one.</summary>

@@ -17,21 +17,13 @@ namespace SelnoVia.Tests {
     public class MenuTests {
         readonly GameFixture game = GameFixture.Shared;
 
-        public static T Field<T>(object owner, string name) {
-            Type type = owner as Type ?? owner.GetType();
-            FieldInfo field = null;
-            for (; field == null && type != null; type = type.BaseType)
-                field = type.GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
-            return (T)field.GetValue(owner is Type ? null : owner);
-        }
-
         public static float[] LayerOffsets() {
-            IList layers = Field<IList>(GameContent.Background, "layers");
-            return layers.Cast<object>().Select(l => Field<float>(l, "Offset")).ToArray();
+            IList layers = GameFixture.Field<IList>(GameContent.Background, "layers");
+            return layers.Cast<object>().Select(l => GameFixture.Field<float>(l, "Offset")).ToArray();
         }
 
         static string PlayingCue() {
-            Cue cue = Field<Cue>(typeof(MusicPlayer), "currentCue");
+            Cue cue = GameFixture.Field<Cue>(typeof(MusicPlayer), "currentCue");
             return cue.IsPlaying ? cue.Name : null;
         }
 
@@ -162,10 +154,10 @@ namespace SelnoVia.Tests {
             game.Open(credits);
             game.Advance(0.6);
             game.Press(PlayerIndex.One, Buttons.DPadLeft);
-            Assert.Equal(6, Field<int>(credits, "selectionIndex"));
+            Assert.Equal(6, GameFixture.Field<int>(credits, "selectionIndex"));
             game.Press(PlayerIndex.One, Buttons.DPadRight);
             game.Press(PlayerIndex.One, Buttons.DPadRight);
-            Assert.Equal(1, Field<int>(credits, "selectionIndex"));
+            Assert.Equal(1, GameFixture.Field<int>(credits, "selectionIndex"));
         }
 
         [Fact]
@@ -185,7 +177,7 @@ namespace SelnoVia.Tests {
         [Fact]
         public void EscapeClosesTheGame() {
             game.PastIntro();
-            List<Keys> keys = Field<List<Keys>>(typeof(Keyboard), "_keys");
+            List<Keys> keys = GameFixture.Field<List<Keys>>(typeof(Keyboard), "_keys");
             Assert.True(ExitRequested(() => {
                 game.Do(() => keys.Add(Keys.Escape));
                 game.Advance(0.02, 0.02);
@@ -199,7 +191,7 @@ namespace SelnoVia.Tests {
             game.Open(select);
             game.Advance(0.6);
             game.Press(PlayerIndex.One, Buttons.A);
-            Assert.Equal(0, Field<int>(game.Top<Lobby>(), "gameType"));
+            Assert.Equal(0, GameFixture.Field<int>(game.Top<Lobby>(), "gameType"));
 
             game.Open(select);
             game.Press(PlayerIndex.One, Buttons.DPadRight);
@@ -209,7 +201,7 @@ namespace SelnoVia.Tests {
             Guide.SimulateTrialMode = false;
             try {
                 game.Press(PlayerIndex.One, Buttons.A);
-                Assert.Equal(1, Field<int>(game.Top<Lobby>(), "gameType"));
+                Assert.Equal(1, GameFixture.Field<int>(game.Top<Lobby>(), "gameType"));
             } finally {
                 Guide.SimulateTrialMode = true;
             }

@@ -16,18 +16,6 @@ namespace SelnoVia.Tests {
     public class PooPatrolTests {
         readonly GameFixture game = GameFixture.Shared;
 
-        /// <summary>LoadingScreen.Load as the Lobby calls it; the class is internal, so it is reached by name.</summary>
-        internal static void Load(GameFixture game, GameScreen screen) {
-            MethodInfo load = typeof(Engine).Assembly.GetType("SelnoVia.LoadingScreen").GetMethod("Load");
-            game.Do(() => load.Invoke(null, BindingFlags.DoNotWrapExceptions, null,
-                new object[] { game.Screens, true, null, new GameScreen[] { screen } }, null));
-        }
-
-        /// <summary>A private field of a game object (the screens keep their players to themselves).</summary>
-        internal static T Field<T>(object owner, string name) {
-            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-        }
-
         static GameTime Step(double seconds) {
             return new GameTime(TimeSpan.Zero, TimeSpan.FromSeconds(seconds));
         }
@@ -36,7 +24,7 @@ namespace SelnoVia.Tests {
         public void PlayersMoveTheCameraFollowsAndAPiecePicksUp() {
             game.PastIntro();
             PooPatrolGame patrol = game.Get(() => new PooPatrolGame(new[] { 1, 2, 0, 0 }));
-            Load(game, patrol);
+            game.Load(patrol);
             game.Advance(2.0, 0.25);
             Assert.Same(patrol, game.Stack().Single());
             try {
@@ -45,23 +33,23 @@ namespace SelnoVia.Tests {
                 game.Release(PlayerIndex.One);
                 game.Advance(2.0, 0.5);
                 game.Do(() => {
-                    List<Player> players = Field<List<Player>>(patrol, "players");
+                    List<Player> players = GameFixture.Field<List<Player>>(patrol, "players");
                     Rectangle one = players[0].Box, two = players[1].Box;
                     Assert.True(one.X > 20 && one.X == one.Y);
                     Assert.Equal(Point.Zero, two.Location);
-                    Vector2 focus = Field<Camera>(patrol, "camera").Focus;
+                    Vector2 focus = GameFixture.Field<Camera>(patrol, "camera").Focus;
                     Assert.InRange(focus.X, one.X / 2f - 1, one.X / 2f + 1);
                     Assert.InRange(focus.Y, one.Y / 2f - 1, one.Y / 2f + 1);
                 });
 
                 // A piece drops under player one 8 to 14 s in and lies 10 s; A takes it.
                 game.Advance(11.5, 0.5);
-                Player first = game.Get(() => Field<List<Player>>(patrol, "players")[0]);
-                PooPiece poo = game.Get(() => Field<PooPiece>(first, "poo"));
+                Player first = game.Get(() => GameFixture.Field<List<Player>>(patrol, "players")[0]);
+                PooPiece poo = game.Get(() => GameFixture.Field<PooPiece>(first, "poo"));
                 Assert.True(game.Get(() => poo.IsActive));
                 game.Press(PlayerIndex.One, Buttons.A);
                 Assert.False(game.Get(() => poo.IsActive));
-                Assert.Equal(1, game.Get(() => Field<List<IPickUp>>(first, "pickUps").Count));
+                Assert.Equal(1, game.Get(() => GameFixture.Field<List<IPickUp>>(first, "pickUps").Count));
             } finally {
                 game::Microsoft.Xna.Framework.Input.GamePad.ClearStates();
             }
@@ -92,9 +80,9 @@ namespace SelnoVia.Tests {
             Level level = LoadLevel(Rows("// pieces", "1-------------------", "/", "-------------------2"));
 
             game.Do(() => {
-                Assert.Equal(new[] { new Vector2(0, 0), new Vector2(950, 50) }, Field<List<Vector2>>(level, "gridZones"));
-                Vector2 one = Field<List<Vector2>>(level, "gameItems1").Single();
-                Vector2 two = Field<List<Vector2>>(level, "gameItems2").Single();
+                Assert.Equal(new[] { new Vector2(0, 0), new Vector2(950, 50) }, GameFixture.Field<List<Vector2>>(level, "gridZones"));
+                Vector2 one = GameFixture.Field<List<Vector2>>(level, "gameItems1").Single();
+                Vector2 two = GameFixture.Field<List<Vector2>>(level, "gameItems2").Single();
                 Assert.InRange(one.X, 0, 29);
                 Assert.InRange(one.Y, 0, 29);
                 Assert.InRange(two.X, 950, 979);
@@ -142,8 +130,8 @@ namespace SelnoVia.Tests {
         [Fact]
         public void APieceIsPickedUpOnlyWhileItIsDownAndThePlayerTouchesIt() {
             Player player = NewPlayer();
-            PooPiece poo = game.Get(() => Field<PooPiece>(player, "poo"));
-            Func<IPickUp[]> pickUps = () => game.Get(() => Field<List<IPickUp>>(player, "pickUps").ToArray());
+            PooPiece poo = game.Get(() => GameFixture.Field<PooPiece>(player, "poo"));
+            Func<IPickUp[]> pickUps = () => game.Get(() => GameFixture.Field<List<IPickUp>>(player, "pickUps").ToArray());
             try {
                 PressA(player);
                 Assert.Empty(pickUps());
@@ -166,14 +154,14 @@ namespace SelnoVia.Tests {
         [Fact]
         public void AnUntakenPieceRotsAfterTenSecondsAndLowersTheMeter() {
             Player player = NewPlayer();
-            PooPiece poo = game.Get(() => Field<PooPiece>(player, "poo"));
+            PooPiece poo = game.Get(() => GameFixture.Field<PooPiece>(player, "poo"));
             try {
                 DropPiece(player, poo);
                 Drive(player, 9, 1.0);
                 Assert.True(game.Get(() => poo.IsActive));
                 Drive(player, 1, 1.0);
                 Assert.False(game.Get(() => poo.IsActive));
-                Assert.Equal(40f, game.Get(() => Field<float>(player, "score")));
+                Assert.Equal(40f, game.Get(() => GameFixture.Field<float>(player, "score")));
             } finally {
                 game::Microsoft.Xna.Framework.Input.GamePad.ClearStates();
             }

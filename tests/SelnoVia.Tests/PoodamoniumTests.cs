@@ -15,25 +15,15 @@ namespace SelnoVia.Tests {
     public class PoodamoniumTests {
         readonly GameFixture game = GameFixture.Shared;
 
-        static readonly MethodInfo update = typeof(Game).GetMethod("Update", BindingFlags.Instance | BindingFlags.NonPublic);
-        static readonly MethodInfo draw = typeof(Game).GetMethod("Draw", BindingFlags.Instance | BindingFlags.NonPublic);
         /// <summary>Lane button ids 0..3 as the pad buttons Poodamonium's Input maps them from.</summary>
         static readonly Buttons[] pad = { Buttons.A, Buttons.X, Buttons.Y, Buttons.B };
-        static TimeSpan clock = TimeSpan.FromHours(1);
-        int frame;
 
         /// <summary>
         /// One 60 Hz update of the Engine, drawn every 30th (a full draw is slow under Xvfb; the
         /// runners move per update), with the audio dispatch Game.Tick would run.
         /// </summary>
         void Step() {
-            TimeSpan elapsed = TimeSpan.FromSeconds(1 / 60.0);
-            clock += elapsed;
-            GameTime time = new GameTime(clock, elapsed);
-            update.Invoke(game.Engine, BindingFlags.DoNotWrapExceptions, null, new object[] { time }, null);
-            if (frame++ % 30 == 0)
-                draw.Invoke(game.Engine, BindingFlags.DoNotWrapExceptions, null, new object[] { time }, null);
-            FrameworkDispatcher.Update();
+            game.Advance(1 / 60.0, 1 / 60.0, 30);
         }
 
         /// <summary>Steps until done (or max updates); says whether done came true.</summary>
@@ -53,20 +43,16 @@ namespace SelnoVia.Tests {
             Step();
         }
 
-        static T Field<T>(object o, string name) {
-            return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
-        }
-
         static List<Player> Players(PoodamoniumGame g) {
-            return Field<List<Player>>(g, "players");
+            return GameFixture.Field<List<Player>>(g, "players");
         }
 
         static List<ButtonSequence> Rows(Player p) {
-            return Field<ButtonSequenceGenerator>(p, "sequenceGenerator").ButtonSequences;
+            return GameFixture.Field<ButtonSequenceGenerator>(p, "sequenceGenerator").ButtonSequences;
         }
 
         static ButtonBash Bash(Player p) {
-            return Field<PooBin>(p, "pooBin").ButtonBash;
+            return GameFixture.Field<PooBin>(p, "pooBin").ButtonBash;
         }
 
         /// <summary>A player's move: bash the pair while bashing, else the expected button once the torch is on it.</summary>
@@ -116,7 +102,7 @@ namespace SelnoVia.Tests {
                 // Four intro pages of three seconds, then the countdown, then the race.
                 Assert.Equal(MiniGameScreen.States.Intro, game.Get(() => g.State));
                 Assert.True(RunUntil(() => g.State != MiniGameScreen.States.Intro, 900));
-                Assert.Equal(3, game.Get(() => Field<int>(g, "introIndex")));
+                Assert.Equal(3, game.Get(() => GameFixture.Field<int>(g, "introIndex")));
                 Assert.True(RunUntil(() => g.State == MiniGameScreen.States.Playing, 400));
 
                 Player one = players[0];

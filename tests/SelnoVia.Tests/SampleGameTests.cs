@@ -22,15 +22,15 @@ namespace SelnoVia.Tests {
         SampleGame Start() {
             game.PastIntro();
             SampleGame sample = game.Get(() => new SampleGame(new[] { 1, 0, 0, 0 }, null));
-            PooPatrolTests.Load(game, sample);
+            game.Load(sample);
             game.Advance(1.0, 0.02);
             Assert.Same(sample, game.Stack().Single());
             return sample;
         }
 
         Vector2 Avatar(SampleGame sample) {
-            return game.Get(() => PooPatrolTests.Field<Vector2>(
-                PooPatrolTests.Field<List<Player>>(sample, "samplePlayers")[0], "avatarPosition"));
+            return game.Get(() => GameFixture.Field<Vector2>(
+                GameFixture.Field<List<Player>>(sample, "samplePlayers")[0], "avatarPosition"));
         }
 
         [Fact]
@@ -39,8 +39,8 @@ namespace SelnoVia.Tests {
             try {
                 game.Advance(3.0, 0.02);
                 Assert.Equal(MiniGameScreen.States.Playing, game.Get(() => sample.State));
-                Player player = game.Get(() => PooPatrolTests.Field<List<Player>>(sample, "samplePlayers")[0]);
-                IEffect effect = game.Get(() => PooPatrolTests.Field<PlayerEffectsManager>(player, "effects").GetEffect(PlayerEffectsManager.COLOUR_CHANGE));
+                Player player = game.Get(() => GameFixture.Field<List<Player>>(sample, "samplePlayers")[0]);
+                IEffect effect = game.Get(() => GameFixture.Field<PlayerEffectsManager>(player, "effects").GetEffect(PlayerEffectsManager.COLOUR_CHANGE));
 
                 // Five updates of a full push right and up: 20 px each.
                 Stick(new Vector2(1, 1));
@@ -53,16 +53,16 @@ namespace SelnoVia.Tests {
                 game.Advance(0.02, 0.02);
                 game.Release(PlayerIndex.One);
                 game.Advance(0.1, 0.02);
-                Assert.NotEqual(Color.Black, game.Get(() => PooPatrolTests.Field<Color>(player, "avatarColor")));
-                Assert.True(game.Get(() => PooPatrolTests.Field<bool>(effect, "isActive")));
+                Assert.NotEqual(Color.Black, game.Get(() => GameFixture.Field<Color>(player, "avatarColor")));
+                Assert.True(game.Get(() => GameFixture.Field<bool>(effect, "isActive")));
 
                 game.Press(PlayerIndex.One, Buttons.B);
                 Assert.Equal(Vector2.Zero, Avatar(sample));
 
-                float height = game.Get(() => PooPatrolTests.Field<Microsoft.Xna.Framework.Graphics.Texture2D>(sample, "something").Height);
-                float first = game.Get(() => PooPatrolTests.Field<Vector2>(sample, "spos").Y);
+                float height = game.Get(() => GameFixture.Field<Microsoft.Xna.Framework.Graphics.Texture2D>(sample, "something").Height);
+                float first = game.Get(() => GameFixture.Field<Vector2>(sample, "spos").Y);
                 game.Advance(0.1, 0.02);
-                float second = game.Get(() => PooPatrolTests.Field<Vector2>(sample, "spos").Y);
+                float second = game.Get(() => GameFixture.Field<Vector2>(sample, "spos").Y);
                 Assert.NotEqual(first, second);
                 Assert.InRange(second, 300 - 0.18f * height, 300 + 0.18f * height);
             } finally {
@@ -90,10 +90,10 @@ namespace SelnoVia.Tests {
                 made.loadContent(new ContentManager(game.Engine.Services, "Content"), game.Screens.Font);
                 return made;
             });
-            IEffect effect = game.Get(() => PooPatrolTests.Field<PlayerEffectsManager>(player, "effects").GetEffect(PlayerEffectsManager.COLOUR_CHANGE));
+            IEffect effect = game.Get(() => GameFixture.Field<PlayerEffectsManager>(player, "effects").GetEffect(PlayerEffectsManager.COLOUR_CHANGE));
             Func<double, bool> after = seconds => game.Get(() => {
                 effect.Update(new GameTime(TimeSpan.Zero, TimeSpan.FromSeconds(seconds)));
-                return PooPatrolTests.Field<bool>(effect, "isActive");
+                return GameFixture.Field<bool>(effect, "isActive");
             });
 
             Assert.False(after(1.0));
