@@ -1,0 +1,249 @@
+extern alias game;
+
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using DreamEngine;
+using SelnoVia.MiniGames.Wastefall;
+using SelnoVia.Tools;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+using Xunit;
+
+namespace SelnoVia.Tests {
+    /// <summary>
+    /// Ways into a Wastefall game shared by the lobby, Wastefall, pause and round tests.
+    /// </summary>
+    static class Wastefall {
+        /// <summary>A private field of a game object (read on the game's thread).</summary>
+        public static T Field<T>(object owner, string name) {
+            Type type = owner.GetType();
+            FieldInfo field = null;
+            for (; field == null && type != null; type = type.BaseType)
+                field = type.GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
+            return (T)field.GetValue(owner);
+        }
+
+        /// <summary>
+        /// Advance, with MonoGame's per-tick audio bookkeeping that a real frame does before
+        /// Update, so finished sound instances are let go as in the running game.
+        /// </summary>
+        public static void Run(this GameFixture game, double seconds, double step = 0.1) {
+            for (double t = 0; t < seconds - 1e-9; t += 1.0) {
+                game.Do(() => FrameworkDispatcher.Update());
+                game.Advance(Math.Min(1.0, seconds - t), step);
+            }
+        }
+
+        /// <summary>Pad one joins the Wastefall lobby, sets the rounds and starts; the lobby loads the game.</summary>
+        public static WasteFallGame FromLobby(GameFixture game, int rounds) {
+            game.Open(new Lobby(0, 4));
+            game.Advance(0.5);
+            game.Press(PlayerIndex.One, Buttons.A);
+            for (int i = 1; i < rounds; i++)
+                game.Press(PlayerIndex.One, Buttons.DPadRight);
+            game.Press(PlayerIndex.One, Buttons.Start);
+            game.Run(3.0);
+            game.Run(0.5);
+            return game.Top<WasteFallGame>();
+        }
+
+        public static MiniGameScreen.States State(GameFixture game, MiniGameScreen screen) {
+            return game.Get(() => screen.State);
+        }
+
+        /// <summary>Through the intro pages (or straight past them once seen) and the countdown.</summary>
+        public static void ToPlaying(GameFixture game, WasteFallGame wf) {
+            for (int i = 0; i < 600 && State(game, wf) != MiniGameScreen.States.Playing; i++)
+                game.Run(0.1);
+            Assert.Equal(MiniGameScreen.States.Playing, State(game, wf));
+        }
+
+        public static List<Player> Players(GameFixture game, WasteFallGame wf) {
+            return game.Get(() => Field<List<Player>>(wf, "players"));
+        }
+
+        /// <summary>Litter lands in the wrong bin until the player's meter is empty.</summary>
+        public static void Empty(GameFixture game, Player player) {
+            game.Do(() => { while (player.Score > 0) player.OnLosePoint(); });
+        }
+
+        /// <summary>Empties the meters of the computer players, one after another.</summary>
+        public static void KnockOutComputers(GameFixture game, WasteFallGame wf) {
+            foreach (Player p in Players(game, wf).Where(p => p.IsAi)) {
+                Empty(game, p);
+                game.Run(0.1);
+            }
+        }
+
+        /// <summary>
+        /// Waits for the winner screen to fade in far enough to take A (2 s, then 0.02 a frame to
+        /// 0.5), then presses it.
+        /// </summary>
+        public static void Continue(GameFixture game) {
+            game.Run(2.2);
+            game.Advance(0.6, 0.02);
+            game.Press(PlayerIndex.One, Buttons.A);
+            game.Run(1.0);
+        }
+    }
+
+    public class WastefallTests {
+        readonly GameFixture game = GameFixture.Shared;
+
+        [Fact]
+        public void OneKeyboardPlayerAgainstTheComputerToTheWinnerAndTheMenu() {
+            WasteFallGame wf = Wastefall.FromLobby(game, 1);
+            Assert.NotNull(wf);
+            List<Player> players = Wastefall.Players(game, wf);
+            Assert.Equal(new[] { false, true, true, true }, players.Select(p => p.IsAi));
+
+            Wastefall.ToPlaying(game, wf);
+            Player human = players[0];
+            LitterStream stream = game.Get(() => Wastefall.Field<LitterStream>(human, "stream"));
+            for (int i = 0; i < 40 && game.Get(() => stream.ActivePieces.Count) == 0; i++)
+                game.Run(0.1);
+            Assert.NotEmpty(game.Get(() => stream.ActivePieces));
+
+            Wastefall.KnockOutComputers(game, wf);
+            Assert.All(players.Skip(1), p => Assert.True(p.IsOut));
+            Assert.Equal(MiniGameScreen.States.ChooseWinner, Wastefall.State(game, wf));
+            Assert.Equal(new List<int> { 1 }, game.Get(() => Wastefall.Field<List<int>>(wf, "finalWinnersList")));
+            Assert.True(game.Get(() => Wastefall.Field<bool>(human.Effects.GetEffect(EffectsManager.WIN), "isActive")));
+
+            Wastefall.Continue(game);
+            Assert.NotNull(game.Top<MainMenu>());
+            Assert.Null(game.Top<WasteFallGame>());
+        }
+
+        /// <summary>Seats 1 and 2 by pad, 3 and 4 by the computer, loaded as the lobby loads them.</summary>
+        WasteFallGame TwoPads() {
+            WasteFallGame wf = new WasteFallGame(new[] { 1, 2, 0, 0 }, null);
+            game.Open(wf);
+            game.Run(0.2);
+            return wf;
+        }
+
+        [Fact]
+        public void BinScoresItsOwnLitterAndLosesMoreEachPhase() {
+            WasteFallGame wf = TwoPads();
+            Player p = Wastefall.Players(game, wf)[0];
+            LitterStream stream = game.Get(() => Wastefall.Field<LitterStream>(p, "stream"));
+            LitterBin bin = game.Get(() => Wastefall.Field<LitterBin>(p, "bin"));
+            GameTime frame = new GameTime(TimeSpan.Zero, TimeSpan.FromSeconds(1 / 60.0));
+            // Plays the stream by itself until its first piece has landed, the bin set by choose.
+            Func<Func<LitterType, LitterType>, int> land = choose => game.Get(() => {
+                while (stream.ActivePieces.Count == 0) stream.Update(frame);
+                LitterPiece piece = stream.ActivePieces[0];
+                bin.SetLastLitterType(choose(piece.Type));
+                while (piece.IsActive) stream.Update(frame);
+                int score = p.Score;
+                while (stream.ActivePieces.Contains(piece)) stream.Update(frame);
+                return score;
+            });
+
+            Assert.Equal(55, land(t => t));
+            Assert.Equal(50, land(t => (LitterType)(((int)t + 1) % 4)));
+            // Past the first phase (20 s) a wrong bin costs 8.
+            game.Do(() => { for (int i = 0; i < 20 * 60; i++) stream.Update(frame); });
+            Assert.Equal(8, game.Get(() => stream.ScoreDeduction));
+        }
+
+        [Fact]
+        public void LastPlayerStandingWinsAndAnOutPlayerStopsScoring() {
+            WasteFallGame wf = TwoPads();
+            Wastefall.ToPlaying(game, wf);
+            List<Player> players = Wastefall.Players(game, wf);
+
+            Wastefall.Empty(game, players[2]);
+            game.Run(0.1);
+            Assert.True(players[2].IsOut);
+            game.Do(() => players[2].OnScorePoint());
+            game.Run(0.1);
+            Assert.True(players[2].IsOut);
+            Assert.Equal(MiniGameScreen.States.Playing, Wastefall.State(game, wf));
+
+            Wastefall.Empty(game, players[0]);
+            Wastefall.Empty(game, players[3]);
+            game.Run(0.1);
+            Assert.Equal(MiniGameScreen.States.ChooseWinner, Wastefall.State(game, wf));
+            Assert.Equal(new List<int> { 2 }, game.Get(() => Wastefall.Field<List<int>>(wf, "finalWinnersList")));
+            game.Do(() => SoundPlayer.ClearSounds());
+        }
+
+        /// <summary>Four idle pads: no computer player enters power-up combos on its own.</summary>
+        WasteFallGame FourPads() {
+            WasteFallGame wf = new WasteFallGame(new[] { 1, 2, 3, 4 }, null);
+            game.Open(wf);
+            Wastefall.ToPlaying(game, wf);
+            return wf;
+        }
+
+        /// <summary>Whether a press of the pad's D-pad right still turns the player's bin.</summary>
+        bool Turns(PlayerIndex pad, LitterBin bin) {
+            LitterType before = game.Get(() => bin.Type);
+            game.Hold(pad, Buttons.DPadRight);
+            game.Advance(0.02, 0.02);
+            game.Release(pad);
+            game.Advance(0.02, 0.02);
+            return game.Get(() => bin.Type) != before;
+        }
+
+        void Fire(PowerUp powerUp) {
+            game.Do(() => powerUp.FirePowerUpEvent());
+        }
+
+        [Fact]
+        public void BinLockAndShutterHitTheRivalsForTheirDuration() {
+            List<Player> players = Wastefall.Players(game, FourPads());
+            Player one = players[0], two = players[1];
+            LitterBin binOne = game.Get(() => Wastefall.Field<LitterBin>(one, "bin"));
+            LitterBin binTwo = game.Get(() => Wastefall.Field<LitterBin>(two, "bin"));
+            Func<Player, bool> shutter = p => game.Get(() => Wastefall.Field<bool>(p, "isDrawShutter"));
+
+            Fire(new BinLock(two, new Random()));
+            Assert.False(Turns(PlayerIndex.One, binOne));
+            Assert.True(Turns(PlayerIndex.Two, binTwo));
+            game.Run(2.0);
+            Assert.False(Turns(PlayerIndex.One, binOne));
+            game.Run(0.3);
+            Assert.True(Turns(PlayerIndex.One, binOne));
+
+            Fire(new Shutter(two, new Random()));
+            Assert.True(shutter(one));
+            Assert.False(shutter(two));
+            game.Run(3.6);
+            Assert.True(shutter(one));
+            game.Run(0.3);
+            Assert.False(shutter(one));
+            game.Do(() => SoundPlayer.ClearSounds());
+        }
+
+        [Fact]
+        public void SpannerStopsTheFunnelAndHelperSortsForTheirDuration() {
+            Player one = Wastefall.Players(game, FourPads())[0];
+            LitterBin bin = game.Get(() => Wastefall.Field<LitterBin>(one, "bin"));
+            LitterStream stream = game.Get(() => Wastefall.Field<LitterStream>(one, "stream"));
+
+            Fire(new StreamStop(one, new Random()));
+            game.Do(() => { foreach (LitterPiece piece in stream.ActivePieces) piece.Deactivate(); });
+            game.Run(0.5);
+            Assert.Empty(game.Get(() => stream.ActivePieces));
+            game.Run(4.3);
+            Assert.Empty(game.Get(() => stream.ActivePieces));
+            game.Run(3.0);
+            Assert.NotEmpty(game.Get(() => stream.ActivePieces));
+
+            Fire(new BinHelper(one, new Random()));
+            game.Run(0.2);
+            Assert.Equal(game.Get(() => stream.ActivePieces[0].Type), game.Get(() => bin.Type));
+            Assert.False(Turns(PlayerIndex.One, bin));
+            game.Run(7.6);
+            Assert.False(Turns(PlayerIndex.One, bin));
+            game.Run(0.3);
+            Assert.True(Turns(PlayerIndex.One, bin));
+            game.Do(() => SoundPlayer.ClearSounds());
+        }
+    }
+}
