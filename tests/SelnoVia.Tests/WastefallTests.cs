@@ -148,6 +148,7 @@ namespace SelnoVia.Tests {
             // Past the first phase (20 s) a wrong bin costs 8.
             game.Do(() => { for (int i = 0; i < 20 * 60; i++) stream.Update(frame); });
             Assert.Equal(8, game.Get(() => stream.ScoreDeduction));
+            game.Do(() => SoundPlayer.ClearSounds());
         }
 
         [Fact]
