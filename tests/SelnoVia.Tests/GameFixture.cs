@@ -34,8 +34,7 @@ namespace SelnoVia.Tests {
         readonly Thread owner;
         static readonly MethodInfo update = typeof(Game).GetMethod("Update", BindingFlags.Instance | BindingFlags.NonPublic);
         static readonly MethodInfo draw = typeof(Game).GetMethod("Draw", BindingFlags.Instance | BindingFlags.NonPublic);
-        TimeSpan total;
-        long steps;
+        TimeSpan total, drawn;
 
         public Engine Engine { get; private set; }
         public ScreenManager Screens { get; private set; }
@@ -80,18 +79,22 @@ namespace SelnoVia.Tests {
         }
 
         /// <summary>
-        /// Game time passed through the Engine's Update in steps of the given size, drawn every
-        /// drawEvery steps, with the audio dispatch a real frame runs.
+        /// Game time passed through the Engine's Update in steps of the given size, with the audio
+        /// dispatch a real frame runs. A frame is drawn and presented every quarter second of game
+        /// time (the loading screen moves on from its Draw); drawing each step is slow under Xvfb.
         /// </summary>
-        public void Advance(double seconds, double step = 0.1, int drawEvery = 1) {
+        public void Advance(double seconds, double step = 0.1) {
             Do(() => {
                 for (double t = 0; t < seconds - 1e-9; t += step) {
                     TimeSpan elapsed = TimeSpan.FromSeconds(Math.Min(step, seconds - t));
                     total += elapsed;
                     GameTime time = new GameTime(total, elapsed);
                     update.Invoke(Engine, BindingFlags.DoNotWrapExceptions, null, new object[] { time }, null);
-                    if (steps++ % drawEvery == 0)
+                    if (total - drawn >= TimeSpan.FromSeconds(0.25)) {
+                        drawn = total;
                         draw.Invoke(Engine, BindingFlags.DoNotWrapExceptions, null, new object[] { time }, null);
+                        Engine.GraphicsDevice.Present();
+                    }
                     FrameworkDispatcher.Update();
                 }
             });

@@ -18,12 +18,9 @@ namespace SelnoVia.Tests {
         /// <summary>Lane button ids 0..3 as the pad buttons Poodamonium's Input maps them from.</summary>
         static readonly Buttons[] pad = { Buttons.A, Buttons.X, Buttons.Y, Buttons.B };
 
-        /// <summary>
-        /// One 60 Hz update of the Engine, drawn every 30th (a full draw is slow under Xvfb; the
-        /// runners move per update), with the audio dispatch Game.Tick would run.
-        /// </summary>
+        /// <summary>One 60 Hz update of the Engine (the runners move per update).</summary>
         void Step() {
-            game.Advance(1 / 60.0, 1 / 60.0, 30);
+            game.Advance(1 / 60.0, 1 / 60.0);
         }
 
         /// <summary>Steps until done (or max updates); says whether done came true.</summary>

@@ -37,7 +37,7 @@ namespace SelnoVia.Tests {
         public void PlayerMovesChangesColourWithTheEffectAndTheCrossBobs() {
             SampleGame sample = Start();
             try {
-                game.Advance(3.0, 0.02);
+                game.Advance(4.0, 0.02);
                 Assert.Equal(MiniGameScreen.States.Playing, game.Get(() => sample.State));
                 Player player = game.Get(() => GameFixture.Field<List<Player>>(sample, "samplePlayers")[0]);
                 IEffect effect = game.Get(() => GameFixture.Field<PlayerEffectsManager>(player, "effects").GetEffect(PlayerEffectsManager.COLOUR_CHANGE));
@@ -61,7 +61,7 @@ namespace SelnoVia.Tests {
 
                 float height = game.Get(() => GameFixture.Field<Microsoft.Xna.Framework.Graphics.Texture2D>(sample, "something").Height);
                 float first = game.Get(() => GameFixture.Field<Vector2>(sample, "spos").Y);
-                game.Advance(0.1, 0.02);
+                game.Advance(0.5, 0.02);
                 float second = game.Get(() => GameFixture.Field<Vector2>(sample, "spos").Y);
                 Assert.NotEqual(first, second);
                 Assert.InRange(second, 300 - 0.18f * height, 300 + 0.18f * height);
