@@ -15,15 +15,15 @@ namespace SelnoVia.Tests {
         readonly GameFixture game = GameFixture.Shared;
 
         static List<Player> Players(CarnundrumGame g) {
-            return (List<Player>)typeof(CarnundrumGame).GetField("players", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(g);
+            return GameFixture.Field<List<Player>>(g, "players");
         }
 
         static List<int> Winners(MiniGame g) {
-            return (List<int>)typeof(MiniGame).GetField("finalWinnersList", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(g);
+            return GameFixture.Field<List<int>>(g, "finalWinnersList");
         }
 
         string Track() {
-            return game.Get(() => ((Cue)typeof(MusicPlayer).GetField("currentCue", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Name);
+            return game.Get(() => GameFixture.Field<Cue>(typeof(MusicPlayer), "currentCue").Name);
         }
 
         MiniGameScreen.States State(CarnundrumGame g) {
@@ -123,8 +123,7 @@ namespace SelnoVia.Tests {
 
             Category plate = game.Get(() => me.ActiveCategory);
             Assert.IsType<PlateCateogry>(plate);
-            List<int> plates = game.Get(() => new List<int>((List<int>)typeof(PlateCateogry)
-                .GetField("plateNumbers", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(plate)));
+            List<int> plates = game.Get(() => new List<int>(GameFixture.Field<List<int>>(plate, "plateNumbers")));
             int shown = game.Get(() => Answers.NumberPlateDigits);
             Assert.Equal(7, plates.Distinct().Count());
             Assert.Equal(shown, plates[game.Get(() => plate.GetAnswers[0])]);

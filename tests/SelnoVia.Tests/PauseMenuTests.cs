@@ -14,8 +14,7 @@ namespace SelnoVia.Tests {
         readonly GameFixture game = GameFixture.Shared;
 
         Cue Music() {
-            return game.Get(() => (Cue)typeof(MusicPlayer).GetField("currentCue",
-                System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null));
+            return game.Get(() => GameFixture.Field<Cue>(typeof(MusicPlayer), "currentCue"));
         }
 
         [Fact]
@@ -23,14 +22,14 @@ namespace SelnoVia.Tests {
             WasteFallGame wf = Wastefall.FromLobby(game, 1);
             Wastefall.ToPlaying(game, wf);
             Player one = Wastefall.Players(game, wf)[0];
-            LitterStream stream = game.Get(() => Wastefall.Field<LitterStream>(one, "stream"));
+            LitterStream stream = game.Get(() => GameFixture.Field<LitterStream>(one, "stream"));
             Func<float> fallen = () => game.Get(() => stream.ActivePieces.Sum(p => p.Postion.Y));
-            game.Run(2.0);
+            game.Advance(2.0);
 
             game.Press(PlayerIndex.One, Buttons.Start);
             Assert.NotNull(game.Top<PauseMenu>());
             float before = fallen();
-            game.Run(1.0);
+            game.Advance(1.0);
             Assert.Equal(before, fallen());
 
             game.Press(PlayerIndex.One, Buttons.DPadDown);
@@ -52,7 +51,7 @@ namespace SelnoVia.Tests {
             for (int i = 0; i < 3; i++)
                 game.Press(PlayerIndex.One, Buttons.DPadUp);
             game.Press(PlayerIndex.One, Buttons.A);
-            game.Run(1.0);
+            game.Advance(1.0);
             Assert.Null(game.Top<PauseMenu>());
             Assert.NotEqual(before, fallen());
 
@@ -60,7 +59,7 @@ namespace SelnoVia.Tests {
             for (int i = 0; i < 4; i++)
                 game.Press(PlayerIndex.One, Buttons.DPadDown);
             game.Press(PlayerIndex.One, Buttons.A);
-            game.Run(1.0);
+            game.Advance(1.0);
             Assert.NotNull(game.Top<MainMenu>());
             Assert.Null(game.Top<WasteFallGame>());
         }

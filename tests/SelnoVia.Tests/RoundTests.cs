@@ -14,21 +14,21 @@ namespace SelnoVia.Tests {
         [Fact]
         public void TwoRoundsShowEachResultThenTheOverallWinnersThenTheMenu() {
             WasteFallGame first = Wastefall.FromLobby(game, 2);
-            RoundData data = game.Get(() => Wastefall.Field<RoundData>(first, "roundData"));
+            RoundData data = game.Get(() => GameFixture.Field<RoundData>(first, "roundData"));
             Assert.Equal(2, data.Rounds);
 
             Wastefall.ToPlaying(game, first);
             Wastefall.KnockOutComputers(game, first);
             Assert.Equal(MiniGameScreen.States.ChooseWinner, Wastefall.State(game, first));
             Assert.Equal(1, data.RoundCount);
-            Assert.True(game.Get(() => Wastefall.Field<bool>(first, "isUsingRounds")));
+            Assert.True(game.Get(() => GameFixture.Field<bool>(first, "isUsingRounds")));
 
             // Nobody presses A: the round result goes on by itself after 10 s.
-            game.Run(11.0);
+            game.Advance(11.0);
             WasteFallGame second = game.Top<WasteFallGame>();
             Assert.NotNull(second);
             Assert.NotSame(first, second);
-            Assert.Same(data, game.Get(() => Wastefall.Field<RoundData>(second, "roundData")));
+            Assert.Same(data, game.Get(() => GameFixture.Field<RoundData>(second, "roundData")));
 
             // The second round skips the intro pages; player one loses it to the computer in seat 2,
             // whose round wins the overall count leaves out (computer seats are 0 to RoundData).
@@ -37,9 +37,9 @@ namespace SelnoVia.Tests {
             Wastefall.Empty(game, players[0]);
             Wastefall.Empty(game, players[2]);
             Wastefall.Empty(game, players[3]);
-            game.Run(0.1);
+            game.Advance(0.1);
             Assert.Equal(MiniGameScreen.States.ChooseWinner, Wastefall.State(game, second));
-            Assert.Equal(new List<int> { 1 }, game.Get(() => Wastefall.Field<List<int>>(second, "finalWinnersList")));
+            Assert.Equal(new List<int> { 1 }, game.Get(() => GameFixture.Field<List<int>>(second, "finalWinnersList")));
             Assert.Equal(0, data.Rounds);
 
             Wastefall.Continue(game);
@@ -55,7 +55,7 @@ namespace SelnoVia.Tests {
             Assert.Equal(3, data.RoundCount);
             Assert.Equal(1, data.Rounds);
             Assert.Equal(new List<int> { 3 }, data.GetWinners());
-            Assert.Equal(new List<int> { 3, -1, RoundData.LOSS, 0 }, Wastefall.Field<List<int>>(data, "results"));
+            Assert.Equal(new List<int> { 3, -1, RoundData.LOSS, 0 }, GameFixture.Field<List<int>>(data, "results"));
 
             data.AddWinOrLoseResult(1);
             Assert.Equal(new List<int> { 1, 3 }, data.GetWinners());

@@ -16,26 +16,6 @@ namespace SelnoVia.Tests {
     /// Ways into a Wastefall game shared by the lobby, Wastefall, pause and round tests.
     /// </summary>
     static class Wastefall {
-        /// <summary>A private field of a game object (read on the game's thread).</summary>
-        public static T Field<T>(object owner, string name) {
-            Type type = owner.GetType();
-            FieldInfo field = null;
-            for (; field == null && type != null; type = type.BaseType)
-                field = type.GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
-            return (T)field.GetValue(owner);
-        }
-
-        /// <summary>
-        /// Advance, with MonoGame's per-tick audio bookkeeping that a real frame does before
-        /// Update, so finished sound instances are let go as in the running game.
-        /// </summary>
-        public static void Run(this GameFixture game, double seconds, double step = 0.1) {
-            for (double t = 0; t < seconds - 1e-9; t += 1.0) {
-                game.Do(() => FrameworkDispatcher.Update());
-                game.Advance(Math.Min(1.0, seconds - t), step);
-            }
-        }
-
         /// <summary>Pad one joins the Wastefall lobby, sets the rounds and starts; the lobby loads the game.</summary>
         public static WasteFallGame FromLobby(GameFixture game, int rounds) {
             game.Open(new Lobby(0, 4));
@@ -44,8 +24,8 @@ namespace SelnoVia.Tests {
             for (int i = 1; i < rounds; i++)
                 game.Press(PlayerIndex.One, Buttons.DPadRight);
             game.Press(PlayerIndex.One, Buttons.Start);
-            game.Run(3.0);
-            game.Run(0.5);
+            game.Advance(3.0);
+            game.Advance(0.5);
             return game.Top<WasteFallGame>();
         }
 
@@ -56,12 +36,12 @@ namespace SelnoVia.Tests {
         /// <summary>Through the intro pages (or straight past them once seen) and the countdown.</summary>
         public static void ToPlaying(GameFixture game, WasteFallGame wf) {
             for (int i = 0; i < 600 && State(game, wf) != MiniGameScreen.States.Playing; i++)
-                game.Run(0.1);
+                game.Advance(0.1);
             Assert.Equal(MiniGameScreen.States.Playing, State(game, wf));
         }
 
         public static List<Player> Players(GameFixture game, WasteFallGame wf) {
-            return game.Get(() => Field<List<Player>>(wf, "players"));
+            return game.Get(() => GameFixture.Field<List<Player>>(wf, "players"));
         }
 
         /// <summary>Litter lands in the wrong bin until the player's meter is empty.</summary>
@@ -73,7 +53,7 @@ namespace SelnoVia.Tests {
         public static void KnockOutComputers(GameFixture game, WasteFallGame wf) {
             foreach (Player p in Players(game, wf).Where(p => p.IsAi)) {
                 Empty(game, p);
-                game.Run(0.1);
+                game.Advance(0.1);
             }
         }
 
@@ -82,10 +62,10 @@ namespace SelnoVia.Tests {
         /// 0.5), then presses it.
         /// </summary>
         public static void Continue(GameFixture game) {
-            game.Run(2.2);
+            game.Advance(2.2);
             game.Advance(0.6, 0.02);
             game.Press(PlayerIndex.One, Buttons.A);
-            game.Run(1.0);
+            game.Advance(1.0);
         }
     }
 
@@ -101,16 +81,16 @@ namespace SelnoVia.Tests {
 
             Wastefall.ToPlaying(game, wf);
             Player human = players[0];
-            LitterStream stream = game.Get(() => Wastefall.Field<LitterStream>(human, "stream"));
+            LitterStream stream = game.Get(() => GameFixture.Field<LitterStream>(human, "stream"));
             for (int i = 0; i < 40 && game.Get(() => stream.ActivePieces.Count) == 0; i++)
-                game.Run(0.1);
+                game.Advance(0.1);
             Assert.NotEmpty(game.Get(() => stream.ActivePieces));
 
             Wastefall.KnockOutComputers(game, wf);
             Assert.All(players.Skip(1), p => Assert.True(p.IsOut));
             Assert.Equal(MiniGameScreen.States.ChooseWinner, Wastefall.State(game, wf));
-            Assert.Equal(new List<int> { 1 }, game.Get(() => Wastefall.Field<List<int>>(wf, "finalWinnersList")));
-            Assert.True(game.Get(() => Wastefall.Field<bool>(human.Effects.GetEffect(EffectsManager.WIN), "isActive")));
+            Assert.Equal(new List<int> { 1 }, game.Get(() => GameFixture.Field<List<int>>(wf, "finalWinnersList")));
+            Assert.True(game.Get(() => GameFixture.Field<bool>(human.Effects.GetEffect(EffectsManager.WIN), "isActive")));
 
             Wastefall.Continue(game);
             Assert.NotNull(game.Top<MainMenu>());
@@ -121,7 +101,7 @@ namespace SelnoVia.Tests {
         WasteFallGame TwoPads() {
             WasteFallGame wf = new WasteFallGame(new[] { 1, 2, 0, 0 }, null);
             game.Open(wf);
-            game.Run(0.2);
+            game.Advance(0.2);
             return wf;
         }
 
@@ -129,8 +109,8 @@ namespace SelnoVia.Tests {
         public void BinScoresItsOwnLitterAndLosesMoreEachPhase() {
             WasteFallGame wf = TwoPads();
             Player p = Wastefall.Players(game, wf)[0];
-            LitterStream stream = game.Get(() => Wastefall.Field<LitterStream>(p, "stream"));
-            LitterBin bin = game.Get(() => Wastefall.Field<LitterBin>(p, "bin"));
+            LitterStream stream = game.Get(() => GameFixture.Field<LitterStream>(p, "stream"));
+            LitterBin bin = game.Get(() => GameFixture.Field<LitterBin>(p, "bin"));
             GameTime frame = new GameTime(TimeSpan.Zero, TimeSpan.FromSeconds(1 / 60.0));
             // Plays the stream by itself until its first piece has landed, the bin set by choose.
             Func<Func<LitterType, LitterType>, int> land = choose => game.Get(() => {
@@ -158,18 +138,18 @@ namespace SelnoVia.Tests {
             List<Player> players = Wastefall.Players(game, wf);
 
             Wastefall.Empty(game, players[2]);
-            game.Run(0.1);
+            game.Advance(0.1);
             Assert.True(players[2].IsOut);
             game.Do(() => players[2].OnScorePoint());
-            game.Run(0.1);
+            game.Advance(0.1);
             Assert.True(players[2].IsOut);
             Assert.Equal(MiniGameScreen.States.Playing, Wastefall.State(game, wf));
 
             Wastefall.Empty(game, players[0]);
             Wastefall.Empty(game, players[3]);
-            game.Run(0.1);
+            game.Advance(0.1);
             Assert.Equal(MiniGameScreen.States.ChooseWinner, Wastefall.State(game, wf));
-            Assert.Equal(new List<int> { 2 }, game.Get(() => Wastefall.Field<List<int>>(wf, "finalWinnersList")));
+            Assert.Equal(new List<int> { 2 }, game.Get(() => GameFixture.Field<List<int>>(wf, "finalWinnersList")));
             game.Do(() => SoundPlayer.ClearSounds());
         }
 
@@ -199,24 +179,24 @@ namespace SelnoVia.Tests {
         public void BinLockAndShutterHitTheRivalsForTheirDuration() {
             List<Player> players = Wastefall.Players(game, FourPads());
             Player one = players[0], two = players[1];
-            LitterBin binOne = game.Get(() => Wastefall.Field<LitterBin>(one, "bin"));
-            LitterBin binTwo = game.Get(() => Wastefall.Field<LitterBin>(two, "bin"));
-            Func<Player, bool> shutter = p => game.Get(() => Wastefall.Field<bool>(p, "isDrawShutter"));
+            LitterBin binOne = game.Get(() => GameFixture.Field<LitterBin>(one, "bin"));
+            LitterBin binTwo = game.Get(() => GameFixture.Field<LitterBin>(two, "bin"));
+            Func<Player, bool> shutter = p => game.Get(() => GameFixture.Field<bool>(p, "isDrawShutter"));
 
             Fire(new BinLock(two, new Random()));
             Assert.False(Turns(PlayerIndex.One, binOne));
             Assert.True(Turns(PlayerIndex.Two, binTwo));
-            game.Run(2.0);
+            game.Advance(2.0);
             Assert.False(Turns(PlayerIndex.One, binOne));
-            game.Run(0.3);
+            game.Advance(0.3);
             Assert.True(Turns(PlayerIndex.One, binOne));
 
             Fire(new Shutter(two, new Random()));
             Assert.True(shutter(one));
             Assert.False(shutter(two));
-            game.Run(3.6);
+            game.Advance(3.6);
             Assert.True(shutter(one));
-            game.Run(0.3);
+            game.Advance(0.3);
             Assert.False(shutter(one));
             game.Do(() => SoundPlayer.ClearSounds());
         }
@@ -224,25 +204,25 @@ namespace SelnoVia.Tests {
         [Fact]
         public void SpannerStopsTheFunnelAndHelperSortsForTheirDuration() {
             Player one = Wastefall.Players(game, FourPads())[0];
-            LitterBin bin = game.Get(() => Wastefall.Field<LitterBin>(one, "bin"));
-            LitterStream stream = game.Get(() => Wastefall.Field<LitterStream>(one, "stream"));
+            LitterBin bin = game.Get(() => GameFixture.Field<LitterBin>(one, "bin"));
+            LitterStream stream = game.Get(() => GameFixture.Field<LitterStream>(one, "stream"));
 
             Fire(new StreamStop(one, new Random()));
             game.Do(() => { foreach (LitterPiece piece in stream.ActivePieces) piece.Deactivate(); });
-            game.Run(0.5);
+            game.Advance(0.5);
             Assert.Empty(game.Get(() => stream.ActivePieces));
-            game.Run(4.3);
+            game.Advance(4.3);
             Assert.Empty(game.Get(() => stream.ActivePieces));
-            game.Run(3.0);
+            game.Advance(3.0);
             Assert.NotEmpty(game.Get(() => stream.ActivePieces));
 
             Fire(new BinHelper(one, new Random()));
-            game.Run(0.2);
+            game.Advance(0.2);
             Assert.Equal(game.Get(() => stream.ActivePieces[0].Type), game.Get(() => bin.Type));
             Assert.False(Turns(PlayerIndex.One, bin));
-            game.Run(7.6);
+            game.Advance(7.6);
             Assert.False(Turns(PlayerIndex.One, bin));
-            game.Run(0.3);
+            game.Advance(0.3);
             Assert.True(Turns(PlayerIndex.One, bin));
             game.Do(() => SoundPlayer.ClearSounds());
         }
