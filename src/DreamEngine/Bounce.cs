@@ -1,17 +1,20 @@
 using System;
 using Microsoft.Xna.Framework;
 
-namespace DreamEngine {
+namespace DreamEngine
+{
     /// <summary>
     /// A vertical bob: a sine offset of amount * height pixels either way, speed radians per
     /// second.
     /// </summary>
-    public class Bounce {
+    public class Bounce
+    {
         private float amount;
         private float speed;
         private float height;
 
-        public Bounce(float amount, float speed, float height) {
+        public Bounce(float amount, float speed, float height)
+        {
             this.amount = amount;
             this.speed = speed;
             this.height = height;
@@ -21,7 +24,8 @@ namespace DreamEngine {
         /// Returns the Y offset to add to a base Y. position.X shifts the phase, so objects at
         /// different x bob out of step; position.Y is not used.
         /// </summary>
-        public float Update(GameTime gameTime, Vector2 position) {
+        public float Update(GameTime gameTime, Vector2 position)
+        {
             return (float)Math.Sin(gameTime.TotalGameTime.TotalSeconds * speed + position.X) * amount * height;
         }
     }

@@ -1,11 +1,13 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
-namespace DreamEngine {
+namespace DreamEngine
+{
     /// <summary>
     /// A 2D camera that eases toward a target point and keeps it at the centre of the viewport.
     /// </summary>
-    public class Camera {
+    public class Camera
+    {
         private Game game;
         private float speed;
         private Vector2 focus;
@@ -14,7 +16,8 @@ namespace DreamEngine {
         /// <summary>
         /// speed is the share of the remaining distance covered per second.
         /// </summary>
-        public Camera(Game game, float speed) {
+        public Camera(Game game, float speed)
+        {
             this.game = game;
             this.speed = speed;
         }
@@ -22,15 +25,18 @@ namespace DreamEngine {
         /// <summary>
         /// The world point currently at the viewport centre.
         /// </summary>
-        public Vector2 Focus {
+        public Vector2 Focus
+        {
             get { return focus; }
         }
 
         /// <summary>
         /// World to screen translation for SpriteBatch.Begin.
         /// </summary>
-        public Matrix Transform {
-            get {
+        public Matrix Transform
+        {
+            get
+            {
                 Viewport viewport = game.GraphicsDevice.Viewport;
                 return Matrix.CreateTranslation(-focus.X + viewport.Width / 2f, -focus.Y + viewport.Height / 2f, 0);
             }
@@ -39,11 +45,13 @@ namespace DreamEngine {
         /// <summary>
         /// Sets the point the camera moves toward.
         /// </summary>
-        public void SetFocus(Vector2 target) {
+        public void SetFocus(Vector2 target)
+        {
             this.target = target;
         }
 
-        public void Update(GameTime gameTime) {
+        public void Update(GameTime gameTime)
+        {
             float amount = MathHelper.Clamp(speed * (float)gameTime.ElapsedGameTime.TotalSeconds, 0, 1);
             focus = Vector2.Lerp(focus, target, amount);
         }

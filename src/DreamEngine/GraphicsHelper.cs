@@ -2,12 +2,15 @@ using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
-namespace DreamEngine {
-    public static class GraphicsHelper {
+namespace DreamEngine
+{
+    public static class GraphicsHelper
+    {
         /// <summary>
         /// Draws a 1 pixel line by stretching the 1x1 pixel texture. Needs an open batch.
         /// </summary>
-        public static void DrawLine(SpriteBatch spriteBatch, Texture2D pixel, Vector2 start, Vector2 end, Color color) {
+        public static void DrawLine(SpriteBatch spriteBatch, Texture2D pixel, Vector2 start, Vector2 end, Color color)
+        {
             Vector2 edge = end - start;
             float angle = (float)Math.Atan2(edge.Y, edge.X);
 
@@ -18,10 +21,12 @@ namespace DreamEngine {
         /// <summary>
         /// An alpha that rises and falls over 1.3 seconds and never drops below 10%.
         /// </summary>
-        public static byte BlinkColor(GameTime gameTime) {
+        public static byte BlinkColor(GameTime gameTime)
+        {
             float time = (float)(gameTime.TotalGameTime.TotalMilliseconds % 1300);
 
-            if (time > 650) {
+            if (time > 650)
+            {
                 time = 1300 - time;
             }
 

@@ -1,8 +1,10 @@
-namespace DreamEngine {
+namespace DreamEngine
+{
     /// <summary>
     /// Something that can be switched on and off, such as a pick-up.
     /// </summary>
-    public interface IActivateable {
+    public interface IActivateable
+    {
         bool IsActive { get; }
         void Activate();
         void Deactivate();

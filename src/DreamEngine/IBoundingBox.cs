@@ -1,10 +1,12 @@
 using Microsoft.Xna.Framework;
 
-namespace DreamEngine {
+namespace DreamEngine
+{
     /// <summary>
     /// Something with a screen rectangle for hit tests.
     /// </summary>
-    public interface IBoundingBox {
+    public interface IBoundingBox
+    {
         Rectangle Box { get; }
     }
 }

@@ -4,14 +4,16 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 
-namespace DreamEngine {
+namespace DreamEngine
+{
     /// <summary>
     /// Base of every 2D particle system. A subclass sets the constants in InitializeConstants and
     /// may change the direction and the particles it starts. Each system holds a fixed pool of
     /// howManyEffects * maxNumParticles particles; when the pool is used up, AddParticles starts
     /// fewer or none. Draw opens and closes its own batch with the system's blend mode.
     /// </summary>
-    public abstract class ParticleSystem {
+    public abstract class ParticleSystem
+    {
         private int howManyEffects;
 
         private Texture2D texture;
@@ -54,7 +56,8 @@ namespace DreamEngine {
         /// <summary>
         /// howManyEffects is how many bursts of maxNumParticles can be alive at once.
         /// </summary>
-        protected ParticleSystem(int howManyEffects) {
+        protected ParticleSystem(int howManyEffects)
+        {
             this.howManyEffects = howManyEffects;
         }
 
@@ -63,19 +66,23 @@ namespace DreamEngine {
         /// <summary>
         /// Sets the constants and fills the pool with free particles.
         /// </summary>
-        public virtual void Initialize() {
+        public virtual void Initialize()
+        {
             InitializeConstants();
 
             particles = new Particle[howManyEffects * maxNumParticles];
             freeParticles = new Queue<Particle>(particles.Length);
-            for (int i = 0; i < particles.Length; i++) {
+            for (int i = 0; i < particles.Length; i++)
+            {
                 particles[i] = new Particle();
                 freeParticles.Enqueue(particles[i]);
             }
         }
 
-        public virtual void LoadContent(ContentManager content) {
-            if (freeParticles == null) {
+        public virtual void LoadContent(ContentManager content)
+        {
+            if (freeParticles == null)
+            {
                 Initialize();
             }
 
@@ -87,13 +94,16 @@ namespace DreamEngine {
         /// Starts minNumParticles to maxNumParticles particles at where, as many as the pool
         /// still holds. Does nothing before Initialize.
         /// </summary>
-        public void AddParticles(Vector2 where) {
-            if (freeParticles == null) {
+        public void AddParticles(Vector2 where)
+        {
+            if (freeParticles == null)
+            {
                 return;
             }
 
             int numParticles = rand.Next(minNumParticles, maxNumParticles + 1);
-            for (int i = 0; i < numParticles && freeParticles.Count > 0; i++) {
+            for (int i = 0; i < numParticles && freeParticles.Count > 0; i++)
+            {
                 Particle p = freeParticles.Dequeue();
                 InitializeParticle(p, where);
             }
@@ -102,7 +112,8 @@ namespace DreamEngine {
         /// <summary>
         /// A uniformly random unit vector.
         /// </summary>
-        protected virtual Vector2 PickRandomDirection() {
+        protected virtual Vector2 PickRandomDirection()
+        {
             float angle = CalculationHelper.RandomBetween(0, MathHelper.TwoPi, rand);
             return new Vector2((float)Math.Cos(angle), (float)Math.Sin(angle));
         }
@@ -111,7 +122,8 @@ namespace DreamEngine {
         /// Speed and acceleration both point along PickRandomDirection. The starting angle is
         /// random only for particles that spin.
         /// </summary>
-        protected virtual void InitializeParticle(Particle p, Vector2 where) {
+        protected virtual void InitializeParticle(Particle p, Vector2 where)
+        {
             Vector2 direction = PickRandomDirection();
 
             float velocity = CalculationHelper.RandomBetween(minInitialSpeed, maxInitialSpeed, rand);
@@ -121,7 +133,8 @@ namespace DreamEngine {
             float rotationSpeed = CalculationHelper.RandomBetween(minRotationSpeed, maxRotationSpeed, rand);
 
             float rotation = 0f;
-            if (minRotationSpeed != 0 || maxRotationSpeed != 0) {
+            if (minRotationSpeed != 0 || maxRotationSpeed != 0)
+            {
                 rotation = CalculationHelper.RandomBetween(0, MathHelper.TwoPi, rand);
             }
 
@@ -132,13 +145,17 @@ namespace DreamEngine {
         /// <summary>
         /// Moves the active particles on; a particle whose lifetime is over goes back to the pool.
         /// </summary>
-        public virtual void Update(GameTime gameTime) {
+        public virtual void Update(GameTime gameTime)
+        {
             float dt = (float)gameTime.ElapsedGameTime.TotalSeconds;
 
-            foreach (Particle p in particles) {
-                if (p.Active) {
+            foreach (Particle p in particles)
+            {
+                if (p.Active)
+                {
                     p.Update(dt);
-                    if (!p.Active) {
+                    if (!p.Active)
+                    {
                         freeParticles.Enqueue(p);
                     }
                 }
@@ -149,14 +166,18 @@ namespace DreamEngine {
         /// Called outside any batch: opens its own with spriteBlendMode. Each particle fades in
         /// and then out over its life.
         /// </summary>
-        public virtual void Draw(SpriteBatch spriteBatch) {
-            if (texture == null) {
+        public virtual void Draw(SpriteBatch spriteBatch)
+        {
+            if (texture == null)
+            {
                 return;
             }
 
             spriteBatch.Begin(spriteBlendMode);
-            foreach (Particle p in particles) {
-                if (!p.Active) {
+            foreach (Particle p in particles)
+            {
+                if (!p.Active)
+                {
                     continue;
                 }
 

@@ -2,12 +2,14 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 
-namespace DreamEngine {
+namespace DreamEngine
+{
     /// <summary>
     /// An effect that stays active for duration seconds after activateEffect, then turns itself
     /// off through deactivateEffect.
     /// </summary>
-    public abstract class TimedEffect : IEffect {
+    public abstract class TimedEffect : IEffect
+    {
         protected Vector2 position;
 
         /// <summary>
@@ -33,28 +35,35 @@ namespace DreamEngine {
         /// <summary>
         /// Turns the effect on, or restarts its time if it is already on.
         /// </summary>
-        protected void activateEffect() {
+        protected void activateEffect()
+        {
             isActive = true;
             elapsed = 0f;
         }
 
-        protected virtual void deactivateEffect() {
+        protected virtual void deactivateEffect()
+        {
             isActive = false;
         }
 
-        public virtual void Initialize() {
+        public virtual void Initialize()
+        {
         }
 
-        public virtual void LoadContent(ContentManager content) {
+        public virtual void LoadContent(ContentManager content)
+        {
         }
 
         /// <summary>
         /// Counts the active time and turns the effect off once duration has passed.
         /// </summary>
-        public virtual void Update(GameTime gameTime) {
-            if (isActive) {
+        public virtual void Update(GameTime gameTime)
+        {
+            if (isActive)
+            {
                 elapsed += (float)gameTime.ElapsedGameTime.TotalSeconds;
-                if (elapsed >= duration) {
+                if (elapsed >= duration)
+                {
                     deactivateEffect();
                 }
             }
@@ -63,9 +72,12 @@ namespace DreamEngine {
         /// <summary>
         /// Debug marker only: a small square at position, in its own batch.
         /// </summary>
-        public virtual void Draw(SpriteBatch spriteBatch, GameTime gameTime) {
-            if (isActive && isDrawingTestEffect) {
-                if (testMarker == null) {
+        public virtual void Draw(SpriteBatch spriteBatch, GameTime gameTime)
+        {
+            if (isActive && isDrawingTestEffect)
+            {
+                if (testMarker == null)
+                {
                     testMarker = new Texture2D(spriteBatch.GraphicsDevice, 1, 1);
                     testMarker.SetData(new Color[] { Color.White });
                 }

@@ -1,3 +1,4 @@
 // Imported by Settings.cs; nothing in it is used yet.
-namespace DreamEngine.Tutorial {
+namespace DreamEngine.Tutorial
+{
 }

@@ -2,15 +2,18 @@
 // the trial check. There is no marketplace licence on the desktop, so the game runs as a trial
 // (unpaid) unless a test sets SimulateTrialMode to false.
 
-namespace Microsoft.Xna.Framework.GamerServices {
-    public static class Guide {
+namespace Microsoft.Xna.Framework.GamerServices
+{
+    public static class Guide
+    {
 
         /// <summary>
         /// Starts true; only a test sets it false.
         /// </summary>
         public static bool SimulateTrialMode { get; set; } = true;
 
-        public static bool IsTrialMode {
+        public static bool IsTrialMode
+        {
             get { return SimulateTrialMode; }
         }
     }

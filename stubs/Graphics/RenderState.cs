@@ -6,8 +6,10 @@
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 
-namespace Microsoft.Xna.Framework.Graphics {
-    public sealed class RenderState {
+namespace Microsoft.Xna.Framework.Graphics
+{
+    public sealed class RenderState
+    {
 
         readonly GraphicsDevice device;
         readonly Dictionary<(BlendFunction, Blend, Blend, BlendFunction, Blend, Blend), BlendState> blendStates =
@@ -23,7 +25,8 @@ namespace Microsoft.Xna.Framework.Graphics {
         Blend alphaSourceBlend = Blend.One;
         Blend alphaDestinationBlend = Blend.Zero;
 
-        internal RenderState(GraphicsDevice device) {
+        internal RenderState(GraphicsDevice device)
+        {
             this.device = device;
         }
 
@@ -31,42 +34,50 @@ namespace Microsoft.Xna.Framework.Graphics {
 
         public CompareFunction AlphaFunction { get; set; } = CompareFunction.Always;
 
-        public bool AlphaBlendEnable {
+        public bool AlphaBlendEnable
+        {
             get { return alphaBlendEnable; }
             set { alphaBlendEnable = value; Apply(); }
         }
 
-        public BlendFunction BlendFunction {
+        public BlendFunction BlendFunction
+        {
             get { return blendFunction; }
             set { blendFunction = value; Apply(); }
         }
 
-        public Blend SourceBlend {
+        public Blend SourceBlend
+        {
             get { return sourceBlend; }
             set { sourceBlend = value; Apply(); }
         }
 
-        public Blend DestinationBlend {
+        public Blend DestinationBlend
+        {
             get { return destinationBlend; }
             set { destinationBlend = value; Apply(); }
         }
 
-        public bool SeparateAlphaBlendEnabled {
+        public bool SeparateAlphaBlendEnabled
+        {
             get { return separateAlphaBlendEnabled; }
             set { separateAlphaBlendEnabled = value; Apply(); }
         }
 
-        public BlendFunction AlphaBlendOperation {
+        public BlendFunction AlphaBlendOperation
+        {
             get { return alphaBlendOperation; }
             set { alphaBlendOperation = value; Apply(); }
         }
 
-        public Blend AlphaSourceBlend {
+        public Blend AlphaSourceBlend
+        {
             get { return alphaSourceBlend; }
             set { alphaSourceBlend = value; Apply(); }
         }
 
-        public Blend AlphaDestinationBlend {
+        public Blend AlphaDestinationBlend
+        {
             get { return alphaDestinationBlend; }
             set { alphaDestinationBlend = value; Apply(); }
         }
@@ -75,8 +86,10 @@ namespace Microsoft.Xna.Framework.Graphics {
         /// Assigns the device the BlendState the fields describe. Without separate alpha blending
         /// the alpha channel blends like the colour channels.
         /// </summary>
-        void Apply() {
-            if (!alphaBlendEnable) {
+        void Apply()
+        {
+            if (!alphaBlendEnable)
+            {
                 device.BlendState = BlendState.Opaque;
                 return;
             }
@@ -86,7 +99,8 @@ namespace Microsoft.Xna.Framework.Graphics {
                 : (blendFunction, sourceBlend, destinationBlend, blendFunction, sourceBlend, destinationBlend);
 
             BlendState state;
-            if (!blendStates.TryGetValue(key, out state)) {
+            if (!blendStates.TryGetValue(key, out state))
+            {
                 state = new BlendState {
                     ColorBlendFunction = key.Item1,
                     ColorSourceBlend = key.Item2,
@@ -101,14 +115,17 @@ namespace Microsoft.Xna.Framework.Graphics {
         }
     }
 
-    public static class RenderStateExtensions {
+    public static class RenderStateExtensions
+    {
 
         // One RenderState per device, released with the device.
         static readonly ConditionalWeakTable<GraphicsDevice, RenderState> renderStates =
             new ConditionalWeakTable<GraphicsDevice, RenderState>();
 
-        extension(GraphicsDevice device) {
-            public RenderState RenderState {
+        extension(GraphicsDevice device)
+        {
+            public RenderState RenderState
+            {
                 get { return renderStates.GetValue(device, d => new RenderState(d)); }
             }
         }

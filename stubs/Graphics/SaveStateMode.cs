@@ -2,8 +2,10 @@
 // Accepted by the SpriteBatch.Begin extensions and ignored: MonoGame's SpriteBatch never restores
 // device state, and every Begin sets its own.
 
-namespace Microsoft.Xna.Framework.Graphics {
-    public enum SaveStateMode {
+namespace Microsoft.Xna.Framework.Graphics
+{
+    public enum SaveStateMode
+    {
         None,
         SaveState
     }

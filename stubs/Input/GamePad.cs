@@ -7,8 +7,10 @@
 using System;
 using System.Reflection;
 
-namespace Microsoft.Xna.Framework.Input {
-    public static class GamePad {
+namespace Microsoft.Xna.Framework.Input
+{
+    public static class GamePad
+    {
 
         static readonly Type monoGameGamePad =
             typeof(Game).Assembly.GetType("Microsoft.Xna.Framework.Input.GamePad");
@@ -34,7 +36,8 @@ namespace Microsoft.Xna.Framework.Input {
 
         static readonly GamePadState?[] testStates = new GamePadState?[4];
 
-        public static GamePadState GetState(PlayerIndex playerIndex) {
+        public static GamePadState GetState(PlayerIndex playerIndex)
+        {
             GamePadState? testState = testStates[(int)playerIndex];
             if (testState.HasValue)
                 return testState.Value;
@@ -49,48 +52,57 @@ namespace Microsoft.Xna.Framework.Input {
         /// <summary>
         /// Forwards to a real pad; MonoGame does nothing and answers false when none is connected.
         /// </summary>
-        public static bool SetVibration(PlayerIndex playerIndex, float leftMotor, float rightMotor) {
+        public static bool SetVibration(PlayerIndex playerIndex, float leftMotor, float rightMotor)
+        {
             return realSetVibration(playerIndex, leftMotor, rightMotor);
         }
 
         /// <summary>
         /// For tests: GetState answers this state for the player until ClearStates.
         /// </summary>
-        public static void SetState(PlayerIndex playerIndex, GamePadState state) {
+        public static void SetState(PlayerIndex playerIndex, GamePadState state)
+        {
             testStates[(int)playerIndex] = state;
         }
 
         /// <summary>
         /// For tests: drops every state set with SetState.
         /// </summary>
-        public static void ClearStates() {
+        public static void ClearStates()
+        {
             Array.Clear(testStates);
         }
 
-        static GamePadState StateFromKeyboard() {
+        static GamePadState StateFromKeyboard()
+        {
             KeyboardState keys = Keyboard.GetState();
             Buttons buttons = 0;
             Vector2 leftStick = Vector2.Zero;
 
             // Each arrow presses its D-pad button and tilts the left thumbstick fully.
-            if (keys.IsKeyDown(Keys.Up)) {
+            if (keys.IsKeyDown(Keys.Up))
+            {
                 buttons |= Buttons.DPadUp;
                 leftStick.Y += 1;
             }
-            if (keys.IsKeyDown(Keys.Down)) {
+            if (keys.IsKeyDown(Keys.Down))
+            {
                 buttons |= Buttons.DPadDown;
                 leftStick.Y -= 1;
             }
-            if (keys.IsKeyDown(Keys.Left)) {
+            if (keys.IsKeyDown(Keys.Left))
+            {
                 buttons |= Buttons.DPadLeft;
                 leftStick.X -= 1;
             }
-            if (keys.IsKeyDown(Keys.Right)) {
+            if (keys.IsKeyDown(Keys.Right))
+            {
                 buttons |= Buttons.DPadRight;
                 leftStick.X += 1;
             }
 
-            foreach ((Keys key, Buttons button) in keyButtons) {
+            foreach ((Keys key, Buttons button) in keyButtons)
+            {
                 if (keys.IsKeyDown(key))
                     buttons |= button;
             }

@@ -5,13 +5,16 @@
 using System;
 using Microsoft.Xna.Framework.Graphics;
 
-namespace Microsoft.Xna.Framework.Media {
-    public sealed class Video : IDisposable {
+namespace Microsoft.Xna.Framework.Media
+{
+    public sealed class Video : IDisposable
+    {
 
         readonly GraphicsDevice graphicsDevice;
         Texture2D frame;
 
-        internal Video(GraphicsDevice graphicsDevice, int width, int height, TimeSpan duration) {
+        internal Video(GraphicsDevice graphicsDevice, int width, int height, TimeSpan duration)
+        {
             this.graphicsDevice = graphicsDevice;
             Width = width;
             Height = height;
@@ -24,9 +27,12 @@ namespace Microsoft.Xna.Framework.Media {
 
         public TimeSpan Duration { get; }
 
-        internal Texture2D Frame {
-            get {
-                if (frame == null) {
+        internal Texture2D Frame
+        {
+            get
+            {
+                if (frame == null)
+                {
                     Color[] pixels = new Color[Width * Height];
                     Array.Fill(pixels, Color.Black);
                     frame = new Texture2D(graphicsDevice, Width, Height);
@@ -39,8 +45,10 @@ namespace Microsoft.Xna.Framework.Media {
         /// <summary>
         /// Called by ContentManager.Unload: releases the frame texture.
         /// </summary>
-        public void Dispose() {
-            if (frame != null) {
+        public void Dispose()
+        {
+            if (frame != null)
+            {
                 frame.Dispose();
                 frame = null;
             }

@@ -5,28 +5,34 @@
 using System.Diagnostics;
 using Microsoft.Xna.Framework.Graphics;
 
-namespace Microsoft.Xna.Framework.Media {
-    public sealed class VideoPlayer {
+namespace Microsoft.Xna.Framework.Media
+{
+    public sealed class VideoPlayer
+    {
 
         readonly Stopwatch clock = new Stopwatch();
         Video video;
         bool isPlaying;
 
-        public MediaState State {
-            get {
+        public MediaState State
+        {
+            get
+            {
                 if (isPlaying && clock.Elapsed >= video.Duration)
                     Stop();
                 return isPlaying ? MediaState.Playing : MediaState.Stopped;
             }
         }
 
-        public void Play(Video video) {
+        public void Play(Video video)
+        {
             this.video = video;
             isPlaying = true;
             clock.Restart();
         }
 
-        public void Stop() {
+        public void Stop()
+        {
             isPlaying = false;
             clock.Stop();
         }
@@ -34,7 +40,8 @@ namespace Microsoft.Xna.Framework.Media {
         /// <summary>
         /// The current frame: a blank frame the size of the video.
         /// </summary>
-        public Texture2D GetTexture() {
+        public Texture2D GetTexture()
+        {
             return video.Frame;
         }
     }

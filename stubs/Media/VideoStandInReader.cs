@@ -6,10 +6,13 @@ using System;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 
-namespace Microsoft.Xna.Framework.Media {
-    public sealed class VideoStandInReader : ContentTypeReader<Video> {
+namespace Microsoft.Xna.Framework.Media
+{
+    public sealed class VideoStandInReader : ContentTypeReader<Video>
+    {
 
-        protected override Video Read(ContentReader input, Video existingInstance) {
+        protected override Video Read(ContentReader input, Video existingInstance)
+        {
             int width = input.ReadInt32();
             int height = input.ReadInt32();
             int durationMilliseconds = input.ReadInt32();

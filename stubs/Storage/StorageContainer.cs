@@ -3,13 +3,17 @@
 
 using System;
 
-namespace Microsoft.Xna.Framework.Storage {
-    public sealed class StorageContainer {
+namespace Microsoft.Xna.Framework.Storage
+{
+    public sealed class StorageContainer
+    {
 
-        StorageContainer() {
+        StorageContainer()
+        {
         }
 
-        public static string TitleLocation {
+        public static string TitleLocation
+        {
             get { return AppContext.BaseDirectory; }
         }
     }

@@ -10,23 +10,29 @@ using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
-namespace SelnoVia.Tests {
-    public class CarnundrumTests {
+namespace SelnoVia.Tests
+{
+    public class CarnundrumTests
+    {
         readonly GameFixture game = GameFixture.Shared;
 
-        static List<Player> Players(CarnundrumGame g) {
+        static List<Player> Players(CarnundrumGame g)
+        {
             return GameFixture.Field<List<Player>>(g, "players");
         }
 
-        static List<int> Winners(MiniGame g) {
+        static List<int> Winners(MiniGame g)
+        {
             return GameFixture.Field<List<int>>(g, "finalWinnersList");
         }
 
-        string Track() {
+        string Track()
+        {
             return game.Get(() => GameFixture.Field<Cue>(typeof(MusicPlayer), "currentCue").Name);
         }
 
-        MiniGameScreen.States State(CarnundrumGame g) {
+        MiniGameScreen.States State(CarnundrumGame g)
+        {
             return game.Get(() => g.State);
         }
 
@@ -34,13 +40,15 @@ namespace SelnoVia.Tests {
         /// Plays the intro pages, photos and countdown until the questions start, in coarse steps:
         /// software GL renders each drawn frame, so the tests draw as few as they can.
         /// </summary>
-        void ToQuestions(CarnundrumGame g) {
+        void ToQuestions(CarnundrumGame g)
+        {
             for (int i = 0; i < 400 && State(g) != MiniGameScreen.States.Playing; i++)
                 game.Advance(0.5, 0.5);
             Assert.Equal(MiniGameScreen.States.Playing, State(g));
         }
 
-        CarnundrumGame Start(int[] seats, RoundData data) {
+        CarnundrumGame Start(int[] seats, RoundData data)
+        {
             CarnundrumGame g = game.Get(() => new CarnundrumGame(seats, data));
             game.Open(g);
             ToQuestions(g);
@@ -51,10 +59,12 @@ namespace SelnoVia.Tests {
         /// Answers the player's current category through pad One: pick(navigator, its right answer)
         /// gives the choice to move to; then waits for the marks and the next category.
         /// </summary>
-        void Answer(CarnundrumGame g, Player p, Func<int, int, int> pick) {
+        void Answer(CarnundrumGame g, Player p, Func<int, int, int> pick)
+        {
             Category c = game.Get(() => p.ActiveCategory);
             int count = game.Get(() => c.Navigators.Count);
-            for (int i = 0; i < count; i++) {
+            for (int i = 0; i < count; i++)
+            {
                 int target = game.Get(() => pick(i, c.GetAnswers[i]));
                 for (int k = 0; k < 8 && game.Get(() => c.Navigators[i].Index) != target; k++)
                     game.Press(PlayerIndex.One, Buttons.DPadUp);
@@ -67,7 +77,8 @@ namespace SelnoVia.Tests {
         }
 
         [Fact]
-        public void LobbyIntroQuestionsWinnerThenMenu() {
+        public void LobbyIntroQuestionsWinnerThenMenu()
+        {
             game.Open(new Lobby(2, 4));
             game.Press(PlayerIndex.One, Buttons.A);
             game.Press(PlayerIndex.One, Buttons.Start);
@@ -97,7 +108,8 @@ namespace SelnoVia.Tests {
         }
 
         [Fact]
-        public void CategoriesCountTheSeenAnswersTenAPointPlateTwenty() {
+        public void CategoriesCountTheSeenAnswersTenAPointPlateTwenty()
+        {
             CarnundrumGame g = Start(new[] { 1, 2, 3, 4 }, null);
             Player me = game.Get(() => Players(g)[0]);
 
@@ -136,7 +148,8 @@ namespace SelnoVia.Tests {
         }
 
         [Fact]
-        public void ClockEndsEachRoundTopScoresDrawLastRoundShowsOverallWinners() {
+        public void ClockEndsEachRoundTopScoresDrawLastRoundShowsOverallWinners()
+        {
             int[] seats = { 1, 2, 3, 4 };
             RoundData data = new RoundData(2, seats);
             CarnundrumGame g = Start(seats, data);
@@ -172,7 +185,8 @@ namespace SelnoVia.Tests {
         }
 
         [Fact]
-        public void ComputerPlayersSubmitAnswersButCannotWinAlone() {
+        public void ComputerPlayersSubmitAnswersButCannotWinAlone()
+        {
             CarnundrumGame g = Start(new[] { 1, 0, 0, 0 }, null);
             for (int i = 0; i < 50 && State(g) == MiniGameScreen.States.Playing; i++)
                 game.Advance(1.0, 0.25);

@@ -17,16 +17,19 @@ using Xunit.Abstractions;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 [assembly: TestCollectionOrderer("SelnoVia.Tests.StartUpFirst", "SelnoVia.Tests")]
 
-namespace SelnoVia.Tests {
+namespace SelnoVia.Tests
+{
     /// <summary>
     /// One Engine for the whole test run, owned by a thread of its own: MonoGame's GL context and
     /// SDL window belong to the thread that made them, and xunit runs tests on pool threads.
     /// </summary>
-    public sealed class GameFixture {
+    public sealed class GameFixture
+    {
         static readonly Lazy<GameFixture> shared = new Lazy<GameFixture>(() => new GameFixture());
 
         /// <summary>The one Engine of the test run; the start-up collection runs first.</summary>
-        public static GameFixture Shared {
+        public static GameFixture Shared
+        {
             get { return shared.Value; }
         }
 
@@ -39,7 +42,8 @@ namespace SelnoVia.Tests {
         public Engine Engine { get; private set; }
         public ScreenManager Screens { get; private set; }
 
-        GameFixture() {
+        GameFixture()
+        {
             owner = new Thread(() => { foreach (Action a in work.GetConsumingEnumerable()) a(); });
             owner.IsBackground = true;
             owner.Start();
@@ -51,13 +55,16 @@ namespace SelnoVia.Tests {
         }
 
         /// <summary>Runs the action on the game's thread and rethrows what it throws.</summary>
-        public void Do(Action action) {
-            if (Thread.CurrentThread == owner) {
+        public void Do(Action action)
+        {
+            if (Thread.CurrentThread == owner)
+            {
                 action();
                 return;
             }
             Exception error = null;
-            using (ManualResetEventSlim done = new ManualResetEventSlim()) {
+            using (ManualResetEventSlim done = new ManualResetEventSlim())
+            {
                 work.Add(() => {
                     try { action(); } catch (Exception e) { error = e; } finally { done.Set(); }
                 });
@@ -67,14 +74,16 @@ namespace SelnoVia.Tests {
                 ExceptionDispatchInfo.Capture(error).Throw();
         }
 
-        public T Get<T>(Func<T> read) {
+        public T Get<T>(Func<T> read)
+        {
             T value = default(T);
             Do(() => value = read());
             return value;
         }
 
         /// <summary>Real frames: MonoGame's own Tick, update and draw.</summary>
-        public void Frames(int count) {
+        public void Frames(int count)
+        {
             Do(() => { for (int i = 0; i < count; i++) Engine.RunOneFrame(); });
         }
 
@@ -83,14 +92,17 @@ namespace SelnoVia.Tests {
         /// dispatch a real frame runs. A frame is drawn and presented every quarter second of game
         /// time (the loading screen moves on from its Draw); drawing each step is slow under Xvfb.
         /// </summary>
-        public void Advance(double seconds, double step = 0.1) {
+        public void Advance(double seconds, double step = 0.1)
+        {
             Do(() => {
-                for (double t = 0; t < seconds - 1e-9; t += step) {
+                for (double t = 0; t < seconds - 1e-9; t += step)
+                {
                     TimeSpan elapsed = TimeSpan.FromSeconds(Math.Min(step, seconds - t));
                     total += elapsed;
                     GameTime time = new GameTime(total, elapsed);
                     update.Invoke(Engine, BindingFlags.DoNotWrapExceptions, null, new object[] { time }, null);
-                    if (total - drawn >= TimeSpan.FromSeconds(0.25)) {
+                    if (total - drawn >= TimeSpan.FromSeconds(0.25))
+                    {
                         drawn = total;
                         draw.Invoke(Engine, BindingFlags.DoNotWrapExceptions, null, new object[] { time }, null);
                         Engine.GraphicsDevice.Present();
@@ -101,31 +113,37 @@ namespace SelnoVia.Tests {
         }
 
         /// <summary>Holds the buttons on a pad for one update, then releases them for one.</summary>
-        public void Press(PlayerIndex pad, params Buttons[] buttons) {
+        public void Press(PlayerIndex pad, params Buttons[] buttons)
+        {
             Hold(pad, buttons);
             Advance(0.02, 0.02);
             Release(pad);
             Advance(0.02, 0.02);
         }
 
-        public void Hold(PlayerIndex pad, params Buttons[] buttons) {
+        public void Hold(PlayerIndex pad, params Buttons[] buttons)
+        {
             game::Microsoft.Xna.Framework.Input.GamePad.SetState(pad, new GamePadState(Vector2.Zero, Vector2.Zero, 0, 0, buttons));
         }
 
-        public void Release(PlayerIndex pad) {
+        public void Release(PlayerIndex pad)
+        {
             game::Microsoft.Xna.Framework.Input.GamePad.SetState(pad, new GamePadState());
         }
 
-        public GameScreen[] Stack() {
+        public GameScreen[] Stack()
+        {
             return Get(() => Screens.GetScreens());
         }
 
-        public T Top<T>() where T : GameScreen {
+        public T Top<T>() where T : GameScreen
+        {
             return Stack().OfType<T>().LastOrDefault();
         }
 
         /// <summary>A field of a game object or, given a type, a static one, found up the base classes.</summary>
-        public static T Field<T>(object owner, string name) {
+        public static T Field<T>(object owner, string name)
+        {
             Type type = owner as Type ?? owner.GetType();
             FieldInfo field = null;
             for (; field == null && type != null; type = type.BaseType)
@@ -134,7 +152,8 @@ namespace SelnoVia.Tests {
         }
 
         /// <summary>Skips the intro with A once, so the title has loaded the shared content.</summary>
-        public void PastIntro() {
+        public void PastIntro()
+        {
             if (Get(() => GameContent.IsLoaded))
                 return;
             Advance(3.0, 0.05);
@@ -145,12 +164,14 @@ namespace SelnoVia.Tests {
         }
 
         /// <summary>Loads a screen through the loading screen, as the Lobby loads a game.</summary>
-        public void Load(GameScreen screen) {
+        public void Load(GameScreen screen)
+        {
             Do(() => LoadingScreen.Load(Screens, true, null, screen));
         }
 
         /// <summary>Past the intro, replaces every screen with the given one.</summary>
-        public void Open(GameScreen screen) {
+        public void Open(GameScreen screen)
+        {
             PastIntro();
             Do(() => {
                 foreach (GameScreen old in Screens.GetScreens())
@@ -161,8 +182,10 @@ namespace SelnoVia.Tests {
     }
 
     /// <summary>Runs the start-up collection before the others, as the game starts only once.</summary>
-    public class StartUpFirst : ITestCollectionOrderer {
-        public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> collections) {
+    public class StartUpFirst : ITestCollectionOrderer
+    {
+        public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> collections)
+        {
             return collections.OrderBy(c => c.DisplayName.Contains("StartUp") ? 0 : 1);
         }
     }

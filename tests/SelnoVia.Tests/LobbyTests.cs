@@ -7,16 +7,20 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
-namespace SelnoVia.Tests {
-    public class LobbyTests {
+namespace SelnoVia.Tests
+{
+    public class LobbyTests
+    {
         readonly GameFixture game = GameFixture.Shared;
 
-        bool CountingDown(Lobby lobby) {
+        bool CountingDown(Lobby lobby)
+        {
             return game.Get(() => GameFixture.Field<bool>(lobby, "isCountingDown"));
         }
 
         [Fact]
-        public void JoinPickAColourSetRoundsCountDownCancelAndStart() {
+        public void JoinPickAColourSetRoundsCountDownCancelAndStart()
+        {
             Lobby lobby = new Lobby(0, 4);
             game.Open(lobby);
             game.Advance(0.5);
@@ -47,7 +51,8 @@ namespace SelnoVia.Tests {
         }
 
         [Fact]
-        public void StartNeedsAPlayerRoundsStayOneToFiveAndBLeavesTheSlotThenTheLobby() {
+        public void StartNeedsAPlayerRoundsStayOneToFiveAndBLeavesTheSlotThenTheLobby()
+        {
             Lobby lobby = new Lobby(0, 4);
             game.Open(lobby);
             game.Advance(0.5);

@@ -13,35 +13,44 @@ using Microsoft.Xna.Framework.Input;
 using SelnoVia.Tools;
 using Xunit;
 
-namespace SelnoVia.Tests {
-    public class MenuTests {
+namespace SelnoVia.Tests
+{
+    public class MenuTests
+    {
         readonly GameFixture game = GameFixture.Shared;
 
-        public static float[] LayerOffsets() {
+        public static float[] LayerOffsets()
+        {
             IList layers = GameFixture.Field<IList>(GameContent.Background, "layers");
             return layers.Cast<object>().Select(l => GameFixture.Field<float>(l, "Offset")).ToArray();
         }
 
-        static string PlayingCue() {
+        static string PlayingCue()
+        {
             Cue cue = GameFixture.Field<Cue>(typeof(MusicPlayer), "currentCue");
             return cue.IsPlaying ? cue.Name : null;
         }
 
         /// <summary>Runs the action, then one real frame, and tells whether the game asked to exit (the exit is cancelled).</summary>
-        bool ExitRequested(Action action) {
+        bool ExitRequested(Action action)
+        {
             bool exiting = false;
             EventHandler<ExitingEventArgs> handler = (s, e) => { exiting = true; e.Cancel = true; };
             game.Do(() => game.Engine.Exiting += handler);
-            try {
+            try
+            {
                 action();
                 game.Frames(1);
-            } finally {
+            }
+            finally
+            {
                 game.Do(() => game.Engine.Exiting -= handler);
             }
             return exiting;
         }
 
-        void OpenMainMenu() {
+        void OpenMainMenu()
+        {
             game.Open(new Title());
             game.Do(() => {
                 game.Screens.RemoveScreen(game.Screens.GetScreens()[0]);
@@ -51,7 +60,8 @@ namespace SelnoVia.Tests {
         }
 
         [Fact]
-        public void TitleStartOpensOneMainMenu() {
+        public void TitleStartOpensOneMainMenu()
+        {
             game.Open(new Title());
             game.Advance(2.0);
             game.Press(PlayerIndex.One, Buttons.Start);
@@ -72,7 +82,8 @@ namespace SelnoVia.Tests {
         [InlineData(2, typeof(Credits))]
         [InlineData(3, typeof(Quit))]
         [InlineData(5, typeof(OptionsMenu))]
-        public void MainMenuEntriesOpenTheirScreens(int downs, Type screen) {
+        public void MainMenuEntriesOpenTheirScreens(int downs, Type screen)
+        {
             OpenMainMenu();
             for (int i = 0; i < downs; i++)
                 game.Press(PlayerIndex.One, Buttons.DPadDown);
@@ -90,7 +101,8 @@ namespace SelnoVia.Tests {
         }
 
         [Fact]
-        public void MainMenuReturnsToTitleAfterThirtyIdleSeconds() {
+        public void MainMenuReturnsToTitleAfterThirtyIdleSeconds()
+        {
             OpenMainMenu();
             game.Advance(29);
             game.Press(PlayerIndex.One, Buttons.DPadDown);
@@ -102,9 +114,11 @@ namespace SelnoVia.Tests {
         }
 
         [Fact]
-        public void EachMainMenuVisitPlaysTheNextMenuTrack() {
+        public void EachMainMenuVisitPlaysTheNextMenuTrack()
+        {
             List<string> played = new List<string>();
-            for (int i = 0; i < 4; i++) {
+            for (int i = 0; i < 4; i++)
+            {
                 OpenMainMenu();
                 played.Add(game.Get(PlayingCue));
             }
@@ -113,10 +127,12 @@ namespace SelnoVia.Tests {
         }
 
         [Fact]
-        public void OptionsStepVolumesAndToggleVibration() {
+        public void OptionsStepVolumesAndToggleVibration()
+        {
             game.Open(new OptionsMenu());
             game.Advance(0.6);
-            try {
+            try
+            {
                 game.Press(PlayerIndex.One, Buttons.DPadLeft);
                 Assert.Equal(0.8f, MusicPlayer.Volume, 3);
                 for (int i = 0; i < 5; i++)
@@ -143,13 +159,16 @@ namespace SelnoVia.Tests {
                 game.Press(PlayerIndex.One, Buttons.B);
                 game.Advance(0.6);
                 Assert.Empty(game.Stack());
-            } finally {
+            }
+            finally
+            {
                 game.Do(() => { for (int i = 0; i < 5; i++) MusicPlayer.IncreaseVolume(); });
             }
         }
 
         [Fact]
-        public void CreditsCarouselWrapsBothWays() {
+        public void CreditsCarouselWrapsBothWays()
+        {
             Credits credits = new Credits();
             game.Open(credits);
             game.Advance(0.6);
@@ -161,7 +180,8 @@ namespace SelnoVia.Tests {
         }
 
         [Fact]
-        public void QuitReturnsOnBAndExitsOnBack() {
+        public void QuitReturnsOnBAndExitsOnBack()
+        {
             OpenMainMenu();
             game.Press(PlayerIndex.One, Buttons.B);
             game.Advance(0.6);
@@ -175,7 +195,8 @@ namespace SelnoVia.Tests {
         }
 
         [Fact]
-        public void EscapeClosesTheGame() {
+        public void EscapeClosesTheGame()
+        {
             game.PastIntro();
             List<Keys> keys = GameFixture.Field<List<Keys>>(typeof(Keyboard), "_keys");
             Assert.True(ExitRequested(() => {
@@ -186,7 +207,8 @@ namespace SelnoVia.Tests {
         }
 
         [Fact]
-        public void TrialStartsOnlyTheFirstGame() {
+        public void TrialStartsOnlyTheFirstGame()
+        {
             GameSelectMenu select = new GameSelectMenu();
             game.Open(select);
             game.Advance(0.6);
@@ -199,10 +221,13 @@ namespace SelnoVia.Tests {
             Assert.Null(game.Top<Lobby>());
 
             Guide.SimulateTrialMode = false;
-            try {
+            try
+            {
                 game.Press(PlayerIndex.One, Buttons.A);
                 Assert.Equal(1, GameFixture.Field<int>(game.Top<Lobby>(), "gameType"));
-            } finally {
+            }
+            finally
+            {
                 Guide.SimulateTrialMode = true;
             }
         }

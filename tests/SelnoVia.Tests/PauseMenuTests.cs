@@ -9,16 +9,20 @@ using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
-namespace SelnoVia.Tests {
-    public class PauseMenuTests {
+namespace SelnoVia.Tests
+{
+    public class PauseMenuTests
+    {
         readonly GameFixture game = GameFixture.Shared;
 
-        Cue Music() {
+        Cue Music()
+        {
             return game.Get(() => GameFixture.Field<Cue>(typeof(MusicPlayer), "currentCue"));
         }
 
         [Fact]
-        public void StartPausesThePlayVolumesAndVibrationChangeResumeGoesOnQuitLeaves() {
+        public void StartPausesThePlayVolumesAndVibrationChangeResumeGoesOnQuitLeaves()
+        {
             WasteFallGame wf = Wastefall.FromLobby(game, 1);
             Wastefall.ToPlaying(game, wf);
             Player one = Wastefall.Players(game, wf)[0];
@@ -65,7 +69,8 @@ namespace SelnoVia.Tests {
         }
 
         [Fact]
-        public void TheGamePlaysItsTrackPausedWithThePauseMenuThenTheMenuTrack() {
+        public void TheGamePlaysItsTrackPausedWithThePauseMenuThenTheMenuTrack()
+        {
             WasteFallGame wf = Wastefall.FromLobby(game, 1);
             Assert.Equal("wastefall", Music().Name);
             Assert.True(Music().IsPlaying);

@@ -11,20 +11,24 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
-namespace SelnoVia.Tests {
-    public class PoodamoniumTests {
+namespace SelnoVia.Tests
+{
+    public class PoodamoniumTests
+    {
         readonly GameFixture game = GameFixture.Shared;
 
         /// <summary>Lane button ids 0..3 as the pad buttons Poodamonium's Input maps them from.</summary>
         static readonly Buttons[] pad = { Buttons.A, Buttons.X, Buttons.Y, Buttons.B };
 
         /// <summary>One 60 Hz update of the Engine (the runners move per update).</summary>
-        void Step() {
+        void Step()
+        {
             game.Advance(1 / 60.0, 1 / 60.0);
         }
 
         /// <summary>Steps until done (or max updates); says whether done came true.</summary>
-        bool RunUntil(Func<bool> done, int max) {
+        bool RunUntil(Func<bool> done, int max)
+        {
             return game.Get(() => {
                 for (int i = 0; i < max && !done(); i++)
                     Step();
@@ -33,36 +37,44 @@ namespace SelnoVia.Tests {
         }
 
         /// <summary>Holds the pad button for one update and releases it for one, on the game thread.</summary>
-        void Tap(PlayerIndex index, Buttons button) {
+        void Tap(PlayerIndex index, Buttons button)
+        {
             game::Microsoft.Xna.Framework.Input.GamePad.SetState(index, new GamePadState(Vector2.Zero, Vector2.Zero, 0, 0, button));
             Step();
             game::Microsoft.Xna.Framework.Input.GamePad.SetState(index, new GamePadState());
             Step();
         }
 
-        static List<Player> Players(PoodamoniumGame g) {
+        static List<Player> Players(PoodamoniumGame g)
+        {
             return GameFixture.Field<List<Player>>(g, "players");
         }
 
-        static List<ButtonSequence> Rows(Player p) {
+        static List<ButtonSequence> Rows(Player p)
+        {
             return GameFixture.Field<ButtonSequenceGenerator>(p, "sequenceGenerator").ButtonSequences;
         }
 
-        static ButtonBash Bash(Player p) {
+        static ButtonBash Bash(Player p)
+        {
             return GameFixture.Field<PooBin>(p, "pooBin").ButtonBash;
         }
 
         /// <summary>A player's move: bash the pair while bashing, else the expected button once the torch is on it.</summary>
-        void PlayAs(Player p, PlayerIndex index) {
+        void PlayAs(Player p, PlayerIndex index)
+        {
             ButtonBash bash = Bash(p);
-            if (bash.Enabled) {
+            if (bash.Enabled)
+            {
                 Tap(index, pad[bash.BtnPressedCount == 0 ? bash.Button1 : bash.Button2]);
                 return;
             }
             ButtonSequence row = Rows(p).FirstOrDefault(r => !r.IsObstacleUsed);
-            if (row != null && p.Direction < 0) {
+            if (row != null && p.Direction < 0)
+            {
                 Button next = row.Buttons[row.CurrentButton];
-                if (!next.IsUsed && p.TorchBox.Intersects(next.Box)) {
+                if (!next.IsUsed && p.TorchBox.Intersects(next.Box))
+                {
                     Tap(index, pad[next.Id]);
                     return;
                 }
@@ -71,7 +83,8 @@ namespace SelnoVia.Tests {
         }
 
         /// <summary>Opens the game as the lobby would and plays on to the end of the countdown.</summary>
-        PoodamoniumGame Start(int[] playerNumbers, RoundData rounds = null) {
+        PoodamoniumGame Start(int[] playerNumbers, RoundData rounds = null)
+        {
             PoodamoniumGame g = new PoodamoniumGame(playerNumbers, rounds);
             game.Open(g);
             Assert.True(RunUntil(() => g.State == MiniGameScreen.States.Playing, 2000));
@@ -81,11 +94,13 @@ namespace SelnoVia.Tests {
         }
 
         [Fact]
-        public void LobbyIntroRaceToTheWinnerThenBackToTheMenu() {
+        public void LobbyIntroRaceToTheWinnerThenBackToTheMenu()
+        {
             FieldInfo seen = typeof(Settings).GetField("poodaIntroRun", BindingFlags.Static | BindingFlags.NonPublic);
             bool wasSeen = (bool)seen.GetValue(null);
             seen.SetValue(null, false);
-            try {
+            try
+            {
                 game.Open(new Lobby(1, 4));
                 game.Advance(0.5);
                 game.Press(PlayerIndex.One, Buttons.A);
@@ -116,7 +131,9 @@ namespace SelnoVia.Tests {
                 game.Advance(2.0);
                 Assert.NotNull(game.Top<MainMenu>());
                 Assert.Null(game.Top<PoodamoniumGame>());
-            } finally {
+            }
+            finally
+            {
                 seen.SetValue(null, wasSeen);
                 game::Microsoft.Xna.Framework.Input.GamePad.ClearStates();
                 SoundPlayer.ClearSounds();
@@ -124,11 +141,13 @@ namespace SelnoVia.Tests {
         }
 
         [Fact]
-        public void RowIsClearedOnlyByItsButtonsInOrderUnderTheTorch() {
+        public void RowIsClearedOnlyByItsButtonsInOrderUnderTheTorch()
+        {
             PoodamoniumGame g = Start(new[] { 1, 2, 3, 4 });
             Player one = game.Get(() => Players(g)[0]);
             List<ButtonSequence> rows = game.Get(() => Rows(one));
-            try {
+            try
+            {
                 game.Do(() => {
                     // The first row's button is under the torch from the start; the second row's
                     // buttons are not, and the second row waits for the first anyway.
@@ -153,18 +172,22 @@ namespace SelnoVia.Tests {
                     Tap(PlayerIndex.One, pad[two.Buttons[0].Id]);
                     Assert.True(two.IsObstacleUsed && two.Buttons.All(b => b.IsUsed));
                 });
-            } finally {
+            }
+            finally
+            {
                 game::Microsoft.Xna.Framework.Input.GamePad.ClearStates();
                 SoundPlayer.ClearSounds();
             }
         }
 
         [Fact]
-        public void WrongButtonOrWalkingIntoOneFailsTheRowAndTheObstacleTripsTheRunner() {
+        public void WrongButtonOrWalkingIntoOneFailsTheRowAndTheObstacleTripsTheRunner()
+        {
             PoodamoniumGame g = Start(new[] { 1, 2, 3, 4 });
             List<Player> players = game.Get(() => Players(g));
             Player one = players[0], two = players[1];
-            try {
+            try
+            {
                 game.Do(() => {
                     ButtonSequence row = Rows(one)[0];
                     Tap(PlayerIndex.One, pad[(row.Buttons[0].Id + 1) % 4]);
@@ -192,17 +215,21 @@ namespace SelnoVia.Tests {
                     Assert.Equal(0, one.Score);
                     Assert.False(Rows(one)[0].Buttons[0].IsUsed);
                 });
-            } finally {
+            }
+            finally
+            {
                 game::Microsoft.Xna.Framework.Input.GamePad.ClearStates();
                 SoundPlayer.ClearSounds();
             }
         }
 
         [Fact]
-        public void BashingCountsPairPressesAndSpeedsTheRunnerToTheBin() {
+        public void BashingCountsPairPressesAndSpeedsTheRunnerToTheBin()
+        {
             PoodamoniumGame g = Start(new[] { 1, 2, 3, 4 });
             Player one = game.Get(() => Players(g)[0]);
-            try {
+            try
+            {
                 game.Do(() => {
                     ButtonBash bash = Bash(one);
                     for (int i = 0; i < 3000 && !bash.Enabled; i++)
@@ -227,22 +254,27 @@ namespace SelnoVia.Tests {
                     Assert.Equal(34, one.Score);
                     Assert.True(one.Direction < 0);
                 });
-            } finally {
+            }
+            finally
+            {
                 game::Microsoft.Xna.Framework.Input.GamePad.ClearStates();
                 SoundPlayer.ClearSounds();
             }
         }
 
         [Fact]
-        public void ComputerClearsEveryRowUnderItsTorchAndBashesItsPair() {
+        public void ComputerClearsEveryRowUnderItsTorchAndBashesItsPair()
+        {
             PoodamoniumGame g = Start(new[] { 0, 0, 0, 0 });
             Player com = game.Get(() => Players(g)[0]);
-            try {
+            try
+            {
                 game.Do(() => {
                     Assert.True(com.IsAi);
                     List<ButtonSequence> rows = Rows(com);
                     ButtonBash bash = Bash(com);
-                    for (int i = 0; i < 3000 && !rows.All(r => r.IsObstacleUsed); i++) {
+                    for (int i = 0; i < 3000 && !rows.All(r => r.IsObstacleUsed); i++)
+                    {
                         List<Button> open = rows.SelectMany(r => r.Buttons).Where(b => !b.IsUsed).ToList();
                         Step();
                         // It presses a button only while the torch is on it.
@@ -254,23 +286,28 @@ namespace SelnoVia.Tests {
                     for (int i = 0; i < 3000 && !bash.Enabled; i++) Step();
                     float start = com.Direction;
                     float fastest = start;
-                    for (int i = 0; i < 120 && bash.Enabled; i++) {
+                    for (int i = 0; i < 120 && bash.Enabled; i++)
+                    {
                         Step();
                         fastest = Math.Max(fastest, com.Direction);
                     }
                     Assert.True(fastest > start);
                 });
-            } finally {
+            }
+            finally
+            {
                 SoundPlayer.ClearSounds();
             }
         }
 
         [Fact]
-        public void ThirdBinnedPooWinsAndATieIsADrawForTheNextRound() {
+        public void ThirdBinnedPooWinsAndATieIsADrawForTheNextRound()
+        {
             RoundData rounds = new RoundData(2, new[] { 1, 2, 3, 4 });
             PoodamoniumGame g = Start(new[] { 1, 2, 3, 4 }, rounds);
             List<Player> players = game.Get(() => Players(g));
-            try {
+            try
+            {
                 game.Do(() => {
                     players[0].OnScore();
                     players[0].OnScore();
@@ -293,7 +330,9 @@ namespace SelnoVia.Tests {
                 PoodamoniumGame next = game.Top<PoodamoniumGame>();
                 Assert.NotNull(next);
                 Assert.NotSame(g, next);
-            } finally {
+            }
+            finally
+            {
                 game::Microsoft.Xna.Framework.Input.GamePad.ClearStates();
                 SoundPlayer.ClearSounds();
             }

@@ -7,12 +7,15 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
-namespace SelnoVia.Tests {
-    public class RoundTests {
+namespace SelnoVia.Tests
+{
+    public class RoundTests
+    {
         readonly GameFixture game = GameFixture.Shared;
 
         [Fact]
-        public void TwoRoundsShowEachResultThenTheOverallWinnersThenTheMenu() {
+        public void TwoRoundsShowEachResultThenTheOverallWinnersThenTheMenu()
+        {
             WasteFallGame first = Wastefall.FromLobby(game, 2);
             RoundData data = game.Get(() => GameFixture.Field<RoundData>(first, "roundData"));
             Assert.Equal(2, data.Rounds);
@@ -47,7 +50,8 @@ namespace SelnoVia.Tests {
         }
 
         [Fact]
-        public void RoundDataCountsWinsDrawsAndLosses() {
+        public void RoundDataCountsWinsDrawsAndLosses()
+        {
             RoundData data = new RoundData(4, new[] { 1, 0, 3, 0 });
             data.AddWinOrLoseResult(3);
             data.AddDrawResult(new List<int> { 1, 3 });
@@ -64,7 +68,8 @@ namespace SelnoVia.Tests {
         }
 
         [Fact]
-        public void NobodyWinsWhenEveryRoundIsLost() {
+        public void NobodyWinsWhenEveryRoundIsLost()
+        {
             RoundData data = new RoundData(2, new[] { 1, 2 });
             data.AddWinOrLoseResult(RoundData.LOSS);
             data.AddWinOrLoseResult(RoundData.LOSS);

@@ -10,16 +10,20 @@ using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
-namespace SelnoVia.Tests {
-    public class SampleGameTests {
+namespace SelnoVia.Tests
+{
+    public class SampleGameTests
+    {
         readonly GameFixture game = GameFixture.Shared;
 
-        static void Stick(Vector2 left) {
+        static void Stick(Vector2 left)
+        {
             game::Microsoft.Xna.Framework.Input.GamePad.SetState(PlayerIndex.One,
                 new GamePadState(left, Vector2.Zero, 0f, 0f, new Buttons[0]));
         }
 
-        SampleGame Start() {
+        SampleGame Start()
+        {
             game.PastIntro();
             SampleGame sample = game.Get(() => new SampleGame(new[] { 1, 0, 0, 0 }, null));
             game.Load(sample);
@@ -28,15 +32,18 @@ namespace SelnoVia.Tests {
             return sample;
         }
 
-        Vector2 Avatar(SampleGame sample) {
+        Vector2 Avatar(SampleGame sample)
+        {
             return game.Get(() => GameFixture.Field<Vector2>(
                 GameFixture.Field<List<Player>>(sample, "samplePlayers")[0], "avatarPosition"));
         }
 
         [Fact]
-        public void PlayerMovesChangesColourWithTheEffectAndTheCrossBobs() {
+        public void PlayerMovesChangesColourWithTheEffectAndTheCrossBobs()
+        {
             SampleGame sample = Start();
-            try {
+            try
+            {
                 game.Advance(4.0, 0.02);
                 Assert.Equal(MiniGameScreen.States.Playing, game.Get(() => sample.State));
                 Player player = game.Get(() => GameFixture.Field<List<Player>>(sample, "samplePlayers")[0]);
@@ -65,26 +72,33 @@ namespace SelnoVia.Tests {
                 float second = game.Get(() => GameFixture.Field<Vector2>(sample, "spos").Y);
                 Assert.NotEqual(first, second);
                 Assert.InRange(second, 300 - 0.18f * height, 300 + 0.18f * height);
-            } finally {
+            }
+            finally
+            {
                 game::Microsoft.Xna.Framework.Input.GamePad.ClearStates();
             }
         }
 
         [Fact]
-        public void PlayersWaitForTheCountdown() {
+        public void PlayersWaitForTheCountdown()
+        {
             SampleGame sample = Start();
-            try {
+            try
+            {
                 Assert.Equal(MiniGameScreen.States.CountDown, game.Get(() => sample.State));
                 Stick(new Vector2(1, 0));
                 game.Advance(0.5, 0.02);
                 Assert.Equal(Vector2.Zero, Avatar(sample));
-            } finally {
+            }
+            finally
+            {
                 game::Microsoft.Xna.Framework.Input.GamePad.ClearStates();
             }
         }
 
         [Fact]
-        public void TheChangeEffectShowsForTwoSecondsAfterEachChange() {
+        public void TheChangeEffectShowsForTwoSecondsAfterEachChange()
+        {
             Player player = game.Get(() => {
                 Player made = new Player(null, 1);
                 made.loadContent(new ContentManager(game.Engine.Services, "Content"), game.Screens.Font);

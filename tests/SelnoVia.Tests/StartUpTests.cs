@@ -6,13 +6,16 @@ using Microsoft.Xna.Framework.Graphics;
 using SelnoVia.Tools;
 using Xunit;
 
-namespace SelnoVia.Tests {
+namespace SelnoVia.Tests
+{
     [Collection("StartUp")]
-    public class StartUpTests {
+    public class StartUpTests
+    {
         readonly GameFixture game = GameFixture.Shared;
 
         [Fact]
-        public void SplashThenVideoThenTitleWithMovingBackground() {
+        public void SplashThenVideoThenTitleWithMovingBackground()
+        {
             // The splash fades in; past 2.5 s the intro video starts, and nothing is on the stack yet.
             game.Advance(3.0, 0.05);
             Assert.Empty(game.Stack());

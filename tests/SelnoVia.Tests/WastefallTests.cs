@@ -11,13 +11,16 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
-namespace SelnoVia.Tests {
+namespace SelnoVia.Tests
+{
     /// <summary>
     /// Ways into a Wastefall game shared by the lobby, Wastefall, pause and round tests.
     /// </summary>
-    static class Wastefall {
+    static class Wastefall
+    {
         /// <summary>Pad one joins the Wastefall lobby, sets the rounds and starts; the lobby loads the game.</summary>
-        public static WasteFallGame FromLobby(GameFixture game, int rounds) {
+        public static WasteFallGame FromLobby(GameFixture game, int rounds)
+        {
             game.Open(new Lobby(0, 4));
             game.Advance(0.5);
             game.Press(PlayerIndex.One, Buttons.A);
@@ -29,29 +32,35 @@ namespace SelnoVia.Tests {
             return game.Top<WasteFallGame>();
         }
 
-        public static MiniGameScreen.States State(GameFixture game, MiniGameScreen screen) {
+        public static MiniGameScreen.States State(GameFixture game, MiniGameScreen screen)
+        {
             return game.Get(() => screen.State);
         }
 
         /// <summary>Through the intro pages (or straight past them once seen) and the countdown.</summary>
-        public static void ToPlaying(GameFixture game, WasteFallGame wf) {
+        public static void ToPlaying(GameFixture game, WasteFallGame wf)
+        {
             for (int i = 0; i < 600 && State(game, wf) != MiniGameScreen.States.Playing; i++)
                 game.Advance(0.1);
             Assert.Equal(MiniGameScreen.States.Playing, State(game, wf));
         }
 
-        public static List<Player> Players(GameFixture game, WasteFallGame wf) {
+        public static List<Player> Players(GameFixture game, WasteFallGame wf)
+        {
             return game.Get(() => GameFixture.Field<List<Player>>(wf, "players"));
         }
 
         /// <summary>Litter lands in the wrong bin until the player's meter is empty.</summary>
-        public static void Empty(GameFixture game, Player player) {
+        public static void Empty(GameFixture game, Player player)
+        {
             game.Do(() => { while (player.Score > 0) player.OnLosePoint(); });
         }
 
         /// <summary>Empties the meters of the computer players, one after another.</summary>
-        public static void KnockOutComputers(GameFixture game, WasteFallGame wf) {
-            foreach (Player p in Players(game, wf).Where(p => p.IsAi)) {
+        public static void KnockOutComputers(GameFixture game, WasteFallGame wf)
+        {
+            foreach (Player p in Players(game, wf).Where(p => p.IsAi))
+            {
                 Empty(game, p);
                 game.Advance(0.1);
             }
@@ -61,7 +70,8 @@ namespace SelnoVia.Tests {
         /// Waits for the winner screen to fade in far enough to take A (2 s, then 0.02 a frame to
         /// 0.5), then presses it.
         /// </summary>
-        public static void Continue(GameFixture game) {
+        public static void Continue(GameFixture game)
+        {
             game.Advance(2.2);
             game.Advance(0.6, 0.02);
             game.Press(PlayerIndex.One, Buttons.A);
@@ -69,11 +79,13 @@ namespace SelnoVia.Tests {
         }
     }
 
-    public class WastefallTests {
+    public class WastefallTests
+    {
         readonly GameFixture game = GameFixture.Shared;
 
         [Fact]
-        public void OneKeyboardPlayerAgainstTheComputerToTheWinnerAndTheMenu() {
+        public void OneKeyboardPlayerAgainstTheComputerToTheWinnerAndTheMenu()
+        {
             WasteFallGame wf = Wastefall.FromLobby(game, 1);
             Assert.NotNull(wf);
             List<Player> players = Wastefall.Players(game, wf);
@@ -98,7 +110,8 @@ namespace SelnoVia.Tests {
         }
 
         /// <summary>Seats 1 and 2 by pad, 3 and 4 by the computer, loaded as the lobby loads them.</summary>
-        WasteFallGame TwoPads() {
+        WasteFallGame TwoPads()
+        {
             WasteFallGame wf = new WasteFallGame(new[] { 1, 2, 0, 0 }, null);
             game.Open(wf);
             game.Advance(0.2);
@@ -106,7 +119,8 @@ namespace SelnoVia.Tests {
         }
 
         [Fact]
-        public void BinScoresItsOwnLitterAndLosesMoreEachPhase() {
+        public void BinScoresItsOwnLitterAndLosesMoreEachPhase()
+        {
             WasteFallGame wf = TwoPads();
             Player p = Wastefall.Players(game, wf)[0];
             LitterStream stream = game.Get(() => GameFixture.Field<LitterStream>(p, "stream"));
@@ -132,7 +146,8 @@ namespace SelnoVia.Tests {
         }
 
         [Fact]
-        public void LastPlayerStandingWinsAndAnOutPlayerStopsScoring() {
+        public void LastPlayerStandingWinsAndAnOutPlayerStopsScoring()
+        {
             WasteFallGame wf = TwoPads();
             Wastefall.ToPlaying(game, wf);
             List<Player> players = Wastefall.Players(game, wf);
@@ -154,7 +169,8 @@ namespace SelnoVia.Tests {
         }
 
         /// <summary>Four idle pads: no computer player enters power-up combos on its own.</summary>
-        WasteFallGame FourPads() {
+        WasteFallGame FourPads()
+        {
             WasteFallGame wf = new WasteFallGame(new[] { 1, 2, 3, 4 }, null);
             game.Open(wf);
             Wastefall.ToPlaying(game, wf);
@@ -162,7 +178,8 @@ namespace SelnoVia.Tests {
         }
 
         /// <summary>Whether a press of the pad's D-pad right still turns the player's bin.</summary>
-        bool Turns(PlayerIndex pad, LitterBin bin) {
+        bool Turns(PlayerIndex pad, LitterBin bin)
+        {
             LitterType before = game.Get(() => bin.Type);
             game.Hold(pad, Buttons.DPadRight);
             game.Advance(0.02, 0.02);
@@ -171,12 +188,14 @@ namespace SelnoVia.Tests {
             return game.Get(() => bin.Type) != before;
         }
 
-        void Fire(PowerUp powerUp) {
+        void Fire(PowerUp powerUp)
+        {
             game.Do(() => powerUp.FirePowerUpEvent());
         }
 
         [Fact]
-        public void BinLockAndShutterHitTheRivalsForTheirDuration() {
+        public void BinLockAndShutterHitTheRivalsForTheirDuration()
+        {
             List<Player> players = Wastefall.Players(game, FourPads());
             Player one = players[0], two = players[1];
             LitterBin binOne = game.Get(() => GameFixture.Field<LitterBin>(one, "bin"));
@@ -202,7 +221,8 @@ namespace SelnoVia.Tests {
         }
 
         [Fact]
-        public void SpannerStopsTheFunnelAndHelperSortsForTheirDuration() {
+        public void SpannerStopsTheFunnelAndHelperSortsForTheirDuration()
+        {
             Player one = Wastefall.Players(game, FourPads())[0];
             LitterBin bin = game.Get(() => GameFixture.Field<LitterBin>(one, "bin"));
             LitterStream stream = game.Get(() => GameFixture.Field<LitterStream>(one, "stream"));

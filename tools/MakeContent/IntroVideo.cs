@@ -8,16 +8,19 @@
 using System.IO;
 using System.Text;
 
-static class IntroVideo {
+static class IntroVideo
+{
 
     const string ReaderName = "Microsoft.Xna.Framework.Media.VideoStandInReader, SelnoVia";
     const int Width = 1280;
     const int Height = 720;
     const int DurationMilliseconds = 3000;
 
-    public static void Write(string contentDir) {
+    public static void Write(string contentDir)
+    {
         MemoryStream body = new MemoryStream();
-        using (BinaryWriter writer = new BinaryWriter(body, Encoding.UTF8, true)) {
+        using (BinaryWriter writer = new BinaryWriter(body, Encoding.UTF8, true))
+        {
             writer.Write7BitEncodedInt(1);
             writer.Write(ReaderName);
             writer.Write(0);
@@ -32,7 +35,8 @@ static class IntroVideo {
         const int headerSize = 10;
         string path = Path.Combine(contentDir, "Video", "intro.xnb");
         Directory.CreateDirectory(Path.GetDirectoryName(path));
-        using (BinaryWriter writer = new BinaryWriter(File.Create(path))) {
+        using (BinaryWriter writer = new BinaryWriter(File.Create(path)))
+        {
             writer.Write(Encoding.ASCII.GetBytes("XNBd"));
             writer.Write((byte)5);
             writer.Write((byte)0);

@@ -95,7 +95,8 @@ static class Media
         w.Write("ps_uniforms_vec4");
         w.Write((ushort)(parameters.Length * 16));
         w.Write(parameters.Length);
-        for (int i = 0; i < parameters.Length; i++) {
+        for (int i = 0; i < parameters.Length; i++)
+        {
             w.Write(i);
             w.Write((ushort)(i * 16));
         }
@@ -117,7 +118,8 @@ static class Media
         w.Write((byte)0); // vertex attributes
 
         w.Write(parameters.Length + 1);
-        foreach (var p in parameters) {
+        foreach (var p in parameters)
+        {
             w.Write((byte)0); // scalar
             w.Write(p.Type);
             w.Write(p.Name);
@@ -168,9 +170,11 @@ static class Media
     /// </summary>
     static int Hash(byte[] data)
     {
-        unchecked {
+        unchecked
+        {
             int hash = (int)2166136261;
-            foreach (byte b in data) {
+            foreach (byte b in data)
+            {
                 hash = (hash ^ b) * 16777619;
             }
             hash += hash << 13;
@@ -316,12 +320,14 @@ static class Media
         w.Write(Name(CueBankName));
         w.Write(Name(WaveBankName));
 
-        for (int i = 0; i < Cues.Length; i++) {
+        for (int i = 0; i < Cues.Length; i++)
+        {
             w.Write((byte)0);
             w.Write(sounds + i * (soundSize + eventsSize));
         }
 
-        for (int i = 0; i < Cues.Length; i++) {
+        for (int i = 0; i < Cues.Length; i++)
+        {
             int sound = sounds + i * (soundSize + eventsSize);
             w.Write((byte)0x01); // complex, no RPC, no DSP
             w.Write((ushort)0); // category Default
