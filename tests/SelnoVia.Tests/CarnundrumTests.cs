@@ -26,11 +26,6 @@ namespace SelnoVia.Tests
             return GameFixture.Field<List<int>>(g, "finalWinnersList");
         }
 
-        string Track()
-        {
-            return game.Get(() => GameFixture.Field<Cue>(typeof(MusicPlayer), "currentCue").Name);
-        }
-
         MiniGameScreen.States State(CarnundrumGame g)
         {
             return game.Get(() => g.State);
@@ -86,9 +81,9 @@ namespace SelnoVia.Tests
             CarnundrumGame g = game.Top<CarnundrumGame>();
             Assert.NotNull(g);
             Assert.Equal(MiniGameScreen.States.Intro, State(g));
-            Assert.Equal("carnundrum_intro", Track());
+            Assert.Equal("carnundrum_intro", game.Music().Name);
             ToQuestions(g);
-            Assert.Equal("carnundrum", Track());
+            Assert.Equal("carnundrum", game.Music().Name);
 
             Player me = game.Get(() => Players(g)[0]);
             Assert.False(game.Get(() => me.IsAi));

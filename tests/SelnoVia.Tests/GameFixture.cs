@@ -10,6 +10,7 @@ using System.Threading;
 using DreamEngine;
 using SelnoVia.Tools;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 using Xunit.Abstractions;
@@ -149,6 +150,12 @@ namespace SelnoVia.Tests
             for (; field == null && type != null; type = type.BaseType)
                 field = type.GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
             return (T)field.GetValue(owner is Type ? null : owner);
+        }
+
+        /// <summary>The music player's current cue.</summary>
+        public Cue Music()
+        {
+            return Get(() => Field<Cue>(typeof(MusicPlayer), "currentCue"));
         }
 
         /// <summary>Skips the intro with A once, so the title has loaded the shared content.</summary>

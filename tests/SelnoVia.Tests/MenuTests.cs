@@ -25,12 +25,6 @@ namespace SelnoVia.Tests
             return layers.Cast<object>().Select(l => GameFixture.Field<float>(l, "Offset")).ToArray();
         }
 
-        static string PlayingCue()
-        {
-            Cue cue = GameFixture.Field<Cue>(typeof(MusicPlayer), "currentCue");
-            return cue.IsPlaying ? cue.Name : null;
-        }
-
         /// <summary>Runs the action, then one real frame, and tells whether the game asked to exit (the exit is cancelled).</summary>
         bool ExitRequested(Action action)
         {
@@ -120,7 +114,7 @@ namespace SelnoVia.Tests
             for (int i = 0; i < 4; i++)
             {
                 OpenMainMenu();
-                played.Add(game.Get(PlayingCue));
+                played.Add(game.Music().IsPlaying ? game.Music().Name : null);
             }
             int first = played[0][4] - '0';
             Assert.Equal(Enumerable.Range(first, 4).Select(n => "menu" + n % 3), played);

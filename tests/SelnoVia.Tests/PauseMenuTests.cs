@@ -15,11 +15,6 @@ namespace SelnoVia.Tests
     {
         readonly GameFixture game = GameFixture.Shared;
 
-        Cue Music()
-        {
-            return game.Get(() => GameFixture.Field<Cue>(typeof(MusicPlayer), "currentCue"));
-        }
-
         [Fact]
         public void StartPausesThePlayVolumesAndVibrationChangeResumeGoesOnQuitLeaves()
         {
@@ -72,20 +67,20 @@ namespace SelnoVia.Tests
         public void TheGamePlaysItsTrackPausedWithThePauseMenuThenTheMenuTrack()
         {
             WasteFallGame wf = Wastefall.FromLobby(game, 1);
-            Assert.Equal("wastefall", Music().Name);
-            Assert.True(Music().IsPlaying);
+            Assert.Equal("wastefall", game.Music().Name);
+            Assert.True(game.Music().IsPlaying);
 
             game.Press(PlayerIndex.One, Buttons.Start);
-            Assert.True(Music().IsPaused);
+            Assert.True(game.Music().IsPaused);
             game.Press(PlayerIndex.One, Buttons.B);
-            Assert.False(Music().IsPaused);
-            Assert.True(Music().IsPlaying);
+            Assert.False(game.Music().IsPaused);
+            Assert.True(game.Music().IsPlaying);
 
             Wastefall.ToPlaying(game, wf);
             Wastefall.KnockOutComputers(game, wf);
             Wastefall.Continue(game);
-            Assert.StartsWith("menu", Music().Name);
-            Assert.True(Music().IsPlaying);
+            Assert.StartsWith("menu", game.Music().Name);
+            Assert.True(game.Music().IsPlaying);
         }
     }
 }
