@@ -151,6 +151,7 @@ namespace SelnoVia {
 
                     // clear object flags
                     videoPlayer.Stop();
+                    videoPlayer.Dispose();
                     // From here on these references are null, so Draw must not touch them; both
                     // Draw branches depend on isPlayingVideo being false.
                     videoPlayer = null;

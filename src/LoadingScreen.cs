@@ -54,7 +54,7 @@ namespace SelnoVia
         private LoadingScreen(ScreenManager screenManager, bool loadingIsSlow,
                               GameScreen[] screensToLoad)
         {
-            this.loadingIsSlow = true;
+            this.loadingIsSlow = loadingIsSlow;
             this.screensToLoad = screensToLoad;
             TransitionOnTime = TimeSpan.FromSeconds(.5d);
 
@@ -154,6 +154,7 @@ namespace SelnoVia
                     // graphics device back.
                     backgroundThreadExit.Set();
                     backgroundThread.Join();
+                    backgroundThreadExit.Close();
                 }
 
                 // Without this call, the game would try to catch up on all the time spent loading

@@ -58,6 +58,13 @@ namespace SelnoVia {
             base.LoadContent();
         }
 
+        /// <summary>
+        /// Unloads the menu's own content when the screen is removed.
+        /// </summary>
+        public override void UnloadContent() {
+            content.Unload();
+        }
+
         public override void Update(GameTime gameTime, bool otherScreenHasFocus, bool coveredByOtherScreen) {
 
             // The timer only counts while this screen is active, so time spent on sub-screens does

@@ -1,13 +1,15 @@
 // Stand-in for Microsoft.Xna.Framework.Media.VideoPlayer, whose MonoGame DesktopGL version throws
 // in its constructor. It "plays" a Video stand-in: State is Playing from Play until the video's
 // duration has passed by the wall clock or Stop is called, then Stopped; every frame is blank.
+// Dispose stops it and lets go of the video.
 
+using System;
 using System.Diagnostics;
 using Microsoft.Xna.Framework.Graphics;
 
 namespace Microsoft.Xna.Framework.Media
 {
-    public sealed class VideoPlayer
+    public sealed class VideoPlayer : IDisposable
     {
 
         readonly Stopwatch clock = new Stopwatch();
@@ -43,6 +45,12 @@ namespace Microsoft.Xna.Framework.Media
         public Texture2D GetTexture()
         {
             return video.Frame;
+        }
+
+        public void Dispose()
+        {
+            Stop();
+            video = null;
         }
     }
 }

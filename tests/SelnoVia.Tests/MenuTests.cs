@@ -95,6 +95,17 @@ namespace SelnoVia.Tests
         }
 
         [Fact]
+        public void AFastLoadCutsStraightToTheScreenWithoutTheLoadingMessage()
+        {
+            game.PastIntro();
+            game.Do(() => LoadingScreen.Load(game.Screens, false, null, new MainMenu()));
+            LoadingScreen loading = game.Top<LoadingScreen>();
+            game.Advance(1.0);
+            Assert.IsType<MainMenu>(game.Stack().Single());
+            Assert.Equal(TimeSpan.Zero, GameFixture.Field<TimeSpan>(loading, "loadAnimationTimer"));
+        }
+
+        [Fact]
         public void MainMenuReturnsToTitleAfterThirtyIdleSeconds()
         {
             OpenMainMenu();
