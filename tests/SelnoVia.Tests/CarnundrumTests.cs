@@ -180,6 +180,22 @@ namespace SelnoVia.Tests
         }
 
         [Fact]
+        public void ComputerPlayersTakeTheBoardsNoHumanHolds()
+        {
+            CarnundrumGame g = game.Get(() => new CarnundrumGame(new[] { 2, 0, 0, 0 }, null));
+            game.Open(g);
+            Assert.Equal(new[] { 2, 1, 3, 4 }, game.Get(() => Players(g).Select(p => p.PlayerNumber).ToArray()));
+        }
+
+        [Fact]
+        public void NavigatorsStartOnAnyChoiceButTheBannedOne()
+        {
+            Random rand = new Random(7);
+            int[] starts = Enumerable.Range(0, 60).Select(i => new Navigator(3, Vector2.Zero, 1, rand, null).Index).ToArray();
+            Assert.Equal(new[] { 0, 2 }, starts.Distinct().OrderBy(i => i));
+        }
+
+        [Fact]
         public void ComputerPlayersSubmitAnswersButCannotWinAlone()
         {
             CarnundrumGame g = Start(new[] { 1, 0, 0, 0 }, null);

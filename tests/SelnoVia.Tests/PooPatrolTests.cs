@@ -166,6 +166,8 @@ namespace SelnoVia.Tests
                 PressA(player);
                 Assert.False(game.Get(() => poo.IsActive));
                 Assert.Same(poo, pickUps().Single());
+                // Only a piece left to rot lowers the meter.
+                Assert.Equal(50f, game.Get(() => GameFixture.Field<float>(player, "score")));
             }
             finally
             {

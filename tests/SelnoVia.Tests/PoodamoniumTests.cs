@@ -301,6 +301,27 @@ namespace SelnoVia.Tests
         }
 
         [Fact]
+        public void ComputersTakeTheLanesNoHumanHolds()
+        {
+            PoodamoniumGame g = new PoodamoniumGame(new[] { 2, 0, 0, 0 }, null);
+            game.Open(g);
+            Assert.Equal(new[] { 2, 1, 3, 4 }, game.Get(() => Players(g).Select(p => p.PlayerNumber).ToArray()));
+        }
+
+        [Fact]
+        public void ThePooShimmerWrapsToTheBottomWhenItsStepOvershootsTheTop()
+        {
+            ShimmerEffect shimmer = new ShimmerEffect(0, 1, 0.01f, 0.3f);
+            shimmer.Run();
+            float[] seen = Enumerable.Range(0, 10).Select(i => {
+                shimmer.Update(new GameTime());
+                return GameFixture.Field<float>(shimmer, "shimmerFrequency");
+            }).ToArray();
+            Assert.Equal(2, seen.Count(f => f == 0));
+            Assert.All(seen, f => Assert.InRange(f, 0, 1.3f));
+        }
+
+        [Fact]
         public void ThirdBinnedPooWinsAndATieIsADrawForTheNextRound()
         {
             RoundData rounds = new RoundData(2, new[] { 1, 2, 3, 4 });

@@ -56,10 +56,14 @@ namespace SelnoVia.Tests
                 game.Advance(0.1, 0.02);
                 Assert.Equal(new Vector2(100, -100), Avatar(sample));
 
+                // Held for five updates, A changes the colour once.
+                int changes = 0;
+                game.Do(() => player.changePlayerColor += force => changes++);
                 game.Hold(PlayerIndex.One, Buttons.A);
-                game.Advance(0.02, 0.02);
+                game.Advance(0.1, 0.02);
                 game.Release(PlayerIndex.One);
                 game.Advance(0.1, 0.02);
+                Assert.Equal(1, changes);
                 Assert.NotEqual(Color.Black, game.Get(() => GameFixture.Field<Color>(player, "avatarColor")));
                 Assert.True(game.Get(() => GameFixture.Field<bool>(effect, "isActive")));
 

@@ -132,6 +132,8 @@ namespace SelnoVia.Tests
                 LitterPiece piece = stream.ActivePieces[0];
                 bin.SetLastLitterType(choose(piece.Type));
                 while (piece.IsActive) stream.Update(frame);
+                // The box is centred on the piece, as its sprite is drawn.
+                Assert.Equal((int)piece.Postion.X, piece.Box.Center.X);
                 int score = p.Score;
                 while (stream.ActivePieces.Contains(piece)) stream.Update(frame);
                 return score;
@@ -139,8 +141,15 @@ namespace SelnoVia.Tests
 
             Assert.Equal(55, land(t => t));
             Assert.Equal(50, land(t => (LitterType)(((int)t + 1) % 4)));
-            // Past the first phase (20 s) a wrong bin costs 8.
-            game.Do(() => { for (int i = 0; i < 20 * 60; i++) stream.Update(frame); });
+            // Past the first phase (20 s) a wrong bin costs 8. Meanwhile the bin follows the
+            // lowest piece, so the meter never runs dry.
+            game.Do(() => {
+                for (int i = 0; i < 20 * 60; i++)
+                {
+                    if (stream.ActivePieces.Count > 0) bin.SetLastLitterType(stream.ActivePieces[0].Type);
+                    stream.Update(frame);
+                }
+            });
             Assert.Equal(8, game.Get(() => stream.ScoreDeduction));
             game.Do(() => SoundPlayer.ClearSounds());
         }
@@ -166,6 +175,46 @@ namespace SelnoVia.Tests
             Assert.Equal(MiniGameScreen.States.ChooseWinner, Wastefall.State(game, wf));
             Assert.Equal(new List<int> { 2 }, game.Get(() => GameFixture.Field<List<int>>(wf, "finalWinnersList")));
             game.Do(() => SoundPlayer.ClearSounds());
+        }
+
+        [Fact]
+        public void ComputersTakeTheSeatsNoHumanHoldsAndTurnTheShorterWayToTheNextPiece()
+        {
+            WasteFallGame wf = new WasteFallGame(new[] { 2, 0, 0, 0 }, null);
+            game.Open(wf);
+            List<Player> players = Wastefall.Players(game, wf);
+            Assert.Equal(new[] { 2, 1, 3, 4 }, players.Select(p => p.PlayerNumber));
+
+            // Metal is bin 0 and paper bin 3: one turn back, not three forward.
+            Player com = players[1];
+            game.Do(() => {
+                Ai ai = GameFixture.Field<Ai>(GameFixture.Field<Input>(com, "input"), "ai");
+                typeof(Ai).GetField("rand", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(ai, new NoMistakes());
+                LitterBin bin = GameFixture.Field<LitterBin>(com, "bin");
+                bin.SetLastLitterType(LitterType.Metal);
+                List<LitterPiece> pieces = GameFixture.Field<LitterStream>(com, "stream").ActivePieces;
+                pieces.Clear();
+                pieces.Add(new LitterPiece("paperp0", Vector2.Zero, LitterType.Paper, new Queue<LitterPiece>(), com, Color.White));
+                // A turn may come every step, a look at the next piece every second step: one
+                // look, then two turns.
+                GameTime step = new GameTime(TimeSpan.Zero, TimeSpan.FromSeconds(0.36));
+                for (int i = 0; i < 4; i++)
+                {
+                    ai.Update(step);
+                    ai.UpdateBinSwitch(step);
+                }
+                Assert.Equal(LitterType.Paper, bin.Type);
+                SoundPlayer.ClearSounds();
+            });
+        }
+
+        /// <summary>A computer that never picks a wrong bin or button.</summary>
+        class NoMistakes : Random
+        {
+            protected override double Sample()
+            {
+                return 0.99;
+            }
         }
 
         /// <summary>Four idle pads: no computer player enters power-up combos on its own.</summary>

@@ -169,12 +169,15 @@ namespace SelnoVia.MiniGames.Carnundrum
             {
                 bool isAi = false;
                 int actual_player = player;
-                // cpuPlayer advances for every entry, so a CPU in the second slot becomes player
-                // 2. actual_player must stay between 1 and 4 to index playerPositions.
+                // A CPU takes the next board no human sits at, so actual_player stays between 1
+                // and 4 to index playerPositions.
                 if (player == 0)
                 {
                     isAi = true;
+                    while (Array.IndexOf(playerNumbers, cpuPlayer) >= 0)
+                        cpuPlayer += 1;
                     actual_player = cpuPlayer;
+                    cpuPlayer += 1;
                 }
                 Player p = new Player(actual_player, playerPositions[actual_player - 1], this, ScreenManager, rand, scoreChart, isAi);
               
@@ -188,7 +191,6 @@ namespace SelnoVia.MiniGames.Carnundrum
 
                 count += 1;
             
-                cpuPlayer += 1;
              
             }
            

@@ -84,11 +84,11 @@ namespace SelnoVia.MiniGames.Carnundrum
 
         private void setRandomIndex()
         {
-            int randomed = 0;
+            int randomed = bannedIndex;
 
             while (randomed == bannedIndex)
             {
-                randomed = rand.Next(0, maxChoices - 1);
+                randomed = rand.Next(0, maxChoices);
             }
 
             index = randomed;

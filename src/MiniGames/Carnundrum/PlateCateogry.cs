@@ -63,7 +63,7 @@ namespace SelnoVia.MiniGames.Carnundrum
 
             // The correct plate goes in at a random slot, so the list has 7 entries, matching the
             // Navigator count.
-            int rightIndex = rand.Next(0, 6);
+            int rightIndex = rand.Next(0, 7);
             plateNumbers.Insert(rightIndex, Answers.NumberPlateDigits);
             answers.Add(rightIndex);
             navigators.Add(new Navigator(7, position, rightIndex, rand, player));

@@ -122,8 +122,9 @@ namespace SelnoVia.MiniGames.PooPatrol
 
             if (pooTimer.Seconds >= pooLifeTime)
             {
-                // Deactivate raises OnDespawn, so OnDespawn must be set before the first expiry.
+                // Only an expiry raises OnDespawn, so OnDespawn must be set before the first one.
                 this.Deactivate();
+                this.OnDespawn();
             }
 
             spawnPooTimer.Update(gameTime);
@@ -153,8 +154,6 @@ namespace SelnoVia.MiniGames.PooPatrol
             pooTimer.Reset();
             spawnPooTimer.Start();
             this.isActive = false;
-
-            this.OnDespawn();
         }
 
         public void Draw(SpriteBatch spriteBatch)

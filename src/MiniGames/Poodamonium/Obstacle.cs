@@ -119,9 +119,8 @@ namespace SelnoVia.MiniGames.Poodamonium
 
             if (isVisible && !isUsed)
             {
-                // "box.X += 15" changes box itself, so the shadow and the sprite just below it are
-                // both drawn 15 pixels right.
-                spriteBatch.Draw(sheet.Texture, new Rectangle(box.X += 15, box.Y, box.Width, box.Height), sheet.SourceRectangle("obstacle" + id), new Color(Color.Black, 0.3f));
+                // The shadow is drawn 15 pixels right of the sprite.
+                spriteBatch.Draw(sheet.Texture, new Rectangle(box.X + 15, box.Y, box.Width, box.Height), sheet.SourceRectangle("obstacle" + id), new Color(Color.Black, 0.3f));
                 spriteBatch.Draw(sheet.Texture, box, sheet.SourceRectangle("obstacle" + id), color);
             }
         }

@@ -114,7 +114,7 @@ namespace SelnoVia.MiniGames.Poodamonium
                 if (sendMove)
                 {
                     Rectangle playerBox = player.Box;
-                    if (playerBox.Intersects(pooBox))
+                    if (!hidePoo && playerBox.Intersects(pooBox))
                     {
                         player.OnPlayOnceAnimation(pickPooAnim, SpriteEffects.None, this, RunType.WithPoo);
                     }

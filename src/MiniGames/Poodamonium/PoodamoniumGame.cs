@@ -95,12 +95,15 @@ namespace SelnoVia.MiniGames.Poodamonium
             {
                 bool isAi = false;
                 int playerNumServ = playerNumber;
-                // Player number 0 marks a computer player; it takes the lane of its own place in
-                // the list, from 1 to 4.
+                // Player number 0 marks a computer player; it takes the next lane, from 1 to 4,
+                // that no human player holds.
                 if (playerNumber == 0)
                 {
                     isAi = true;
+                    while (Array.IndexOf(playerNumbers, aiNum) >= 0)
+                        aiNum++;
                     playerNumServ = aiNum;
+                    aiNum++;
                 }
               
                 Random rand = new Random();
@@ -116,7 +119,6 @@ namespace SelnoVia.MiniGames.Poodamonium
                 // delay between instantiation to avoid same random numbers being chosen
                 System.Threading.Thread.Sleep(50);
                 playerSpot++;
-                aiNum++;
             }
             spriteBatch = new SpriteBatch(ScreenManager.GraphicsDevice);
             // Full screen 1280x720 target for the light and shadow layer drawn in Draw.
@@ -181,6 +183,8 @@ namespace SelnoVia.MiniGames.Poodamonium
         public override void UnloadContent()
         {
             content.Unload();
+            shroudLayer.Dispose();
+            spriteBatch.Dispose();
         }
         #endregion
         #region Update

@@ -21,8 +21,8 @@ namespace SelnoVia.MiniGames.SampleGame
         }
         public override void Update(GameTime gameTime)
         {
-            // The left stick moves the player every frame; A changes the color and B resets the
-            // avatar while held.
+            // The left stick moves the player every frame; A changes the color once per press and
+            // B resets the avatar while held.
             samplePlayer.movePlayer.Invoke(LTS);
 
             if(A)
@@ -40,7 +40,7 @@ namespace SelnoVia.MiniGames.SampleGame
 
         public override void DefineInput(GamePadState gps, GamePadState pgps)
         {
-            A = gps.IsButtonDown(Buttons.A);
+            A = InputHelper.pressOnce(gps, pgps, Buttons.A);
             B = gps.IsButtonDown(Buttons.B);
             base.DefineInput(gps, pgps);
         }

@@ -192,7 +192,7 @@ namespace SelnoVia.MiniGames.Wastefall
             int plus = this.countMoves((int)this.bin.Type, type, 1);
             int minus = this.countMoves((int)this.bin.Type, type, -1);
             // If both ways are equally long, the forward direction wins.
-            if (minus > plus)
+            if (minus < plus)
             {
                 minus *= -1;
                 this.moves = minus;
@@ -225,7 +225,8 @@ namespace SelnoVia.MiniGames.Wastefall
 
         /// <summary>
         /// Makes one bin switch per switch tick and moves the count one step toward zero, so
-        /// several switches are spread over time.
+        /// several switches are spread over time. The bin wires OnPreviousBin to its next type
+        /// and OnNextBin to its previous one, so a forward move is raised as OnPreviousBin.
         /// </summary>
         private void executeMoves()
         {
@@ -233,11 +234,11 @@ namespace SelnoVia.MiniGames.Wastefall
                return;
            }
            if(this.moves > 0){
-               this.player.OnNextBin.Invoke();
+               this.player.OnPreviousBin.Invoke();
                  this.moves--;
                return;
            }
-           this.player.OnPreviousBin.Invoke();
+           this.player.OnNextBin.Invoke();
            this.moves++;
         }
 
@@ -259,9 +260,8 @@ namespace SelnoVia.MiniGames.Wastefall
             }
             else
             {
-                // The upper bound uses the button-delay maximum rather than the reaction maximum:
-                // at phaseScore 0 the range is 0.35 to 0.4 seconds.
-                this.powerupTime = CalculationHelper.RandomBetween(MIN_POWERUP_REACTION_DELAY, MAX_POWERUP_BTN_DELAY + phaseScore, rand);
+                // At phaseScore 0 the reaction delay is 0.35 to 0.45 seconds.
+                this.powerupTime = CalculationHelper.RandomBetween(MIN_POWERUP_REACTION_DELAY, MAX_POWERUP_REACTION_DELAY + phaseScore, rand);
             }
             
         }

@@ -94,10 +94,10 @@ namespace SelnoVia.MiniGames.Wastefall
         /// <param name="gameTime"></param>
         public void Update(GameTime gameTime)
         {
-            // The box is set from the position before it moves, so collision lags the drawn sprite
-            // by one frame.
-            this.box.X = (int)position.X;
-            this.box.Y = (int)position.Y;
+            // The box is centred on the position before it moves, as the sprite is drawn, so
+            // collision lags the drawn sprite by one frame.
+            this.box.X = (int)position.X - box.Width / 2;
+            this.box.Y = (int)position.Y - box.Height / 2;
 
             this.position += speed;
 

@@ -140,8 +140,8 @@ namespace SelnoVia.MiniGames.Wastefall
         /// <param name="gameTime"></param>
         public void Update(GameTime gameTime)
         {
-            // set our position now
-            RectangleExtensions.SetRectanglePosition(ref box, position);
+            // set our position now, centred like the sprite
+            RectangleExtensions.SetRectanglePosition(ref box, position - new Vector2(box.Width / 2, box.Height / 2));
 
             // The speed is applied per frame, not per second. For example, a speed of 3 falls 180
             // pixels per second at 60 fps.

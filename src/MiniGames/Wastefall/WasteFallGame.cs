@@ -111,7 +111,7 @@ namespace SelnoVia.MiniGames.Wastefall
                 positions[i] = initialX;
                 initialX += 280;
             }
-            // Computer players (number 0) take the seat that matches their order in playerNumbers.
+            // Computer players (number 0) take the next seat that no human player holds.
             int asPosition = 1;
             
             foreach (int pNumber in playerNumbers)
@@ -133,7 +133,10 @@ namespace SelnoVia.MiniGames.Wastefall
                 if (pNumber == 0)
                 {
                     isAI = true;
+                    while (Array.IndexOf(playerNumbers, asPosition) >= 0)
+                        asPosition++;
                     position = asPosition;
+                    asPosition++;
                 }
                 // Position is 1-based, so it is shifted to index the four columns.
                 Player p = new Player(positions[position - 1], position, rand, randomY, ScreenManager, isAI);
@@ -147,8 +150,6 @@ namespace SelnoVia.MiniGames.Wastefall
 
                 // Marks the row as used for the players that follow.
                 randomSpawns[randomYIndex] = 0;
-
-                asPosition++;
             }
 
             // Counts down in onPlayerOut; the winner is declared when it reaches 1.
@@ -169,7 +170,7 @@ namespace SelnoVia.MiniGames.Wastefall
         {
             // Phase 1 is the start and phases beyond 5 get no display; the sounds paused here
             // resume once PHASE_CHANGE_DISPLAY_TIME has passed in Update.
-            if (whichPhase != phaseCount && whichPhase > 1 && whichPhase < 6)
+            if (whichPhase > phaseCount && whichPhase > 1 && whichPhase < 6)
             {
                 phaseDisplayTimer.Start();
                 isDisplayingPhaseChange = true;

@@ -175,7 +175,6 @@ namespace SelnoVia.MiniGames.Wastefall.Effects
             this.spannerL.Update(gameTime);
             this.spannerR.Update(gameTime);
             this.spannerGained.Update(gameTime);
-            this.spannerGained.Update(gameTime);
             this.helperGained.Update(gameTime);
 
             this.lockGained.Update(gameTime);
