@@ -91,11 +91,11 @@ namespace SelnoVia.Tools
             }
             
         int previousIndex = index;
-        int tempIndex = index;
+        int tempIndex = System.Math.Max(index, 0);
 
-        // The loop flips direction each pass when no free slot is found; if every slot is taken
-        // neither pass ever succeeds and the loop never ends.
-        while (true)//use a while loop in case the bool values were all true
+        // The second pass wraps round; if every slot is taken neither pass succeeds and the
+        // colour stays as it is.
+        for (int pass = 0; pass < 2; pass++)
             {
                 bool set = false;
                 if (direction > 0)
@@ -122,8 +122,7 @@ namespace SelnoVia.Tools
                     {
                         tempIndex = Choices.Length - 1;
                     }
-                    // The loop stops before index 0, so a backward search never selects slot 0.
-                    for (int i = tempIndex; i > 0; i--)
+                    for (int i = tempIndex; i >= 0; i--)
                     {
                         if (!Choices[i])
                         {
@@ -136,22 +135,15 @@ namespace SelnoVia.Tools
                 if (set)
                     break;
 
-                // Resetting to 0 before flipping direction makes the retry start from the first
-                // slot.
+                // The retry starts from the first slot going forward, or from the last going
+                // backward.
                 tempIndex = 0;
-                if (direction < 0)
-                {
-                    direction = 1; //used for the case where we never find any false values so we need to restart the check backwards the other way around
-                }
-                else
-                {
-                    direction = -1;
-                }
             }
            
             // Releases the old slot and claims the new one; if both are the same, the slot stays
-            // marked as taken.
-            changeSelection(previousIndex);
+            // marked as taken. A picker that holds no colour and found none stays without one.
+            if (index >= 0)
+                changeSelection(previousIndex);
         }
 
         /// <summary>

@@ -80,9 +80,8 @@ namespace SelnoVia.Tools
 
             if (isActive)
             {
-                // Deferred mode queues the sprite until End, so End is called while the shader
-                // pass is still active.
-                spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.None);
+                // Immediate mode draws the sprite at once, while the shader pass is active.
+                spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.None);
                 effect.Begin();
 
                 effect.CurrentTechnique.Passes[0].Begin();

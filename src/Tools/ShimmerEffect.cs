@@ -56,15 +56,15 @@ namespace SelnoVia.Tools
         {
             if (isActive)
             {
-                // The frequency climbs by increase each frame and wraps to the minimum only when
-                // it lands exactly on the maximum; an overshoot stays above it.
+                // The frequency climbs by increase each frame and wraps to the minimum once it
+                // reaches or passes the maximum.
                 if (shimmerFrequency < shimmerFrequencyMax)
                 {
                     shimmerFrequency += increase;
                 }
                 else
                 {
-                    if (shimmerFrequency == shimmerFrequencyMax)
+                    if (shimmerFrequency >= shimmerFrequencyMax)
                     {
                         shimmerFrequency = shimmerFrequencyMin;
                     }
@@ -77,7 +77,7 @@ namespace SelnoVia.Tools
             if (isActive)
             {
                 // Immediate batch state keeps the shader's pass active while the texture is drawn.
-                spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.None);
+                spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.None);
 
                 effect.Begin();
                 effect.CurrentTechnique.Passes[0].Begin();

@@ -42,9 +42,12 @@ namespace SelnoVia.Tools
         {
             if (currentAnimation != null)
             {
+                // The animation's first frame in the sheet; index counts on from it.
+                int start = currentAnimation.SpriteSheet.GetIndex(currentAnimation.StartIndex);
+
                 // A non-looped animation stops on its last frame and resets the timer. It stays
                 // stopped until Play or Reset is called.
-                if (index >= currentAnimation.FrameCount - 1 && !currentAnimation.IsLooped)
+                if (index - start >= currentAnimation.FrameCount - 1 && !currentAnimation.IsLooped)
                 {
                     isStopped = true;
                     frameTimer.Reset();
@@ -61,15 +64,15 @@ namespace SelnoVia.Tools
 
                 time = frameTimer.Seconds;
 
-                index = currentAnimation.SpriteSheet.GetIndex(currentAnimation.StartIndex);
+                index = start;
                 // Example: at 0.5 seconds and 12 fps with 4 frames, (int)6 % 4 adds 2 to the start
                 // index.
                 index += (int)(time * currentFps) % currentAnimation.FrameCount;
 
-                // Wraps back to 0 when the start index plus the offset runs past the frame count.
-                if (index > currentAnimation.FrameCount - 1)
+                // Wraps back to the start when the offset runs past the frame count.
+                if (index - start > currentAnimation.FrameCount - 1)
                 {
-                    index = 0;
+                    index = start;
                 }
 
             }

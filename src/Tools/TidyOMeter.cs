@@ -149,7 +149,7 @@ namespace SelnoVia.Tools
                 x += width + (width / 10);
 
                 // get our exact current width amount
-                counter += (fillerX) + (width / 10); // the width / 10 is our border width we need to add to it...we some of the whole
+                counter += (fillerX) + (total >= block.Value + 20 ? width / 10 : 0); // the width / 10 is the border width after a full block
             }
             // Used by Update to place the next plus or minus burst.
             effectPosX = counter;

@@ -65,6 +65,7 @@ namespace SelnoVia.Tools
         public void TransitionIn(float speed)
         {
             isTransitionIn = true;
+            isTransitionOut = false;
             alpha = 0;
             delta = speed;
         }
@@ -75,6 +76,7 @@ namespace SelnoVia.Tools
         public void TransitionOut(float speed)
         {
             isTransitionOut = true;
+            isTransitionIn = false;
             alpha = 1;
             // Fading out uses a negative step from full opacity.
             delta = -speed;

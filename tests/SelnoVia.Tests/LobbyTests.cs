@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using DreamEngine;
 using SelnoVia.MiniGames.Wastefall;
 using SelnoVia.Tools;
@@ -73,6 +75,60 @@ namespace SelnoVia.Tests
             Assert.False(game.Get(() => lobby.IsExiting));
             game.Press(PlayerIndex.Two, Buttons.B);
             Assert.True(game.Get(() => lobby.IsExiting));
+        }
+
+        /// <summary>Navigates on a thread of its own; false if it has not returned within two seconds.</summary>
+        static bool Navigates(ColorPicker picker, int direction)
+        {
+            return Task.Run(() => picker.Navigate(direction)).Wait(2000);
+        }
+
+        [Fact]
+        public void APickerKeepsItsColourWhenEveryColourIsTakenAndOneWithoutTakesTheFirstFreed()
+        {
+            game.PastIntro();
+            try
+            {
+                Array.Clear(ColorPicker.Choices);
+                ColorPicker[] six = Enumerable.Range(0, 6).Select(i => new ColorPicker(Vector2.Zero)).ToArray();
+                ColorPicker late = new ColorPicker(Vector2.Zero);
+                Color red = six[1].GetColor();
+
+                Assert.True(Navigates(six[1], 1));
+                Assert.True(Navigates(six[1], -1));
+                Assert.Equal(red, six[1].GetColor());
+                Assert.True(Navigates(late, 1));
+                Assert.Equal(Color.White, late.GetColor());
+
+                ColorPicker.Choices[4] = false;
+                Assert.True(Navigates(late, 1));
+                Assert.Equal(new Color(255, 169, 34), late.GetColor());
+                Assert.True(ColorPicker.Choices.All(taken => taken));
+            }
+            finally
+            {
+                Array.Clear(ColorPicker.Choices);
+                game.Do(() => SoundPlayer.ClearSounds());
+            }
+        }
+
+        [Fact]
+        public void AnAnimationStartingPastItsFrameCountInItsSheetCyclesThroughItsOwnFrames()
+        {
+            game.PastIntro();
+            // Frames "5" to "7" are sheet indices 4 to 6; one step is one frame at 8 fps.
+            GameTime step = new GameTime(TimeSpan.Zero, TimeSpan.FromSeconds(0.125));
+            Func<bool, int[]> frames = looped => game.Get(() => {
+                Sprite sprite = new Sprite();
+                sprite.Play(new Animation(GameContent.WinAnimSheet, 3, 8, "5", looped));
+                return Enumerable.Range(0, 5).Select(i => {
+                    sprite.Update(step);
+                    return sprite.IsStopped ? -1 : GameFixture.Field<int>(sprite, "index");
+                }).ToArray();
+            });
+
+            Assert.Equal(new[] { 5, 6, 4, 5, 6 }, frames(true));
+            Assert.Equal(new[] { 5, 6, -1, -1, -1 }, frames(false));
         }
     }
 }
