@@ -12,15 +12,15 @@ namespace SelnoVia.Tools
     /// </summary>
     public class GameStateEffects : IEffect
     {
-        private Timer timer1 = new Timer();
-        private Timer timer2 = new Timer();
+        private Timer centreTimer = new Timer();
+        private Timer wideTimer = new Timer();
         private Random rand = new Random();
         /// <summary>
         /// Every 0.3 seconds a burst is placed within the central screen band of x 100 to 1100 and
         /// y 200 to 500.
         /// </summary>
-        const float INTERVAL1 = 0.3f;
-        const float AA = 0.25f;
+        const float CENTRE_INTERVAL = 0.3f;
+        const float WIDE_INTERVAL = 0.25f;
 
         FireWorksBluePS blue = new FireWorksBluePS(20);
         FireWorksRedPS red = new FireWorksRedPS(20);
@@ -29,14 +29,14 @@ namespace SelnoVia.Tools
 
         public GameStateEffects()
         {
-            this.timer1.IsLooping = true;
-            this.timer2.IsLooping = true;
+            this.centreTimer.IsLooping = true;
+            this.wideTimer.IsLooping = true;
         }
 
         public void RunGameOver()
         {
-            this.timer2.Start();
-            this.timer1.Start();
+            this.wideTimer.Start();
+            this.centreTimer.Start();
         }
 
         public void Initialize()
@@ -65,9 +65,9 @@ namespace SelnoVia.Tools
             this.yellow.Update(gameTime);
             this.blue.Update(gameTime);
             this.green.Update(gameTime);
-            this.timer1.Update(gameTime);
-            this.timer2.Update(gameTime);
-            if (this.timer1.Seconds > INTERVAL1)
+            this.centreTimer.Update(gameTime);
+            this.wideTimer.Update(gameTime);
+            if (this.centreTimer.Seconds > CENTRE_INTERVAL)
             {
                 // Each colour is jittered separately around the shared point, by -10 to 9 in x and
                 // -20 to 19 in y, so the four bursts overlap without stacking exactly.
@@ -76,9 +76,9 @@ namespace SelnoVia.Tools
                 red.AddParticles(randomPosition + new Vector2((float)rand.Next(-10, 10), (float)rand.Next(-20, 20)));
                 green.AddParticles(randomPosition + new Vector2((float)rand.Next(-10, 10), (float)rand.Next(-20, 20)));
                 yellow.AddParticles(randomPosition + new Vector2((float)rand.Next(-10, 10), (float)rand.Next(-20, 20)));
-                this.timer1.Reset();
+                this.centreTimer.Reset();
             }
-            if (this.timer2.Seconds > AA)
+            if (this.wideTimer.Seconds > WIDE_INTERVAL)
             {
                 // A second timer adds bursts every 0.25 seconds anywhere in the 1200 by 700 area.
                 Vector2 randomPosition = new Vector2(rand.Next(0, 1200), rand.Next(0, 700));
@@ -86,7 +86,7 @@ namespace SelnoVia.Tools
                 red.AddParticles(randomPosition + new Vector2((float)rand.Next(-10, 10), (float)rand.Next(-20, 20)));
                 green.AddParticles(randomPosition + new Vector2((float)rand.Next(-10, 10), (float)rand.Next(-20, 20)));
                 yellow.AddParticles(randomPosition + new Vector2((float)rand.Next(-10, 10), (float)rand.Next(-20, 20)));
-                this.timer2.Reset();
+                this.wideTimer.Reset();
             }
         }
 
