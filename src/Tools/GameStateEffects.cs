@@ -72,20 +72,20 @@ namespace SelnoVia.Tools
                 // Each colour is jittered separately around the shared point, by -10 to 9 in x and
                 // -20 to 19 in y, so the four bursts overlap without stacking exactly.
                 Vector2 randomPosition = new Vector2(rand.Next(100, 1100), rand.Next(200, 500));
-                blue.AddParticles(randomPosition + new Vector2((float)rand.Next(-10, 10), (float)rand.Next(-20, 20)));
-                red.AddParticles(randomPosition + new Vector2((float)rand.Next(-10, 10), (float)rand.Next(-20, 20)));
-                green.AddParticles(randomPosition + new Vector2((float)rand.Next(-10, 10), (float)rand.Next(-20, 20)));
-                yellow.AddParticles(randomPosition + new Vector2((float)rand.Next(-10, 10), (float)rand.Next(-20, 20)));
+                blue.AddParticles(randomPosition + new Vector2(rand.Next(-10, 10), rand.Next(-20, 20)));
+                red.AddParticles(randomPosition + new Vector2(rand.Next(-10, 10), rand.Next(-20, 20)));
+                green.AddParticles(randomPosition + new Vector2(rand.Next(-10, 10), rand.Next(-20, 20)));
+                yellow.AddParticles(randomPosition + new Vector2(rand.Next(-10, 10), rand.Next(-20, 20)));
                 this.centreTimer.Reset();
             }
             if (this.wideTimer.Seconds > WIDE_INTERVAL)
             {
                 // A second timer adds bursts every 0.25 seconds anywhere in the 1200 by 700 area.
                 Vector2 randomPosition = new Vector2(rand.Next(0, 1200), rand.Next(0, 700));
-                blue.AddParticles(randomPosition + new Vector2((float)rand.Next(-10, 10), (float)rand.Next(-20, 20)));
-                red.AddParticles(randomPosition + new Vector2((float)rand.Next(-10, 10), (float)rand.Next(-20, 20)));
-                green.AddParticles(randomPosition + new Vector2((float)rand.Next(-10, 10), (float)rand.Next(-20, 20)));
-                yellow.AddParticles(randomPosition + new Vector2((float)rand.Next(-10, 10), (float)rand.Next(-20, 20)));
+                blue.AddParticles(randomPosition + new Vector2(rand.Next(-10, 10), rand.Next(-20, 20)));
+                red.AddParticles(randomPosition + new Vector2(rand.Next(-10, 10), rand.Next(-20, 20)));
+                green.AddParticles(randomPosition + new Vector2(rand.Next(-10, 10), rand.Next(-20, 20)));
+                yellow.AddParticles(randomPosition + new Vector2(rand.Next(-10, 10), rand.Next(-20, 20)));
                 this.wideTimer.Reset();
             }
         }
