@@ -19,13 +19,13 @@ namespace SelnoVia.Tools
 		public void Draw(SpriteBatch spriteBatch, Vector2 position, float value, byte alpha)
 		{
 			// Value is taken as 0..1 and becomes the fill width in pixels, so 0.5 gives 50.
-			float pbl = (value / (1.0f)) * 100;
-			var dest_health_back = new Rectangle((int)position.X, (int)position.Y, (int)pbl, 40);
+			float fillWidth = (value / (1.0f)) * 100;
+			var fill = new Rectangle((int)position.X, (int)position.Y, (int)fillWidth, 40);
 			// The gray back is always 100 wide. The green fill is drawn over it, then the icon on
 			// top.
-			var temp1 = dest_health_back; temp1.Width = 100;
-			spriteBatch.Draw(dot, temp1, new Color(Color.Gray, alpha));
-			spriteBatch.Draw(dot, dest_health_back, new Color(Color.DarkGreen, alpha));
+			var back = fill; back.Width = 100;
+			spriteBatch.Draw(dot, back, new Color(Color.Gray, alpha));
+			spriteBatch.Draw(dot, fill, new Color(Color.DarkGreen, alpha));
 			spriteBatch.Draw(sheet.Texture, position, sheet.SourceRectangle("volume"), new Color(Color.White, alpha));
 		}
 	}
