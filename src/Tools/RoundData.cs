@@ -121,8 +121,8 @@ namespace SelnoVia.Tools
         public void Draw(SpriteBatch spriteBatch, float alpha)
         {
             Color drawCol = Color.Gray;
-            float width = 290;
-            float height = 460;
+            float x = 290;
+            float y = 460;
             // Markers run left to right from (290, 460), each spaced the "round" sprite width plus
             // 10 pixels.
             for (int i = 0; i < totalRounds; i++)
@@ -135,12 +135,12 @@ namespace SelnoVia.Tools
                 // sits on top of it.
                 if (i == roundCount)
                 {
-                    spriteBatch.Draw(spriteSheet.Texture, new Rectangle((int)width - 8, (int)height - 8, spriteSheet.SourceRectangle("round").Width + 16, spriteSheet.SourceRectangle("round").Height + 16),
+                    spriteBatch.Draw(spriteSheet.Texture, new Rectangle((int)x - 8, (int)y - 8, spriteSheet.SourceRectangle("round").Width + 16, spriteSheet.SourceRectangle("round").Height + 16),
                                                             spriteSheet.SourceRectangle("round"), new Color(Color.White,alpha));
                 }
-                spriteBatch.Draw(spriteSheet.Texture, new Vector2(width,height), spriteSheet.SourceRectangle("round"),new Color(drawCol,alpha));
+                spriteBatch.Draw(spriteSheet.Texture, new Vector2(x,y), spriteSheet.SourceRectangle("round"),new Color(drawCol,alpha));
 
-                width += spriteSheet.SourceRectangle("round").Width + 10;
+                x += spriteSheet.SourceRectangle("round").Width + 10;
             }
         }
     }
