@@ -79,9 +79,9 @@ namespace SelnoVia.Tools
 			runSpritesSpeed.Add(CalculationHelper.RandomBetween(MIN_SPEED, MAX_SPEED, rand));
 			runSpritesDirection.Add(directions[rand.Next(0, 2)]);
 			runSpritesColor.Add(getRandomColor());
-			var valueSpTimer = new Timer();
-			valueSpTimer.Start();
-			runSpritesTimer.Add(valueSpTimer);
+			var timer = new Timer();
+			timer.Start();
+			runSpritesTimer.Add(timer);
 
 		}
 		public void ClearSprites()
