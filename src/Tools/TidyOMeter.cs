@@ -101,7 +101,7 @@ namespace SelnoVia.Tools
         public void Draw(SpriteBatch spriteBatch, Color fillColor, float alpha)
         {
             float x = position.X;
-            float counter = 0;
+            float fillEdgeX = 0;
 
             spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
             foreach (KeyValuePair<string, int> block in blocks)
@@ -149,10 +149,10 @@ namespace SelnoVia.Tools
                 x += width + (width / 10);
 
                 // get our exact current width amount
-                counter += (fillerX) + (total >= block.Value + 20 ? width / 10 : 0); // the width / 10 is the border width after a full block
+                fillEdgeX += (fillerX) + (total >= block.Value + 20 ? width / 10 : 0); // the width / 10 is the border width after a full block
             }
             // Used by Update to place the next plus or minus burst.
-            effectPosX = counter;
+            effectPosX = fillEdgeX;
             spriteBatch.End();
             // The effects are drawn after End(), so they call Begin and End themselves with their
             // own blend mode.
