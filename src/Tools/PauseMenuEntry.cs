@@ -57,7 +57,7 @@ namespace SelnoVia.Tools
         /// </summary>
         public override void Draw(MenuScreen screen, Vector2 position, bool isSelected, GameTime gameTime)
         {
-            SpriteBatch SpriteBatch = ((GameScreen)screen).ScreenManager.SpriteBatch;
+            SpriteBatch spriteBatch = screen.ScreenManager.SpriteBatch;
             // The angle advances even when the entry is not selected, so the marker does not
             // restart from zero when selection moves here.
             rotate += 0.02f;
@@ -66,7 +66,7 @@ namespace SelnoVia.Tools
                 // The origin (25, 25) is the centre the logo spins around. The (-30, 26) offset
                 // puts the marker to the left of the text. Its alpha follows TransitionAlpha, so
                 // it fades with the screen.
-                SpriteBatch.Draw(GameContent.GlobalSheet.Texture, position + new Vector2(-30f, 26f), GameContent.GlobalSheet.SourceRectangle("logo"), new Color(Color.White, ((GameScreen)screen).TransitionAlpha), rotate, new Vector2(25f, 25f), 1f, SpriteEffects.None, 0f);
+                spriteBatch.Draw(GameContent.GlobalSheet.Texture, position + new Vector2(-30f, 26f), GameContent.GlobalSheet.SourceRectangle("logo"), new Color(Color.White, screen.TransitionAlpha), rotate, new Vector2(25f, 25f), 1f, SpriteEffects.None, 0f);
             }
             base.Draw(screen, position, isSelected, gameTime);
         }
