@@ -54,7 +54,7 @@ namespace SelnoVia.Tools
             {
                 // Time advances a fixed 5 per update regardless of gameTime. That gives 31 updates
                 // per flash (5*31 = 155 > 150).
-                time += (float)5;
+                time += 5;
                 value += increase;
 
                 if (time > MAX_EFFECT_TIME && count < iterations)
