@@ -6,7 +6,7 @@ namespace SelnoVia.Tools
 {
     public class ButtonUseEffect
     { 
-        #region Feilds
+        #region Fields
 
         private SpriteSheet sheet;
         private float alpha;

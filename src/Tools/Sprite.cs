@@ -7,7 +7,7 @@ namespace SelnoVia.Tools
 {
     public class Sprite
     {
-        #region Feilds
+        #region Fields
         Timer frameTimer = new Timer();
         Animation currentAnimation;
         int index;
