@@ -31,7 +31,7 @@ namespace SelnoVia.Tools {
             this.speed = speed;
 
             // Sets the sign of movement from the starting X.
-            RespositionToSpawn(position.X);
+            RepositionToSpawn(position.X);
         }
         public FlyingVehicle(Vector2 position, Animation animation, float speed) {
 
@@ -41,7 +41,7 @@ namespace SelnoVia.Tools {
             this.sprite = new Sprite();
             sprite.Play(animation);
 
-            RespositionToSpawn(position.X);
+            RepositionToSpawn(position.X);
         }
 
         /// <summary>
@@ -57,7 +57,7 @@ namespace SelnoVia.Tools {
         /// Sets the position of the vehicle to the x parameter and positive/negative speed
         /// depending which side the ground vehicle is spawning on
         /// </summary>
-        public void RespositionToSpawn(float x) {
+        public void RepositionToSpawn(float x) {
             // A start at negative X is treated as the left side and moves right; any other X moves
             // left.
             if (x < 0)

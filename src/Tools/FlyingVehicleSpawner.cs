@@ -47,7 +47,7 @@ namespace SelnoVia.Tools
                 if(flyingCar.X > SPAWN_RIGHT_X || flyingCar.X < SPAWN_LEFT_X)
                 {
                     float spawnXPoint = getXSpawnPoint();
-                    flyingCar.RespositionToSpawn(spawnXPoint);
+                    flyingCar.RepositionToSpawn(spawnXPoint);
                     vehicleQueue.Enqueue(flyingCar);
                     activeVehicles.Remove(flyingCar);
                     // Leaving the loop here is required because the list was just changed; at most
