@@ -1,4 +1,4 @@
-// Writes the game's placeholder content (decision D7 of the porting notes): blank textures, silent
+// Writes the game's placeholder content: blank textures, silent
 // sounds and sprite sheets as LZ4-compressed .xnb files under <src>/Content, then the intro video
 // placeholder and the effects and XACT files. The fonts are built by dotnet-mgcb (Fonts/Fonts.mgcb)
 // and the PooPatrol level is a plain text file; neither is written here.
