@@ -18,7 +18,7 @@ namespace DreamEngine
         /// <summary>
         /// Text colour while another entry is highlighted.
         /// </summary>
-        protected Color unseclectedColor = Color.White;
+        protected Color unselectedColor = Color.White;
 
         public MenuEntry(string text)
         {
@@ -68,7 +68,7 @@ namespace DreamEngine
             spriteBatch.DrawString(font, Text, position + new Vector2(0, -1), outline);
             spriteBatch.DrawString(font, Text, position + new Vector2(0, 1), outline);
 
-            Color color = isSelected ? selectedColor : unseclectedColor;
+            Color color = isSelected ? selectedColor : unselectedColor;
             spriteBatch.DrawString(font, Text, position, new Color(color, alpha));
         }
     }

@@ -36,7 +36,7 @@ namespace SelnoVia.Tools
             // The green highlight shows which entry is selected. The black outline keeps the text
             // readable on light backgrounds.
             selectedColor = Color.LightGreen;
-            unseclectedColor = Color.White;
+            unselectedColor = Color.White;
             OutlineColor = Color.Black;
         }
 
