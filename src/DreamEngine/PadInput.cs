@@ -14,13 +14,13 @@ namespace DreamEngine
 
         // Face buttons and d-pad, true on the Update the button goes down.
         protected bool A, B, X, Y;
-        protected bool DUP, DDOWN, DLEFT, DRIGHT;
+        protected bool DPadUp, DPadDown, DPadLeft, DPadRight;
 
         // Left stick pushed in a direction, true on the Update the push begins. Up is up.
-        protected bool LTS_UP, LTS_DOWN, LTS_LEFT, LTS_RIGHT;
+        protected bool LeftStickUp, LeftStickDown, LeftStickLeft, LeftStickRight;
 
         // Left stick position, each axis -1..1, Y up.
-        protected Vector2 LTS;
+        protected Vector2 LeftStick;
 
         private GamePadState pgps;
         private Timer rumbleTimer = new Timer();
@@ -39,15 +39,15 @@ namespace DreamEngine
             B = InputHelper.pressOnce(gps, pgps, Buttons.B);
             X = InputHelper.pressOnce(gps, pgps, Buttons.X);
             Y = InputHelper.pressOnce(gps, pgps, Buttons.Y);
-            DUP = InputHelper.pressOnce(gps, pgps, Buttons.DPadUp);
-            DDOWN = InputHelper.pressOnce(gps, pgps, Buttons.DPadDown);
-            DLEFT = InputHelper.pressOnce(gps, pgps, Buttons.DPadLeft);
-            DRIGHT = InputHelper.pressOnce(gps, pgps, Buttons.DPadRight);
-            LTS_UP = InputHelper.pressOnce(gps, pgps, Buttons.LeftThumbstickUp);
-            LTS_DOWN = InputHelper.pressOnce(gps, pgps, Buttons.LeftThumbstickDown);
-            LTS_LEFT = InputHelper.pressOnce(gps, pgps, Buttons.LeftThumbstickLeft);
-            LTS_RIGHT = InputHelper.pressOnce(gps, pgps, Buttons.LeftThumbstickRight);
-            LTS = gps.ThumbSticks.Left;
+            DPadUp = InputHelper.pressOnce(gps, pgps, Buttons.DPadUp);
+            DPadDown = InputHelper.pressOnce(gps, pgps, Buttons.DPadDown);
+            DPadLeft = InputHelper.pressOnce(gps, pgps, Buttons.DPadLeft);
+            DPadRight = InputHelper.pressOnce(gps, pgps, Buttons.DPadRight);
+            LeftStickUp = InputHelper.pressOnce(gps, pgps, Buttons.LeftThumbstickUp);
+            LeftStickDown = InputHelper.pressOnce(gps, pgps, Buttons.LeftThumbstickDown);
+            LeftStickLeft = InputHelper.pressOnce(gps, pgps, Buttons.LeftThumbstickLeft);
+            LeftStickRight = InputHelper.pressOnce(gps, pgps, Buttons.LeftThumbstickRight);
+            LeftStick = gps.ThumbSticks.Left;
 
             // Subclasses may map the pad their own way here, over the defaults above.
             DefineInput(gps, pgps);

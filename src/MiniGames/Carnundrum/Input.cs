@@ -30,19 +30,19 @@ namespace SelnoVia.MiniGames.Carnundrum
             {
                 // The d-pad checks come before the null check, so a d-pad press calls the delegate
                 // even when it is null.
-                if (DLEFT || (LTS_LEFT && player.OnHorizontalDirection != null))
+                if (DPadLeft || (LeftStickLeft && player.OnHorizontalDirection != null))
                 {
                     player.OnHorizontalDirection(-1);
                 }
-                if (DRIGHT || (LTS_RIGHT && player.OnHorizontalDirection != null))
+                if (DPadRight || (LeftStickRight && player.OnHorizontalDirection != null))
                 {
                     player.OnHorizontalDirection(1);
                 }
-                if (DUP || (LTS_UP && player.OnVerticalDirection != null))
+                if (DPadUp || (LeftStickUp && player.OnVerticalDirection != null))
                 {
                     player.OnVerticalDirection(1);
                 }
-                if (DDOWN || (LTS_DOWN && player.OnVerticalDirection != null))
+                if (DPadDown || (LeftStickDown && player.OnVerticalDirection != null))
                 {
                     player.OnVerticalDirection(-1);
                 }

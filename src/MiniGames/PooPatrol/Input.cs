@@ -69,22 +69,22 @@ namespace SelnoVia.MiniGames.PooPatrol
                 level.OnShowPickups();
             }
 
-            if (DUP)
+            if (DPadUp)
             {
                 OnMoveUpPressed();
             }
 
-            if (DDOWN)
+            if (DPadDown)
             {
                 OnMoveDownPressed();
             }
 
-            if (DLEFT)
+            if (DPadLeft)
             {
                 OnMoveLeft();
             }
 
-            if (DRIGHT)
+            if (DPadRight)
             {
                 OnMoveRightPressed();
             }
@@ -102,10 +102,10 @@ namespace SelnoVia.MiniGames.PooPatrol
             // A and B fire once per press, while the D-pad fires on every frame it is held.
             B = InputHelper.pressOnce(gps, pgps, Buttons.B);
             A = InputHelper.pressOnce(gps, pgps, Buttons.A);
-            DUP = gps.IsButtonDown(Buttons.DPadUp);
-            DDOWN = gps.IsButtonDown(Buttons.DPadDown);
-            DLEFT = gps.IsButtonDown(Buttons.DPadLeft);
-            DRIGHT = gps.IsButtonDown(Buttons.DPadRight);
+            DPadUp = gps.IsButtonDown(Buttons.DPadUp);
+            DPadDown = gps.IsButtonDown(Buttons.DPadDown);
+            DPadLeft = gps.IsButtonDown(Buttons.DPadLeft);
+            DPadRight = gps.IsButtonDown(Buttons.DPadRight);
            
         }
 

@@ -23,7 +23,7 @@ namespace SelnoVia.MiniGames.SampleGame
         {
             // The left stick moves the player every frame; A changes the color once per press and
             // B resets the avatar while held.
-            samplePlayer.movePlayer.Invoke(LTS);
+            samplePlayer.movePlayer.Invoke(LeftStick);
 
             if(A)
             {

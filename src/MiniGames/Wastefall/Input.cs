@@ -134,11 +134,11 @@ namespace SelnoVia.MiniGames.Wastefall
                 // register.
                 if (!(isBinLocked) && !(isBinHelped))
                 {
-                    if (DLEFT || LTS_LEFT)
+                    if (DPadLeft || LeftStickLeft)
                     {
                         player.OnPreviousBin();
                     }
-                    if (DRIGHT || LTS_RIGHT)
+                    if (DPadRight || LeftStickRight)
                     {
                         player.OnNextBin();
                     }
