@@ -22,7 +22,7 @@ namespace DreamEngine
         // Left stick position, each axis -1..1, Y up.
         protected Vector2 LeftStick;
 
-        private GamePadState pgps;
+        private GamePadState previousPadState;
         private Timer rumbleTimer = new Timer();
         private float rumbleDuration;
 
@@ -33,25 +33,25 @@ namespace DreamEngine
 
         public virtual void Update(GameTime gameTime)
         {
-            GamePadState gps = GamePad.GetState(playerIndex);
+            GamePadState padState = GamePad.GetState(playerIndex);
 
-            A = InputHelper.pressOnce(gps, pgps, Buttons.A);
-            B = InputHelper.pressOnce(gps, pgps, Buttons.B);
-            X = InputHelper.pressOnce(gps, pgps, Buttons.X);
-            Y = InputHelper.pressOnce(gps, pgps, Buttons.Y);
-            DPadUp = InputHelper.pressOnce(gps, pgps, Buttons.DPadUp);
-            DPadDown = InputHelper.pressOnce(gps, pgps, Buttons.DPadDown);
-            DPadLeft = InputHelper.pressOnce(gps, pgps, Buttons.DPadLeft);
-            DPadRight = InputHelper.pressOnce(gps, pgps, Buttons.DPadRight);
-            LeftStickUp = InputHelper.pressOnce(gps, pgps, Buttons.LeftThumbstickUp);
-            LeftStickDown = InputHelper.pressOnce(gps, pgps, Buttons.LeftThumbstickDown);
-            LeftStickLeft = InputHelper.pressOnce(gps, pgps, Buttons.LeftThumbstickLeft);
-            LeftStickRight = InputHelper.pressOnce(gps, pgps, Buttons.LeftThumbstickRight);
-            LeftStick = gps.ThumbSticks.Left;
+            A = InputHelper.pressOnce(padState, previousPadState, Buttons.A);
+            B = InputHelper.pressOnce(padState, previousPadState, Buttons.B);
+            X = InputHelper.pressOnce(padState, previousPadState, Buttons.X);
+            Y = InputHelper.pressOnce(padState, previousPadState, Buttons.Y);
+            DPadUp = InputHelper.pressOnce(padState, previousPadState, Buttons.DPadUp);
+            DPadDown = InputHelper.pressOnce(padState, previousPadState, Buttons.DPadDown);
+            DPadLeft = InputHelper.pressOnce(padState, previousPadState, Buttons.DPadLeft);
+            DPadRight = InputHelper.pressOnce(padState, previousPadState, Buttons.DPadRight);
+            LeftStickUp = InputHelper.pressOnce(padState, previousPadState, Buttons.LeftThumbstickUp);
+            LeftStickDown = InputHelper.pressOnce(padState, previousPadState, Buttons.LeftThumbstickDown);
+            LeftStickLeft = InputHelper.pressOnce(padState, previousPadState, Buttons.LeftThumbstickLeft);
+            LeftStickRight = InputHelper.pressOnce(padState, previousPadState, Buttons.LeftThumbstickRight);
+            LeftStick = padState.ThumbSticks.Left;
 
             // Subclasses may map the pad their own way here, over the defaults above.
-            DefineInput(gps, pgps);
-            pgps = gps;
+            DefineInput(padState, previousPadState);
+            previousPadState = padState;
 
             rumbleTimer.Update(gameTime);
             if (rumbleTimer.TimerState == Timer.State.Running && rumbleTimer.Seconds >= rumbleDuration)
@@ -64,7 +64,7 @@ namespace DreamEngine
         /// <summary>
         /// Called by Update with this and the previous pad state, after the default mapping.
         /// </summary>
-        public virtual void DefineInput(GamePadState gps, GamePadState pgps)
+        public virtual void DefineInput(GamePadState padState, GamePadState previousPadState)
         {
         }
 
