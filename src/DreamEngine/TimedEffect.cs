@@ -27,7 +27,7 @@ namespace DreamEngine
         /// <summary>
         /// Names the test effect being shown.
         /// </summary>
-        protected string testTag;
+        protected string testEffectName;
 
         private float elapsed;
         private Texture2D testMarker;

@@ -113,13 +113,13 @@ namespace SelnoVia.Tools
             {
                 if (isPlayerWon)
                 {
-                    // The tag is set before base.Draw, which draws the effect under this tag.
-                    testTag = "WPS";
+                    // The name is set before base.Draw, which draws the effect under this name.
+                    testEffectName = "WPS";
                 }
 
                 if (isPlayerLost)
                 {
-                    testTag = "LPS";
+                    testEffectName = "LPS";
                 }
             }
             base.Draw(spriteBatch, gameTime);
