@@ -10,7 +10,7 @@ namespace SelnoVia
     ///</sumamry>
     public class WindowsInput : PadInput
     {
-        private KeyboardState pkbs;
+        private KeyboardState previousKeyboardState;
         private Game game;
         private bool exit;
         private bool fullScreen;
@@ -22,20 +22,20 @@ namespace SelnoVia
 
         public override void Update(GameTime gameTime)
         {
-            KeyboardState kbs = Keyboard.GetState();
+            KeyboardState keyboardState = Keyboard.GetState();
             base.Update(gameTime);
-            // pkbs is the previous frame's keyboard state, so each key acts once per press rather
-            // than while it is held.
-            defineInput(kbs, pkbs);
+            // previousKeyboardState is the previous frame's keyboard state, so each key acts once per
+            // press rather than while it is held.
+            defineInput(keyboardState, previousKeyboardState);
             applyInput();
-            pkbs = kbs;
+            previousKeyboardState = keyboardState;
         }
 
-        private void defineInput(KeyboardState kbs, KeyboardState pkbs)
+        private void defineInput(KeyboardState keyboardState, KeyboardState previousKeyboardState)
         {
-            exit = InputHelper.pressOnce(kbs, pkbs, Keys.Escape);
+            exit = InputHelper.pressOnce(keyboardState, previousKeyboardState, Keys.Escape);
             // F1 is recorded in fullScreen but is not applied in applyInput.
-            fullScreen = InputHelper.pressOnce(kbs, pkbs, Keys.F1);
+            fullScreen = InputHelper.pressOnce(keyboardState, previousKeyboardState, Keys.F1);
         }
 
         private void applyInput()
