@@ -222,7 +222,7 @@ namespace SelnoVia
         /// A null winnersList means nobody won and is stored as -2; a list of several players is
         /// recorded as a draw.
         /// </summary>
-        protected void DelcareWinner(List<int> winnersList)
+        protected void DeclareWinner(List<int> winnersList)
         {
             //tell the gamestate effects that the game is over
             if (winnersList != null && winnersList.Count == 1)

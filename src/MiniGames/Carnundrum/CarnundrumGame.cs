@@ -328,7 +328,7 @@ namespace SelnoVia.MiniGames.Carnundrum
 
             
             SoundPlayer.ClearSounds();
-            DelcareWinner(winners);
+            DeclareWinner(winners);
 
         }
 
@@ -573,7 +573,7 @@ namespace SelnoVia.MiniGames.Carnundrum
 
 
 
-            DelcareWinner(winningList);
+            DeclareWinner(winningList);
             isOver = true;  //declare winner
         }
 

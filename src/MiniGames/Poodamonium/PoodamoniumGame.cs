@@ -233,7 +233,7 @@ namespace SelnoVia.MiniGames.Poodamonium
                     randomRunAnims.Update(gameTime);
                 }
             }
-            // Runs even when inactive, and only once: winnersSet stops DelcareWinner being called
+            // Runs even when inactive, and only once: winnersSet stops DeclareWinner being called
             // again.
             if (verifyWinners && !winnersSet)
             {
@@ -244,7 +244,7 @@ namespace SelnoVia.MiniGames.Poodamonium
                     if (p.Score > 95)
                         winners.Add(p.PlayerNumber);
                 }
-                DelcareWinner(winners);
+                DeclareWinner(winners);
                 winnersSet = true;
             }
 

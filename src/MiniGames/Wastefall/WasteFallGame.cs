@@ -286,7 +286,7 @@ namespace SelnoVia.MiniGames.Wastefall
                     }
                 }
                 MusicPlayer.ResetSpeed();
-                DelcareWinner(lastPlayers);  
+                DeclareWinner(lastPlayers);  
             }
         }
 
