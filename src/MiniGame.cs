@@ -296,8 +296,7 @@ namespace SelnoVia
                 roundData.AddDrawResult(winners);
             }
 
-            List<int> winCounter = roundData.GetWinners();
-            finalWinnersList = winCounter;
+            finalWinnersList = roundData.GetWinners();
             isLastRound = true;
             state = States.ChooseWinner;
             exitTimer.Start();
