@@ -196,7 +196,7 @@ namespace SelnoVia
                         isStarted = true;
                     }
                     //display a new number every half second
-                    if (introAlpha <= 0.5f && introIndex != 3)
+                    if (introAlpha <= 0.5f && introIndex != MAX_CHARACTERS)
                     {
                         // introIndex 0 and 1 play the normal beep; at 2 the final sound plays and
                         // play begins. Index 3 stops the countdown and stays the sprite shown
@@ -211,7 +211,7 @@ namespace SelnoVia
                             state = States.Playing;
                         }
                         introAlpha = 1.0f;
-                        if (introIndex < 3) { introIndex++; }
+                        if (introIndex < MAX_CHARACTERS) { introIndex++; }
                     }
                 }
             }
