@@ -213,8 +213,8 @@ namespace SelnoVia
 
             // Shows 0 to 4 dots, cycling once per second. For example, at 1.5 s, 1.5 * 5 = 7.5,
             // which becomes 7, and 7 % 5 gives 2 dots.
-            int seconds = ((int)(loadAnimationTimer.TotalSeconds * 5)) % 5;
-            message += new string('.', seconds);
+            int dotCount = ((int)(loadAnimationTimer.TotalSeconds * 5)) % 5;
+            message += new string('.', dotCount);
 
             GameContent.LoadSprite.Update(gameTime);
             
