@@ -456,7 +456,7 @@ namespace SelnoVia
 
                 // Each slot is 250 pixels wide. The character is drawn 25 pixels in from the
                 // slot's left edge.
-                Vector2 size = new Vector2(xStart + 25, 125);
+                Vector2 characterPosition = new Vector2(xStart + 25, 125);
                 Color col = new Color(Color.White, TransitionAlpha);
 
                 // Background shape.
@@ -469,7 +469,7 @@ namespace SelnoVia
                 {
                     col = new Color(pickers[i].GetColor(), TransitionAlpha);
 
-                    slotSprites[i].Draw(spriteBatch, new Rectangle((int)size.X, (int)size.Y, 200, 420), col);
+                    slotSprites[i].Draw(spriteBatch, new Rectangle((int)characterPosition.X, (int)characterPosition.Y, 200, 420), col);
 
                     // Colour changer.
                     if (!isCountingDown)
