@@ -155,9 +155,9 @@ namespace SelnoVia
             #region Images for the game selection menu
             // Pushes the smaller side thumbnails down 20 pixels to line up with the larger centre
             // one.
-            float bob = 20f;
+            float offset = 20f;
             spriteBatch.Draw(GameContent.GlobalSheet.Texture,
-                            new Vector2(200, 70 + bob),
+                            new Vector2(200, 70 + offset),
                             GameContent.GlobalSheet.SourceRectangle("tn" + previousIndex),
                             new Color(Color.Gray, TransitionAlpha), 
                             0, Vector2.Zero, .85f, SpriteEffects.None, 0);
@@ -171,7 +171,7 @@ namespace SelnoVia
                 GameContent.GlobalSheet.SourceRectangle("tn" + selectionIndex),
                 selectedColor, 0, Vector2.Zero, 1.15f, SpriteEffects.None, 0);
             spriteBatch.Draw(GameContent.GlobalSheet.Texture,
-                            new Vector2(835, 70+bob),
+                            new Vector2(835, 70+offset),
                             GameContent.GlobalSheet.SourceRectangle("tn" + nextIndex),
                             new Color(Color.Gray, TransitionAlpha), 
                             0, Vector2.Zero, .85f, SpriteEffects.None, 0);
