@@ -33,9 +33,9 @@ namespace SelnoVia
 		{
 			if (content == null)
 				content = new ContentManager(ScreenManager.Game.Services, "Content");
-			foreach(MenuEntry mu in MenuEntries)
+			foreach(MenuEntry menuEntry in MenuEntries)
 			{
-				mu.LoadContent(content);
+				menuEntry.LoadContent(content);
 			}
 			base.LoadContent();
 		}
