@@ -17,10 +17,6 @@ namespace SelnoVia
     /// </summary>
     public class Lobby : LobbyScreen
     {
-        /// <summary>
-        /// Lobby screen: players join slots and pick colours, the round count is set, and a
-        /// three-step countdown then launches the selected mini-game.
-        /// </summary>
         private const int MAX_ROUNDS = 10;
 
         private const int WASTE_FALL = 0;
