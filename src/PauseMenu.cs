@@ -14,11 +14,11 @@ namespace SelnoVia
     public class PauseMenu : MenuScreen
     {
         // Constantes used for menu[3,0]_Entry next to item selected
-        const int MUSIC_VOL = 1;
         /// <summary>
         /// Indices into MenuEntries; they must match the order the entries are added below, with
         /// Resume at 0 and Quit at 4.
         /// </summary>
+        const int MUSIC_VOL = 1;
         const int SFX_VOL = 2;
         const int VIBRATION = 3;
 
