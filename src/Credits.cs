@@ -93,11 +93,11 @@ namespace SelnoVia
 
             // Draws arrows.
             leftArrow.Draw(spriteBatch, TransitionAlpha);
-            // CreditsDescriptions is indexed by selectionIndex, so it needs at least MAX + 1
-            // entries.
             rightArrow.Draw(spriteBatch, TransitionAlpha);
 
             // Draws credit descriptions.
+            // CreditsDescriptions is indexed by selectionIndex, so it needs at least MAX + 1
+            // entries.
             spriteBatch.Draw(GameContent.CreditsDescriptions[selectionIndex], Vector2.Zero, new Color(Color.White, TransitionAlpha));
 
             spriteBatch.End();
