@@ -13,7 +13,7 @@ namespace SelnoVia
     /// </summary>
     public class PauseMenu : MenuScreen
     {
-        // Constantes used for menu[3,0]_Entry next to item selected
+        // Constantes used for menu entry next to item selected
         /// <summary>
         /// Indices into MenuEntries; they must match the order the entries are added below, with
         /// Resume at 0 and Quit at 4.
@@ -38,7 +38,7 @@ namespace SelnoVia
             // set up menu items
             menuEntryStartPosition = new Vector2(720 - 200, 250);
 
-            // Create each menu3,0 item               
+            // Create each menu item               
             MenuEntry resumeMenuEntry = new Tools.PauseMenuEntry("Resume");
             // Music, SFX and Vibration have no Selected handler; they react only to left, right or
             // select in HandleInput.
@@ -75,7 +75,7 @@ namespace SelnoVia
             if (content == null)
                 content = new ContentManager(ScreenManager.Game.Services, "Content");
 
-            // Instanciate everything for menu[3,0] Entries from list
+            // Instanciate everything for menu Entries from list
             foreach (MenuEntry menuEntry in MenuEntries)
             {
                 menuEntry.LoadContent(content);
@@ -151,7 +151,7 @@ namespace SelnoVia
             }
             if (input.IsMenuSelect(null, out pIndex) && selectedEntry == VIBRATION)
             {
-                // how to select vibration menu[3,0]_Entry
+                // how to select vibration menu entry
                 SoundPlayer.PlaySound(Tools.SoundContent.ChangeSound);
                 if (!PadInput.IsRumbleDisabled)
                     PadInput.IsRumbleDisabled = true;
@@ -164,14 +164,14 @@ namespace SelnoVia
             base.HandleInput(input);
         }
 
-        //handle input for menu[3,0] item selected
+        //handle input for menu item selected
         void QuitGameMenuEntrySelected(object sender, PlayerIndexEventArgs e)
         {
             // Load the main menu before switching songs and clearing sounds, so no game sound
             // keeps playing into the menu.
             LoadingScreen.Load(ScreenManager, true, null, new MainMenu());
 
-            // set menu[3,0]_song to play
+            // set menu song to play
             Tools.MusicPlayer.PlayMenuSong();
             SoundPlayer.ClearSounds();
         }
