@@ -196,7 +196,7 @@ namespace SelnoVia
                         isStarted = true;
                     }
                     //display a new number every half second
-                    if (introAlpha <= 0.5f && introIndex != 3)
+                    if (introAlpha <= 0.5f && introIndex != MAX_CHARACTERS)
                     {
                         // introIndex 0 and 1 play the normal beep; at 2 the final sound plays and
                         // play begins. Index 3 stops the countdown and stays the sprite shown
@@ -211,7 +211,7 @@ namespace SelnoVia
                             state = States.Playing;
                         }
                         introAlpha = 1.0f;
-                        if (introIndex < 3) { introIndex++; }
+                        if (introIndex < MAX_CHARACTERS) { introIndex++; }
                     }
                 }
             }
@@ -222,7 +222,7 @@ namespace SelnoVia
         /// A null winnersList means nobody won and is stored as -2; a list of several players is
         /// recorded as a draw.
         /// </summary>
-        protected void DelcareWinner(List<int> winnersList)
+        protected void DeclareWinner(List<int> winnersList)
         {
             //tell the gamestate effects that the game is over
             if (winnersList != null && winnersList.Count == 1)
@@ -296,8 +296,7 @@ namespace SelnoVia
                 roundData.AddDrawResult(winners);
             }
 
-            List<int> winCounter = roundData.GetWinners();
-            finalWinnersList = winCounter;
+            finalWinnersList = roundData.GetWinners();
             isLastRound = true;
             state = States.ChooseWinner;
             exitTimer.Start();
