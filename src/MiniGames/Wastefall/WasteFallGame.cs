@@ -35,7 +35,7 @@ namespace SelnoVia.MiniGames.Wastefall
         private Timer phaseDisplayTimer;
         private PhaseChangeDisplay phaseDisplay;
 
-        private Transition tranisition = new Transition();
+        private Transition transition = new Transition();
         private Timer introTimer;
 
         private Texture2D introScreen;
@@ -243,7 +243,7 @@ namespace SelnoVia.MiniGames.Wastefall
 
             introScreen = content.Load<Texture2D>("Wastefall/Textures/intro");
 
-            tranisition.LoadContent(GameContent.Dot);
+            transition.LoadContent(GameContent.Dot);
 
             foreach (Player player in players)
             {
@@ -339,7 +339,7 @@ namespace SelnoVia.MiniGames.Wastefall
         {
             if (IsActive)
             {
-                tranisition.Update();
+                transition.Update();
 
                 if (state == States.Pause)
                 {
@@ -428,7 +428,7 @@ namespace SelnoVia.MiniGames.Wastefall
             {
                 // The fade runs only when the intro ends, either by the timer or because it was
                 // already seen.
-                tranisition.TransitionOut(0.01f);
+                transition.TransitionOut(0.01f);
                 state = States.Countdown;
             }
         }
@@ -461,10 +461,10 @@ namespace SelnoVia.MiniGames.Wastefall
             }
 
             // The fade overlay goes last so it covers the whole screen.
-            if (tranisition.Alpha > 0)
+            if (transition.Alpha > 0)
             {
                 sp.Begin(SpriteBlendMode.AlphaBlend);
-                tranisition.Draw(sp, Color.Black);
+                transition.Draw(sp, Color.Black);
                 sp.End();
             }
 
