@@ -22,7 +22,7 @@ namespace SelnoVia.Tests
             Wastefall.ToPlaying(game, wf);
             Player one = Wastefall.Players(game, wf)[0];
             LitterStream stream = game.Get(() => GameFixture.Field<LitterStream>(one, "stream"));
-            Func<float> fallen = () => game.Get(() => stream.ActivePieces.Sum(p => p.Postion.Y));
+            Func<float> fallen = () => game.Get(() => stream.ActivePieces.Sum(p => p.Position.Y));
             game.Advance(2.0);
 
             game.Press(PlayerIndex.One, Buttons.Start);

@@ -133,7 +133,7 @@ namespace SelnoVia.Tests
                 bin.SetLastLitterType(choose(piece.Type));
                 while (piece.IsActive) stream.Update(frame);
                 // The box is centred on the piece, as its sprite is drawn.
-                Assert.Equal((int)piece.Postion.X, piece.Box.Center.X);
+                Assert.Equal((int)piece.Position.X, piece.Box.Center.X);
                 int score = p.Score;
                 while (stream.ActivePieces.Contains(piece)) stream.Update(frame);
                 return score;

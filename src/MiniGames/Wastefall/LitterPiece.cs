@@ -47,7 +47,7 @@ namespace SelnoVia.MiniGames.Wastefall
             get { return isActive; }
         }
 
-        public Vector2 Postion
+        public Vector2 Position
         {
             get { return position; }
         }

@@ -294,7 +294,7 @@ namespace SelnoVia.MiniGames.Wastefall {
                         spawnTimer.Reset();
                     }
 
-                } else if (activePieces[activePieces.Count - 1].Postion.Y > highestThreshold.Y
+                } else if (activePieces[activePieces.Count - 1].Position.Y > highestThreshold.Y
                     && powerUpGenerator.PowerUpPositionY() > highestThreshold.Y && !isStopped) {
 
                     // default stream speed for new pieces
@@ -327,7 +327,7 @@ namespace SelnoVia.MiniGames.Wastefall {
             foreach (LitterPiece p in activePieces) {
                 // Removes at most one piece per frame, because modifying the list ends the
                 // foreach; any others are handled on later frames.
-                if (p.Postion.Y > lowestThreshold.Y || !p.IsActive) {
+                if (p.Position.Y > lowestThreshold.Y || !p.IsActive) {
                     p.Deactivate();
                     p.ReQueue();
                     activePieces.Remove(p);  // remove the re-queued piece from the active list
