@@ -166,9 +166,9 @@ namespace SelnoVia.MiniGames.Wastefall
         /// <param name="button">The button that has been pressed</param>
         private void onInputSequenceEvent(int button)
         {
-            // Despite its name, this flag is set whenever button 1 is handled on this press, right
-            // or wrong, so one press never also counts as button 2.
-            bool wrongButton = false;
+            // Set whenever button 1 is handled on this press, right or wrong, so one press never
+            // also counts as button 2.
+            bool isButton1Handled = false;
             if (currentPowerUp != null) //if there is a power up
             {
                 if (isButton1Active)
@@ -189,10 +189,10 @@ namespace SelnoVia.MiniGames.Wastefall
                         SoundPlayer.PlaySound(SoundContent.CorrectButtonSound);
                         button1Effect.Run(true);
                     }
-                    wrongButton = true;
+                    isButton1Handled = true;
                     isButton1Active = false;
                 }
-                if (isButton2Active && !wrongButton)
+                if (isButton2Active && !isButton1Handled)
                 {
                     if (button == button2)
                     {
