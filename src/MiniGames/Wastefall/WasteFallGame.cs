@@ -112,7 +112,7 @@ namespace SelnoVia.MiniGames.Wastefall
                 initialX += 280;
             }
             // Computer players (number 0) take the next seat that no human player holds.
-            int asPosition = 1;
+            int aiPosition = 1;
             
             foreach (int pNumber in playerNumbers)
             {
@@ -133,10 +133,10 @@ namespace SelnoVia.MiniGames.Wastefall
                 if (pNumber == 0)
                 {
                     isAI = true;
-                    while (Array.IndexOf(playerNumbers, asPosition) >= 0)
-                        asPosition++;
-                    position = asPosition;
-                    asPosition++;
+                    while (Array.IndexOf(playerNumbers, aiPosition) >= 0)
+                        aiPosition++;
+                    position = aiPosition;
+                    aiPosition++;
                 }
                 // Position is 1-based, so it is shifted to index the four columns.
                 Player p = new Player(positions[position - 1], position, rand, randomY, ScreenManager, isAI);
