@@ -17,10 +17,10 @@ namespace SelnoVia.MiniGames.Wastefall
         {
             // The keys are the constants above, which callers use to pick the effect for each
             // player.
-            effects.Add((int)SCORE, new ScoreEffects(screenManager, player));
-            effects.Add((int)LOSE, new LoseEffects(screenManager, player));
-            effects.Add((int)POWERUP, new PowerUpEffects(screenManager, player));
-            effects.Add((int)WIN, new WinEffects(screenManager, player));
+            effects.Add(SCORE, new ScoreEffects(screenManager, player));
+            effects.Add(LOSE, new LoseEffects(screenManager, player));
+            effects.Add(POWERUP, new PowerUpEffects(screenManager, player));
+            effects.Add(WIN, new WinEffects(screenManager, player));
         }
     }
 }

@@ -143,7 +143,7 @@ namespace SelnoVia.MiniGames.Wastefall
 
             // Moving down stops at index 0 instead of wrapping; this assumes Paper is the value 0.
             if ((int)currentBin >= 1)
-                currentBin = (LitterType)(int)currentBin - 1;
+                currentBin = currentBin - 1;
             else
                 currentBin = LitterType.Paper;
 
@@ -160,7 +160,7 @@ namespace SelnoVia.MiniGames.Wastefall
             // Moving up stops after index 3 instead of wrapping; this assumes Metal is the value 3
             // and there are four litter types.
             if ((int)currentBin <= 2)
-                currentBin = (LitterType)(int)currentBin + 1;
+                currentBin = currentBin + 1;
             else
                 currentBin = LitterType.Metal;
 

@@ -192,7 +192,7 @@ namespace SelnoVia.MiniGames.Wastefall
         /// </summary>
         public void Update(GameTime gameTime)
         {
-            score = (int)MathHelper.Clamp(score, 0, 100);
+            score = MathHelper.Clamp(score, 0, 100);
 
             shutterTimer.Update(gameTime);
 

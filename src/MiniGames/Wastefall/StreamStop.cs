@@ -3,7 +3,6 @@ using SelnoVia.Tools;
 using Microsoft.Xna.Framework;
 using SpriteSheetRuntime;
 using System;
-using SelnoVia.Tools;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 
