@@ -245,7 +245,7 @@ namespace SelnoVia.MiniGames.Wastefall
             bin.Draw(spriteBatch);
 
             spriteBatch.End();
-            effects.GetEffect(2).Draw(spriteBatch, gameTime); 
+            effects.GetEffect(EffectsManager.POWERUP).Draw(spriteBatch, gameTime); 
 
             stream.Draw(spriteBatch);
 
@@ -262,11 +262,11 @@ namespace SelnoVia.MiniGames.Wastefall
             spriteBatch.End();
             meter.Draw(spriteBatch, MiniGame.GetPlayerColor(this.playerNumber), 1);
 
-            effects.GetEffect(1).Draw(spriteBatch, gameTime);
+            effects.GetEffect(EffectsManager.LOSE).Draw(spriteBatch, gameTime);
 
-            effects.GetEffect(0).Draw(spriteBatch, gameTime);
+            effects.GetEffect(EffectsManager.SCORE).Draw(spriteBatch, gameTime);
 
-            effects.GetEffect(3).Draw(spriteBatch, gameTime);
+            effects.GetEffect(EffectsManager.WIN).Draw(spriteBatch, gameTime);
         }
     }
 }
