@@ -24,7 +24,7 @@ namespace SelnoVia.MiniGames.Poodamonium
         private Timer timer;
         private Timer bashTimer;
         private ButtonSequenceGenerator generator;
-        private ButtonBash bbash;
+        private ButtonBash bash;
         // random interval between a min and max for button pressing
         private float interval;
         private float bashTime;
@@ -41,9 +41,9 @@ namespace SelnoVia.MiniGames.Poodamonium
 
         #region constructor
 
-        public Ai(Player player, ButtonSequenceGenerator generator, Random rand, ButtonBash bbash)
+        public Ai(Player player, ButtonSequenceGenerator generator, Random rand, ButtonBash bash)
         {
-            this.bbash = bbash;
+            this.bash = bash;
             this.rand = rand;
             this.generator = generator;
             this.player = player;
@@ -58,7 +58,7 @@ namespace SelnoVia.MiniGames.Poodamonium
             // Each human error lets the AI make one mistake, so its accuracy tracks the players it
             // competes with.
             player.Game.OnPlayerError += delegate { playerErrorCount++; };
-            player.Game.OnNotifyAverageBashTime += new PoodamoniumGame.OnPlayerNotficationEvent(setBestAverageBestTime);
+            player.Game.OnNotifyAverageBashTime += new PoodamoniumGame.OnPlayerNotficationEvent(setBestBashTimeAverage);
             pAverages = new float[4];
         }
         #endregion
@@ -103,16 +103,16 @@ namespace SelnoVia.MiniGames.Poodamonium
             
             // Bashing runs on its own timer so it can go much faster than sequence presses;
             // Direction > 0 and Direction < 0 pick bashing or the sequence, never both at once.
-            if (player.Direction > 0 && bbash.Enabled && bashTimer.Seconds > this.bashTime)
+            if (player.Direction > 0 && bash.Enabled && bashTimer.Seconds > this.bashTime)
             {
                 // Alternates the two bash buttons using the press count kept by the bash logic.
-                if (bbash.BtnPressedCount == 0)
+                if (bash.BtnPressedCount == 0)
                 {
-                    player.OnButtonPressed(bbash.Button1);
+                    player.OnButtonPressed(bash.Button1);
                 }
                 else
                 {
-                    player.OnButtonPressed(bbash.Button2);
+                    player.OnButtonPressed(bash.Button2);
                 }
                 // reset the bash timing
                 resetBashTiming();
@@ -221,7 +221,7 @@ namespace SelnoVia.MiniGames.Poodamonium
         /// </summary>
         /// <param name="pnumber">The player number</param>
         /// <param name="value">The best average</param>
-        private void setBestAverageBestTime(int pnumber, float value)
+        private void setBestBashTimeAverage(int pnumber, float value)
         {
             // pnumber is 1-based. Half the reported average is stored, for example 0.2 becomes
             // 0.1.
