@@ -94,7 +94,7 @@ namespace SelnoVia.MiniGames.Poodamonium
             foreach (int playerNumber in playerNumbers)
             {
                 bool isAi = false;
-                int playerNumServ = playerNumber;
+                int assignedNumber = playerNumber;
                 // Player number 0 marks a computer player; it takes the next lane, from 1 to 4,
                 // that no human player holds.
                 if (playerNumber == 0)
@@ -102,14 +102,14 @@ namespace SelnoVia.MiniGames.Poodamonium
                     isAi = true;
                     while (Array.IndexOf(playerNumbers, aiNum) >= 0)
                         aiNum++;
-                    playerNumServ = aiNum;
+                    assignedNumber = aiNum;
                     aiNum++;
                 }
               
                 Random rand = new Random();
-                // playerNumServ must be from 1 to 4, or the textPositions lookup goes out of
+                // assignedNumber must be from 1 to 4, or the textPositions lookup goes out of
                 // range.
-                Player p = new Player(playerNumServ, new Vector2(1010, textPositions[playerNumServ - 1]),
+                Player p = new Player(assignedNumber, new Vector2(1010, textPositions[assignedNumber - 1]),
                     rand, ScreenManager, isAi, this);
 
                 players.Add(p);
