@@ -80,7 +80,7 @@ namespace SelnoVia.MiniGames.Poodamonium
                 seq.DrawButtonArrows(spriteBatch);
         }
 
-        public void DrawDarkendObstacles(SpriteBatch spriteBatch)
+        public void DrawDarkenedObstacles(SpriteBatch spriteBatch)
         {
             foreach (ButtonSequence seq in sequences)
                 seq.DrawDarkenedObstacles(spriteBatch);
