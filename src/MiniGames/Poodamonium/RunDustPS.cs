@@ -57,9 +57,9 @@ namespace SelnoVia.MiniGames.Poodamonium
          /// <summary>
         /// Change direction of executions for run spawns
         /// </summary>
-        public void ChangeDirection(Boolean tf)
+        public void ChangeDirection(Boolean isRunningRight)
         {
-            runningRight = tf;
+            runningRight = isRunningRight;
         }
         
          /// <summary>
