@@ -109,7 +109,7 @@ namespace SelnoVia.MiniGames.Poodamonium
             box = new Rectangle(0, 0, sheet.SourceRectangle("obstacle" + id).Width, sheet.SourceRectangle("obstacle" + id).Height);
             box.SetRectanglePosition(position);
 
-            fallAnim = new Animation(spriteAnimations[4], 18, 25, "fall1", false);
+            fallAnim = new Animation(spriteAnimations[PoodamoniumGame.FALL], 18, 25, "fall1", false);
         }
 
         public void Draw(SpriteBatch spriteBatch, Color color)

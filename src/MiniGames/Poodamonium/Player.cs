@@ -188,12 +188,12 @@ namespace SelnoVia.MiniGames.Poodamonium
             this.staticSpriteSheet = staticSpriteSheet;
             this.globalSpriteSheet = globalSpriteSheet;
 
-            normalRunAnim = new Animation(spriteAnimations[0], 20, 30,"run1", true);
-            pooRunAnim = new Animation(spriteAnimations[1],21 , 20, "prun1", true);
-            scaredRunAnim = new Animation(spriteAnimations[2],20, 30,"srun1", true);
-            idleAnim = new Animation(spriteAnimations[7],16, 30,"ready1", true);
+            normalRunAnim = new Animation(spriteAnimations[PoodamoniumGame.NORMAL_RUN], 20, 30,"run1", true);
+            pooRunAnim = new Animation(spriteAnimations[PoodamoniumGame.POO_RUN],21 , 20, "prun1", true);
+            scaredRunAnim = new Animation(spriteAnimations[PoodamoniumGame.SCARED_RUN],20, 30,"srun1", true);
+            idleAnim = new Animation(spriteAnimations[PoodamoniumGame.READY],16, 30,"ready1", true);
             
-            dogSitAnim = new Animation(spriteAnimations[8],20,30,"03_Tidydog_sit_animation_ingame_1",true);
+            dogSitAnim = new Animation(spriteAnimations[PoodamoniumGame.DOG_SIT],20,30,"03_Tidydog_sit_animation_ingame_1",true);
 
             meter.LoadContent(content);
             pooBin.LoadContent(staticSpriteSheet,globalSpriteSheet, spriteAnimations, content);
@@ -341,7 +341,7 @@ namespace SelnoVia.MiniGames.Poodamonium
         public void DrawEffects(SpriteBatch spriteBatch,GameTime gameTime)
         {
             // Only the first effect in the manager is drawn.
-            effects.GetEffect(0).Draw(spriteBatch,gameTime);
+            effects.GetEffect(EffectsManager.POO_AND_RUN).Draw(spriteBatch,gameTime);
         }
     }
 }

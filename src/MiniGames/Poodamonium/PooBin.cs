@@ -60,8 +60,8 @@ namespace SelnoVia.MiniGames.Poodamonium
         public void LoadContent(SpriteSheet spriteSheet, SpriteSheet globalSprites, Dictionary<int, SpriteSheet> spriteAnimations, ContentManager content)
         {
             // Keys 3 and 5 of spriteAnimations must hold the bin and pick-up sheets.
-            binAnim = new Animation(spriteAnimations[3], 26, 30, "bin1", false);
-            pickPooAnim = new Animation(spriteAnimations[5], 26, 30, "pp1", false);
+            binAnim = new Animation(spriteAnimations[PoodamoniumGame.BIN], 26, 30, "bin1", false);
+            pickPooAnim = new Animation(spriteAnimations[PoodamoniumGame.POO_PICK], 26, 30, "pp1", false);
             this.spriteSheet = spriteSheet;
             // The collision boxes take their size from the atlas at load time. Poo uses the "poo0"
             // frame, even though later textures are drawn from the texture list.
