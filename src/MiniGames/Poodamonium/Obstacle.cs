@@ -60,7 +60,7 @@ namespace SelnoVia.MiniGames.Poodamonium
                 {
                     player.RumblePad(0.5f, 0.25f);
                 }
-                player.OnPlayOnceAnimation(fallAnim, SpriteEffects.None, (IAnimationAction)this, RunType.Scared);
+                player.OnPlayOnceAnimation(fallAnim, SpriteEffects.None, this, RunType.Scared);
             }
         }
 

@@ -280,7 +280,7 @@ namespace SelnoVia.MiniGames.Poodamonium
             }
             input.Update(gameTime);
             // The clamp keeps the value passed to the meter within 0 to 100.
-            score = (int)MathHelper.Clamp(score, 0, 100);
+            score = MathHelper.Clamp(score, 0, 100);
             meter.Update(gameTime,score);
         }
         
@@ -296,9 +296,7 @@ namespace SelnoVia.MiniGames.Poodamonium
         
         public void DrawTorch(SpriteBatch spriteBatch)
         {
-            Color colour = Color.Black;
-
-            colour = Color.White;
+            Color colour = Color.White;
             // The beam is drawn only while moving left in a looping animation, so it is hidden
             // during play-once animations.
             if(direction<0 && sprite.CurrentAnimation.IsLooped)
