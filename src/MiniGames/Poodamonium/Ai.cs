@@ -158,13 +158,13 @@ namespace SelnoVia.MiniGames.Poodamonium
         {
             int nextButton = INVALID_BUTTON;
             ButtonSequence seq = null;
-            foreach(ButtonSequence seqq in generator.ButtonSequences)
+            foreach(ButtonSequence candidate in generator.ButtonSequences)
             {
                 // Only the first sequence whose obstacle is not yet used is the target; later ones
                 // are ignored until it is done.
-                if (!(seqq.IsObstacleUsed)) 
+                if (!(candidate.IsObstacleUsed)) 
                 {
-                    seq = seqq;
+                    seq = candidate;
                     break;
                 }
             }
