@@ -35,7 +35,7 @@ namespace SelnoVia.MiniGames.Wastefall
         private Timer phaseDisplayTimer;
         private PhaseChangeDisplay phaseDisplay;
 
-        private Transition tranisition = new Transition();
+        private Transition transition = new Transition();
         private Timer introTimer;
 
         private Texture2D introScreen;
@@ -112,7 +112,7 @@ namespace SelnoVia.MiniGames.Wastefall
                 initialX += 280;
             }
             // Computer players (number 0) take the next seat that no human player holds.
-            int asPosition = 1;
+            int aiPosition = 1;
             
             foreach (int pNumber in playerNumbers)
             {
@@ -133,10 +133,10 @@ namespace SelnoVia.MiniGames.Wastefall
                 if (pNumber == 0)
                 {
                     isAI = true;
-                    while (Array.IndexOf(playerNumbers, asPosition) >= 0)
-                        asPosition++;
-                    position = asPosition;
-                    asPosition++;
+                    while (Array.IndexOf(playerNumbers, aiPosition) >= 0)
+                        aiPosition++;
+                    position = aiPosition;
+                    aiPosition++;
                 }
                 // Position is 1-based, so it is shifted to index the four columns.
                 Player p = new Player(positions[position - 1], position, rand, randomY, ScreenManager, isAI);
@@ -243,7 +243,7 @@ namespace SelnoVia.MiniGames.Wastefall
 
             introScreen = content.Load<Texture2D>("Wastefall/Textures/intro");
 
-            tranisition.LoadContent(GameContent.Dot);
+            transition.LoadContent(GameContent.Dot);
 
             foreach (Player player in players)
             {
@@ -339,7 +339,7 @@ namespace SelnoVia.MiniGames.Wastefall
         {
             if (IsActive)
             {
-                tranisition.Update();
+                transition.Update();
 
                 if (state == States.Pause)
                 {
@@ -428,7 +428,7 @@ namespace SelnoVia.MiniGames.Wastefall
             {
                 // The fade runs only when the intro ends, either by the timer or because it was
                 // already seen.
-                tranisition.TransitionOut(0.01f);
+                transition.TransitionOut(0.01f);
                 state = States.Countdown;
             }
         }
@@ -461,10 +461,10 @@ namespace SelnoVia.MiniGames.Wastefall
             }
 
             // The fade overlay goes last so it covers the whole screen.
-            if (tranisition.Alpha > 0)
+            if (transition.Alpha > 0)
             {
                 sp.Begin(SpriteBlendMode.AlphaBlend);
-                tranisition.Draw(sp, Color.Black);
+                transition.Draw(sp, Color.Black);
                 sp.End();
             }
 
