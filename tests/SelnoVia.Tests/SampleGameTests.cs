@@ -70,10 +70,10 @@ namespace SelnoVia.Tests
                 game.Press(PlayerIndex.One, Buttons.B);
                 Assert.Equal(Vector2.Zero, Avatar(sample));
 
-                float height = game.Get(() => GameFixture.Field<Microsoft.Xna.Framework.Graphics.Texture2D>(sample, "something").Height);
-                float first = game.Get(() => GameFixture.Field<Vector2>(sample, "spos").Y);
+                float height = game.Get(() => GameFixture.Field<Microsoft.Xna.Framework.Graphics.Texture2D>(sample, "cross").Height);
+                float first = game.Get(() => GameFixture.Field<Vector2>(sample, "crossPosition").Y);
                 game.Advance(0.5, 0.02);
-                float second = game.Get(() => GameFixture.Field<Vector2>(sample, "spos").Y);
+                float second = game.Get(() => GameFixture.Field<Vector2>(sample, "crossPosition").Y);
                 Assert.NotEqual(first, second);
                 Assert.InRange(second, 300 - 0.18f * height, 300 + 0.18f * height);
             }

@@ -27,9 +27,9 @@ namespace SelnoVia.MiniGames.SampleGame
         Timer gameTimer;
         Texture2D pixel;
         Texture2D background;
-        Texture2D something;
+        Texture2D cross;
         float bounce;
-        Vector2 spos = new Vector2(300, 800);
+        Vector2 crossPosition = new Vector2(300, 800);
         #endregion
 
         public SampleGame(int[] playerNumbers, RoundData roundData)
@@ -66,7 +66,7 @@ namespace SelnoVia.MiniGames.SampleGame
 
             pixel = content.Load<Texture2D>("Textures/Misc/pixel");
             background = content.Load<Texture2D>("Textures/Backgrounds/sampleback");
-            something = content.Load<Texture2D>("Textures/Misc/cross");
+            cross = content.Load<Texture2D>("Textures/Misc/cross");
 
             foreach (Player p in samplePlayers)
             {
@@ -132,15 +132,15 @@ namespace SelnoVia.MiniGames.SampleGame
                 p.draw(sb, gameTime);
             }
 
-            // Offset by spos.X so objects at different x bob out of phase; amplitude is 0.18 of
+            // Offset by crossPosition.X so objects at different x bob out of phase; amplitude is 0.18 of
             // the sprite height around y 300.
-            double someTime = gameTime.TotalGameTime.TotalSeconds * 10d;
-            someTime += spos.X;
+            double phase = gameTime.TotalGameTime.TotalSeconds * 10d;
+            phase += crossPosition.X;
 
-            bounce = ((float)Math.Sin(someTime) * 0.18f * something.Height);
+            bounce = ((float)Math.Sin(phase) * 0.18f * cross.Height);
 
-            spos.Y = bounce + 300;
-            sb.Draw(something, spos, null, new Color(Color.Red,
+            crossPosition.Y = bounce + 300;
+            sb.Draw(cross, crossPosition, null, new Color(Color.Red,
                 GraphicsHelper.BlinkColor(gameTime)), 0, Vector2.Zero, 1, SpriteEffects.None, 0);
             sb.End();
 
