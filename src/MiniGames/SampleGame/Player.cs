@@ -85,7 +85,7 @@ namespace SelnoVia.MiniGames.SampleGame
             sampleInput.RumblePadOverTime(.1f, .1f, 1f);
         }
 
-        private void reset(Vector2? poisition)
+        private void reset(Vector2? position)
         {
             // The argument is ignored. The avatar always goes back to the top-left corner.
             this.avatarPosition = Vector2.Zero;
