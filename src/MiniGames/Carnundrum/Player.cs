@@ -294,7 +294,7 @@ namespace SelnoVia.MiniGames.Carnundrum
             }
           
             // Draws only the first effect in the manager.
-            effects.GetEffect(0).Draw(spriteBatch, gameTime);
+            effects.GetEffect(EffectsManager.SELECTION).Draw(spriteBatch, gameTime);
         }
         #endregion
     } 

@@ -107,7 +107,7 @@ namespace SelnoVia.MiniGames.SampleGame
             spriteBatch.DrawString(font, "Sample Game!..Press 'A' and move!", this.avatarPosition + new Vector2(60, 5), avatarColor);
             spriteBatch.Draw(pixel, this.avatarPosition, avatarBox, avatarColor);
             // Only effect 0 from the manager is drawn.
-            effects.GetEffect(0).Draw(spriteBatch, gameTime);
+            effects.GetEffect(PlayerEffectsManager.COLOUR_CHANGE).Draw(spriteBatch, gameTime);
         }
 
         #endregion
