@@ -79,7 +79,7 @@ namespace SelnoVia.MiniGames.Carnundrum
         List<Texture2D> introCartoonTextures = new List<Texture2D>();
         List<Texture2D> introTextures;
         List<Texture2D> backgroundTextures = new List<Texture2D>();
-        List<float> litterRotiations;
+        List<float> litterRotations;
         /// <summary>
         /// Indexed by Answers.Building, so both arrays need one entry per building thumbnail, which
         /// is five.
@@ -132,7 +132,7 @@ namespace SelnoVia.MiniGames.Carnundrum
             clockEffects = new ClockEffects(this);
 
             introTextures = new List<Texture2D>();
-            litterRotiations = new List<float>();
+            litterRotations = new List<float>();
             // Answers are generated once per game instance, and a restart builds a new instance
             // with new answers.
             Answers.Generate(rand);
@@ -156,7 +156,7 @@ namespace SelnoVia.MiniGames.Carnundrum
             {
                 // One rotation per litter type, in the order glass, metal, paper, plastic, which
                 // is the order Draw reads them.
-                litterRotiations.Add(CalculationHelper.RandomBetween(0, 5, rand));
+                litterRotations.Add(CalculationHelper.RandomBetween(0, 5, rand));
             }
 
 
@@ -701,19 +701,19 @@ namespace SelnoVia.MiniGames.Carnundrum
 
                     spriteBatch.Draw(wfSheet.Texture, where[0],
                         wfSheet.SourceRectangle("glassp" + Answers.Glass), Color.White,
-                        litterRotiations[0], new Vector2(10, 30), 1, SpriteEffects.None, 0);
+                        litterRotations[0], new Vector2(10, 30), 1, SpriteEffects.None, 0);
 
                     spriteBatch.Draw(wfSheet.Texture, where[1],
                         wfSheet.SourceRectangle("metalp" + Answers.Metal), Color.White,
-                        litterRotiations[1], new Vector2(10, 30), 1, SpriteEffects.None, 0);
+                        litterRotations[1], new Vector2(10, 30), 1, SpriteEffects.None, 0);
 
                     spriteBatch.Draw(wfSheet.Texture, where[2],
                         wfSheet.SourceRectangle("paperp" + Answers.Paper), Color.White,
-                        litterRotiations[2], new Vector2(10, 30), 1, SpriteEffects.None, 0);
+                        litterRotations[2], new Vector2(10, 30), 1, SpriteEffects.None, 0);
 
                     spriteBatch.Draw(wfSheet.Texture, where[3],
                         wfSheet.SourceRectangle("plasticp" + Answers.Plastic), Color.White,
-                        litterRotiations[3], new Vector2(10,30), 1, SpriteEffects.None, 0);
+                        litterRotations[3], new Vector2(10,30), 1, SpriteEffects.None, 0);
                     
 
                     // This check always passes inside the introIndex == 2 branch.
