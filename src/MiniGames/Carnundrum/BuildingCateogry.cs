@@ -36,7 +36,7 @@ namespace SelnoVia.MiniGames.Carnundrum
             // so a later player move does not move the category.
             position = player.Position + new Vector2(30, 76);
             // The category owns exactly one navigator, which LoadContent reaches as navigators[0].
-            navigators.Add(new Navigator(5, position, Answers.Building, rand, player));
+            navigators.Add(new Navigator(Answers.MAX_BUILDINGS, position, Answers.Building, rand, player));
             question = "Where did it happen?";
         }
 

@@ -28,9 +28,9 @@ namespace SelnoVia.MiniGames.Carnundrum
             position = player.Position + new Vector2(50, 50);
 
             // All three navigators start from the same position and are offset only when drawn.
-            navigators.Add(new Navigator(5, position, Answers.Back,rand, player));
-            navigators.Add(new Navigator(5, position, Answers.Decal,rand, player));
-            navigators.Add(new Navigator(5, position,Answers.Front,rand, player));
+            navigators.Add(new Navigator(Answers.MAX_PARTS_PER_AREA, position, Answers.Back,rand, player));
+            navigators.Add(new Navigator(Answers.MAX_PARTS_PER_AREA, position, Answers.Decal,rand, player));
+            navigators.Add(new Navigator(Answers.MAX_PARTS_PER_AREA, position,Answers.Front,rand, player));
 
             question = "What type of car was it?";
             

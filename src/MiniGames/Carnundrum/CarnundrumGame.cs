@@ -222,7 +222,7 @@ namespace SelnoVia.MiniGames.Carnundrum
             clockSound = content.Load<SoundEffect>("Carnundrum/Sounds/alarmclock");
 
             //load all the car parts
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < Answers.MAX_PARTS_PER_AREA; i++)
             {
                 carSprites.Add(content.Load<SpriteSheet>("Carnundrum/Spritesheets/car_" + i));
                
@@ -238,7 +238,7 @@ namespace SelnoVia.MiniGames.Carnundrum
             }
 
             List<Texture2D> buildingThumbnails = new List<Texture2D>();
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < Answers.MAX_BUILDINGS; i++)
             {
                 
 

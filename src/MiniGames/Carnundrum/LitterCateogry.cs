@@ -33,14 +33,14 @@ namespace SelnoVia.MiniGames.Carnundrum
 
             // The order of the navigators matters, because LoadContent and Draw index them 0 to 3
             // as glass, metal, paper, plastic.
-            navigators.Add(new Navigator(3, position, Answers.Glass, rand, player));
-            navigators.Add(new Navigator(3, position + new Vector2(gap, 0), Answers.Metal, rand, player));
+            navigators.Add(new Navigator(Answers.MAX_LITTER_PER_TYPE, position, Answers.Glass, rand, player));
+            navigators.Add(new Navigator(Answers.MAX_LITTER_PER_TYPE, position + new Vector2(gap, 0), Answers.Metal, rand, player));
             gap += sizeGap;
 
-            navigators.Add(new Navigator(3, position + new Vector2(gap, 0), Answers.Paper, rand, player));
+            navigators.Add(new Navigator(Answers.MAX_LITTER_PER_TYPE, position + new Vector2(gap, 0), Answers.Paper, rand, player));
             gap += sizeGap;
            
-            navigators.Add(new Navigator(3, position + new Vector2(gap, 0), Answers.Plastic, rand, player));
+            navigators.Add(new Navigator(Answers.MAX_LITTER_PER_TYPE, position + new Vector2(gap, 0), Answers.Plastic, rand, player));
 
             question = "What was dumped?";
         }

@@ -63,10 +63,10 @@ namespace SelnoVia.MiniGames.Carnundrum
 
             // The correct plate goes in at a random slot, so the list has 7 entries, matching the
             // Navigator count.
-            int rightIndex = rand.Next(0, 7);
+            int rightIndex = rand.Next(0, Answers.MAX_PLATES);
             plateNumbers.Insert(rightIndex, Answers.NumberPlateDigits);
             answers.Add(rightIndex);
-            navigators.Add(new Navigator(7, position, rightIndex, rand, player));
+            navigators.Add(new Navigator(Answers.MAX_PLATES, position, rightIndex, rand, player));
             question = "Which numberplate?";
             
         }
