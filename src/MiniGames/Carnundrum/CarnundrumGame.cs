@@ -457,9 +457,9 @@ namespace SelnoVia.MiniGames.Carnundrum
 
                     // Seconds left. For example, 45 minus 41.3 gives 3.7, which shows as "03"
                     // after truncating and padding.
-                    float tempClock = GAME_DURATION - clock.Seconds;
+                    float secondsLeft = GAME_DURATION - clock.Seconds;
                   
-                    if(tempClock<=5)
+                    if(secondsLeft<=5)
                     {
                         //play the sound and change the colour of the clock + make it jitter
                         if (!isAlarmSoundPlayed)
@@ -474,7 +474,7 @@ namespace SelnoVia.MiniGames.Carnundrum
                     }
                     // The clock effects run only in the final 5 seconds and switch off once time
                     // reaches zero.
-                    if (tempClock <= 5 && tempClock>0 && state.Equals(States.Play))
+                    if (secondsLeft <= 5 && secondsLeft>0 && state.Equals(States.Play))
                     {
                         clockEffects.IsActive(true);
 
@@ -487,7 +487,7 @@ namespace SelnoVia.MiniGames.Carnundrum
                     // The clock advances after the players update, so the displayed text lags by
                     // one frame.
                     clock.Update(gameTime);
-                    clockText = ((int)tempClock).ToString(); //getting clock
+                    clockText = ((int)secondsLeft).ToString(); //getting clock
 
                     if(clockText.Length==1)
                     {
