@@ -112,8 +112,7 @@ namespace SelnoVia.MiniGames.PooPatrol
 					yPos += areaHeight; //20 rows
 				}
 			}
-			var levelArea = new Rectangle(0, 0, worldTexture.Width, worldTexture.Height);
-			return levelArea;
+			return new Rectangle(0, 0, worldTexture.Width, worldTexture.Height);
 		}
 
 		public void Draw(SpriteBatch spriteBatch, Matrix transform)
