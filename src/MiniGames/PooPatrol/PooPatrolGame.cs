@@ -35,18 +35,18 @@ namespace SelnoVia.MiniGames.PooPatrol
 
             players = new List<Player>();
             float speed;
-            float spawnY = 200;
+            float hudX = 200;
 
             foreach (int playerNumber in playerNumbers)
             {
-                // Numbers of 0 or below are skipped. Those slots get no player and no spawn row.
+                // Numbers of 0 or below are skipped. Those slots get no player and no score column.
                 if (playerNumber > 0)
                 {
                     speed = CalculationHelper.RandomBetween(3, 8, rand);  // players have random speeds
-                    players.Add(new Player(playerNumber, speed, level, rand, spawnY));
-                    // Each player that is added spawns 300 pixels below the one before, starting
-                    // at y = 200.
-                    spawnY += 300;
+                    players.Add(new Player(playerNumber, speed, level, rand, hudX));
+                    // Each player that is added has its score text 300 pixels right of the one
+                    // before, with hudX starting at 200.
+                    hudX += 300;
                 }
             }
 
