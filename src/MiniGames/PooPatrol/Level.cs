@@ -83,15 +83,15 @@ namespace SelnoVia.MiniGames.PooPatrol
 							// Pickups land at a random spot in the cell, kept DIMENSION pixels
 							// from its right and bottom edges so the 20-pixel square fits. A cell
 							// narrower than 20 makes Next throw.
-							float a = rand.Next((int)xPos, (int)xPos + (int)areaWidth - (int)DIMENSION);
-							float b = rand.Next((int)yPos, (int)yPos + (int)areaHeight - (int)DIMENSION);
-							gameItems1.Add(new Vector2(a, b));
+							float x = rand.Next((int)xPos, (int)xPos + (int)areaWidth - (int)DIMENSION);
+							float y = rand.Next((int)yPos, (int)yPos + (int)areaHeight - (int)DIMENSION);
+							gameItems1.Add(new Vector2(x, y));
 							gridZones.Add(new Vector2(xPos, yPos));
 						}
 						if(c.Equals('2')) {
-							float a = rand.Next((int)xPos, (int)xPos + (int)areaWidth - (int)DIMENSION);
-							float b = rand.Next((int)yPos, (int)yPos + (int)areaHeight - (int)DIMENSION);
-							gameItems2.Add(new Vector2(a, b));
+							float x = rand.Next((int)xPos, (int)xPos + (int)areaWidth - (int)DIMENSION);
+							float y = rand.Next((int)yPos, (int)yPos + (int)areaHeight - (int)DIMENSION);
+							gameItems2.Add(new Vector2(x, y));
 							gridZones.Add(new Vector2(xPos, yPos));
 						}
 						xPos += areaWidth;
