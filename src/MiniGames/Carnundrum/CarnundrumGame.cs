@@ -79,7 +79,7 @@ namespace SelnoVia.MiniGames.Carnundrum
         List<Texture2D> introCartoonTextures = new List<Texture2D>();
         List<Texture2D> introTextures;
         List<Texture2D> backgroundTextures = new List<Texture2D>();
-        List<float> litterRotiations;
+        List<float> litterRotations;
         /// <summary>
         /// Indexed by Answers.Building, so both arrays need one entry per building thumbnail, which
         /// is five.
@@ -132,7 +132,7 @@ namespace SelnoVia.MiniGames.Carnundrum
             clockEffects = new ClockEffects(this);
 
             introTextures = new List<Texture2D>();
-            litterRotiations = new List<float>();
+            litterRotations = new List<float>();
             // Answers are generated once per game instance, and a restart builds a new instance
             // with new answers.
             Answers.Generate(rand);
@@ -156,7 +156,7 @@ namespace SelnoVia.MiniGames.Carnundrum
             {
                 // One rotation per litter type, in the order glass, metal, paper, plastic, which
                 // is the order Draw reads them.
-                litterRotiations.Add(CalculationHelper.RandomBetween(0, 5, rand));
+                litterRotations.Add(CalculationHelper.RandomBetween(0, 5, rand));
             }
 
 
@@ -222,7 +222,7 @@ namespace SelnoVia.MiniGames.Carnundrum
             clockSound = content.Load<SoundEffect>("Carnundrum/Sounds/alarmclock");
 
             //load all the car parts
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < Answers.MAX_PARTS_PER_AREA; i++)
             {
                 carSprites.Add(content.Load<SpriteSheet>("Carnundrum/Spritesheets/car_" + i));
                
@@ -238,7 +238,7 @@ namespace SelnoVia.MiniGames.Carnundrum
             }
 
             List<Texture2D> buildingThumbnails = new List<Texture2D>();
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < Answers.MAX_BUILDINGS; i++)
             {
                 
 
@@ -457,9 +457,9 @@ namespace SelnoVia.MiniGames.Carnundrum
 
                     // Seconds left. For example, 45 minus 41.3 gives 3.7, which shows as "03"
                     // after truncating and padding.
-                    float tempClock = GAME_DURATION - clock.Seconds;
+                    float secondsLeft = GAME_DURATION - clock.Seconds;
                   
-                    if(tempClock<=5)
+                    if(secondsLeft<=5)
                     {
                         //play the sound and change the colour of the clock + make it jitter
                         if (!isAlarmSoundPlayed)
@@ -474,7 +474,7 @@ namespace SelnoVia.MiniGames.Carnundrum
                     }
                     // The clock effects run only in the final 5 seconds and switch off once time
                     // reaches zero.
-                    if (tempClock <= 5 && tempClock>0 && state.Equals(States.Play))
+                    if (secondsLeft <= 5 && secondsLeft>0 && state.Equals(States.Play))
                     {
                         clockEffects.IsActive(true);
 
@@ -487,7 +487,7 @@ namespace SelnoVia.MiniGames.Carnundrum
                     // The clock advances after the players update, so the displayed text lags by
                     // one frame.
                     clock.Update(gameTime);
-                    clockText = ((int)tempClock).ToString(); //getting clock
+                    clockText = ((int)secondsLeft).ToString(); //getting clock
 
                     if(clockText.Length==1)
                     {
@@ -701,19 +701,19 @@ namespace SelnoVia.MiniGames.Carnundrum
 
                     spriteBatch.Draw(wfSheet.Texture, where[0],
                         wfSheet.SourceRectangle("glassp" + Answers.Glass), Color.White,
-                        litterRotiations[0], new Vector2(10, 30), 1, SpriteEffects.None, 0);
+                        litterRotations[0], new Vector2(10, 30), 1, SpriteEffects.None, 0);
 
                     spriteBatch.Draw(wfSheet.Texture, where[1],
                         wfSheet.SourceRectangle("metalp" + Answers.Metal), Color.White,
-                        litterRotiations[1], new Vector2(10, 30), 1, SpriteEffects.None, 0);
+                        litterRotations[1], new Vector2(10, 30), 1, SpriteEffects.None, 0);
 
                     spriteBatch.Draw(wfSheet.Texture, where[2],
                         wfSheet.SourceRectangle("paperp" + Answers.Paper), Color.White,
-                        litterRotiations[2], new Vector2(10, 30), 1, SpriteEffects.None, 0);
+                        litterRotations[2], new Vector2(10, 30), 1, SpriteEffects.None, 0);
 
                     spriteBatch.Draw(wfSheet.Texture, where[3],
                         wfSheet.SourceRectangle("plasticp" + Answers.Plastic), Color.White,
-                        litterRotiations[3], new Vector2(10,30), 1, SpriteEffects.None, 0);
+                        litterRotations[3], new Vector2(10,30), 1, SpriteEffects.None, 0);
                     
 
                     // This check always passes inside the introIndex == 2 branch.

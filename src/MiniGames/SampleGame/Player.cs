@@ -85,7 +85,7 @@ namespace SelnoVia.MiniGames.SampleGame
             sampleInput.RumblePadOverTime(.1f, .1f, 1f);
         }
 
-        private void reset(Vector2? poisition)
+        private void reset(Vector2? position)
         {
             // The argument is ignored. The avatar always goes back to the top-left corner.
             this.avatarPosition = Vector2.Zero;
@@ -107,7 +107,7 @@ namespace SelnoVia.MiniGames.SampleGame
             spriteBatch.DrawString(font, "Sample Game!..Press 'A' and move!", this.avatarPosition + new Vector2(60, 5), avatarColor);
             spriteBatch.Draw(pixel, this.avatarPosition, avatarBox, avatarColor);
             // Only effect 0 from the manager is drawn.
-            effects.GetEffect(0).Draw(spriteBatch, gameTime);
+            effects.GetEffect(PlayerEffectsManager.COLOUR_CHANGE).Draw(spriteBatch, gameTime);
         }
 
         #endregion
