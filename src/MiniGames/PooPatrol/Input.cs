@@ -95,17 +95,17 @@ namespace SelnoVia.MiniGames.PooPatrol
         /// <summary>
         /// Gets the buttons
         /// </summary>
-        /// <param name="gps">the current state of controller</param>
-        /// <param name="pgps">the state of the controller last update</param>
-        public override void DefineInput(GamePadState gps, GamePadState pgps)
+        /// <param name="padState">the current state of controller</param>
+        /// <param name="previousPadState">the state of the controller last update</param>
+        public override void DefineInput(GamePadState padState, GamePadState previousPadState)
         {
             // A and B fire once per press, while the D-pad fires on every frame it is held.
-            B = InputHelper.pressOnce(gps, pgps, Buttons.B);
-            A = InputHelper.pressOnce(gps, pgps, Buttons.A);
-            DPadUp = gps.IsButtonDown(Buttons.DPadUp);
-            DPadDown = gps.IsButtonDown(Buttons.DPadDown);
-            DPadLeft = gps.IsButtonDown(Buttons.DPadLeft);
-            DPadRight = gps.IsButtonDown(Buttons.DPadRight);
+            B = InputHelper.pressOnce(padState, previousPadState, Buttons.B);
+            A = InputHelper.pressOnce(padState, previousPadState, Buttons.A);
+            DPadUp = padState.IsButtonDown(Buttons.DPadUp);
+            DPadDown = padState.IsButtonDown(Buttons.DPadDown);
+            DPadLeft = padState.IsButtonDown(Buttons.DPadLeft);
+            DPadRight = padState.IsButtonDown(Buttons.DPadRight);
            
         }
 

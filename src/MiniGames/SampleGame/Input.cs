@@ -38,11 +38,11 @@ namespace SelnoVia.MiniGames.SampleGame
             base.Update(gameTime);
         }
 
-        public override void DefineInput(GamePadState gps, GamePadState pgps)
+        public override void DefineInput(GamePadState padState, GamePadState previousPadState)
         {
-            A = InputHelper.pressOnce(gps, pgps, Buttons.A);
-            B = gps.IsButtonDown(Buttons.B);
-            base.DefineInput(gps, pgps);
+            A = InputHelper.pressOnce(padState, previousPadState, Buttons.A);
+            B = padState.IsButtonDown(Buttons.B);
+            base.DefineInput(padState, previousPadState);
         }
     }
 }
